@@ -1,0 +1,9 @@
+namespace AndroidTestApp.SharedData
+{
+    public class Class1
+    {
+        public Class1()
+        {
+        }
+    }
+}

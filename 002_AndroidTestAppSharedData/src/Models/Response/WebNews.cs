@@ -1,0 +1,22 @@
+using System;
+using System.Runtime.Serialization;
+using SQLite;
+
+namespace AndroidTestApp.SharedData.Models.Response
+{
+    [DataContract]
+    [Table("WebNews")]
+    public class WebNews
+    {
+        /// <summary>
+        /// SQLite assigns ID on insert, and SQLite-net writes it back to the object. UniqueGUID has
+        /// no uniqueness constraint.
+        /// </summary>
+        [PrimaryKey, AutoIncrement]
+        public int ID { get; set; }
+        public string UniqueGUID { get; set; } = string.Empty;
+        public DateTime InsertedTime { get; set; }
+        public string NewsHtml { get; set; } = string.Empty;
+        public bool IsWebNews { get; set; }
+    }
+}
