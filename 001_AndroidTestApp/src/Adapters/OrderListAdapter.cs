@@ -361,7 +361,7 @@ namespace AndroidTestApp.Adapters
                                                     }
                                                     else if (Utilities.IsInternetConnection(context))
                                                     {
-                                                        DraftToCartRequest request = new DraftToCartRequest();
+                                                        SharedData.Models.Request.MoveDraftToCartRequest request = new SharedData.Models.Request.MoveDraftToCartRequest();
                                                         request.OrderGuid = vOrder.OrderGuid;
                                                         var jsonReasult = DataSerializer.Serialize(request);
                                                         Utilities.WriteToFile(AppMethods.DraftToCart + "\n" + jsonReasult, context);
@@ -588,7 +588,7 @@ namespace AndroidTestApp.Adapters
                                                 }
                                                 else if (Utilities.IsInternetConnection(context))
                                                 {
-                                                    DraftToCartRequest request = new DraftToCartRequest();
+                                                    SharedData.Models.Request.MoveDraftToCartRequest request = new SharedData.Models.Request.MoveDraftToCartRequest();
                                                     request.OrderGuid = vOrder.OrderGuid;
                                                     var jsonReasult = DataSerializer.Serialize(request);
                                                     Utilities.WriteToFile(AppMethods.DraftToCart + "\n" + jsonReasult, context);

@@ -483,7 +483,7 @@ namespace AndroidTestApp.Fragments
                                 {
                                     foreach (var order in convertDraft2CartOrders)
                                     {
-                                        var model = new DraftToCartRequest()
+                                        var model = new MoveDraftToCartRequest()
                                         {
                                             OrderGuid = order.OrderGuid
                                         };

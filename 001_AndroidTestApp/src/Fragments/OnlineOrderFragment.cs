@@ -534,11 +534,11 @@ namespace AndroidTestApp.Fragments
                             {
                                 foreach (var order in draft2cart)
                                 {
-                                    var request = new DraftToCartRequest()
+                                    var request = new MoveDraftToCartRequest()
                                     {
                                         OrderGuid = order.OrderGuid,
                                     };
-                                    var serializeOrderRequest = DataSerializer.Serialize<DraftToCartRequest>(request);
+                                    var serializeOrderRequest = DataSerializer.Serialize<MoveDraftToCartRequest>(request);
                                     Utilities.WriteToFile(AppMethods.DraftToCart + "\n" + serializeOrderRequest, context);
                                     var Orderresult = await GlobalVariable.ServiceCalls<BaseResponse>(AppMethods.DraftToCart, request);
                                     if (Orderresult != null && Orderresult.IsSuccess)
@@ -1177,11 +1177,11 @@ namespace AndroidTestApp.Fragments
                             {
                                 foreach (var order in draft2cart)
                                 {
-                                    var request = new DraftToCartRequest()
+                                    var request = new MoveDraftToCartRequest()
                                     {
                                         OrderGuid = order.OrderGuid,
                                     };
-                                    var serializeOrderRequest = DataSerializer.Serialize<DraftToCartRequest>(request);
+                                    var serializeOrderRequest = DataSerializer.Serialize<MoveDraftToCartRequest>(request);
                                     Utilities.WriteToFile(AppMethods.DraftToCart + "\n" + serializeOrderRequest, context);
                                     var Orderresult = await GlobalVariable.ServiceCalls<BaseResponse>(AppMethods.DraftToCart, request);
                                     if (Orderresult != null && Orderresult.IsSuccess)

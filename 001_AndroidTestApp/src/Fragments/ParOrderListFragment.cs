@@ -552,7 +552,7 @@ namespace AndroidTestApp.Fragments
                             {
                                 foreach (var o in draft2CartOrders)
                                 {
-                                    DraftToCartRequest request = new DraftToCartRequest
+                                    MoveDraftToCartRequest request = new MoveDraftToCartRequest
                                     {
                                         OrderGuid = o.OrderGuid
                                     };

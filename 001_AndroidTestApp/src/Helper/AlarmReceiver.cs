@@ -438,7 +438,7 @@ namespace AndroidTestApp.Helper
                         {
                             foreach (SharedData.Models.Order order in draftToCartOrderList)
                             {
-                                DraftToCartRequest request = new DraftToCartRequest()
+                                MoveDraftToCartRequest request = new MoveDraftToCartRequest()
                                 {
                                     OrderGuid = order.OrderGuid
                                 };
