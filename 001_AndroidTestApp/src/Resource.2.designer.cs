@@ -988,6 +988,39 @@ namespace AndroidTestApp
 			
 			public const int vpi__light_theme = 2131362280;
 			
+			// aapt resource value: 0x7f0a01e9
+			public const int colorStarBronze = 2131362281;
+			
+			// aapt resource value: 0x7f0a01ea
+			public const int colorStarGolden = 2131362282;
+			
+			// aapt resource value: 0x7f0a01eb
+			public const int colorStarSilver = 2131362283;
+			
+			// aapt resource value: 0x7f0a01ec
+			public const int darkGrey = 2131362284;
+			
+			// aapt resource value: 0x7f0a01ed
+			public const int material_deep_teal_50 = 2131362285;
+			
+			// aapt resource value: 0x7f0a01ee
+			public const int star_color_1_star = 2131362286;
+			
+			// aapt resource value: 0x7f0a01ef
+			public const int star_color_2_star = 2131362287;
+			
+			// aapt resource value: 0x7f0a01f0
+			public const int star_color_3_star = 2131362288;
+			
+			// aapt resource value: 0x7f0a01f1
+			public const int TheamColor = 2131362289;
+			
+			// aapt resource value: 0x7f0a01f2
+			public const int White = 2131362290;
+			
+			// aapt resource value: 0x7f0a01f3
+			public const int white = 2131362291;
+			
 			static Color()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

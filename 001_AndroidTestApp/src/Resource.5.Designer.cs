@@ -619,6 +619,192 @@ namespace AndroidTestApp
 			// aapt resource value: 0x7f0300b5
 			public const int vpi__tab = 2130903221;
 			
+			// aapt resource value: 0x7f0300b6
+			public const int alert_parchuran_accessory = 2130903222;
+			
+			// aapt resource value: 0x7f0300b7
+			public const int alert_qty_set_control = 2130903223;
+			
+			// aapt resource value: 0x7f0300b8
+			public const int alert_qty_set_status = 2130903224;
+			
+			// aapt resource value: 0x7f0300b9
+			public const int all_catalogues_type = 2130903225;
+			
+			// aapt resource value: 0x7f0300ba
+			public const int autocomplete_textview = 2130903226;
+			
+			// aapt resource value: 0x7f0300bb
+			public const int base_fragmentactivity = 2130903227;
+			
+			// aapt resource value: 0x7f0300bc
+			public const int brand_collection = 2130903228;
+			
+			// aapt resource value: 0x7f0300bd
+			public const int cart_badge = 2130903229;
+			
+			// aapt resource value: 0x7f0300be
+			public const int catalog_category_square = 2130903230;
+			
+			// aapt resource value: 0x7f0300bf
+			public const int catalog_category_square_1 = 2130903231;
+			
+			// aapt resource value: 0x7f0300c0
+			public const int CatalogDetailFragment = 2130903232;
+			
+			// aapt resource value: 0x7f0300c1
+			public const int cell_loading = 2130903233;
+			
+			// aapt resource value: 0x7f0300c2
+			public const int cell_offline_order = 2130903234;
+			
+			// aapt resource value: 0x7f0300c3
+			public const int cell_offline_order_child = 2130903235;
+			
+			// aapt resource value: 0x7f0300c4
+			public const int cell_product_loader = 2130903236;
+			
+			// aapt resource value: 0x7f0300c5
+			public const int custom_select_title = 2130903237;
+			
+			// aapt resource value: 0x7f0300c6
+			public const int cutom_textview_filter = 2130903238;
+			
+			// aapt resource value: 0x7f0300c7
+			public const int dialog_box_comment = 2130903239;
+			
+			// aapt resource value: 0x7f0300c8
+			public const int dialog_box_parchuran = 2130903240;
+			
+			// aapt resource value: 0x7f0300c9
+			public const int dialog_box_qty_header = 2130903241;
+			
+			// aapt resource value: 0x7f0300ca
+			public const int filter_all_category_detail = 2130903242;
+			
+			// aapt resource value: 0x7f0300cb
+			public const int ForgotPasswordFragment = 2130903243;
+			
+			// aapt resource value: 0x7f0300cc
+			public const int fragment_base = 2130903244;
+			
+			// aapt resource value: 0x7f0300cd
+			public const int fragment_manualsetup = 2130903245;
+			
+			// aapt resource value: 0x7f0300ce
+			public const int fragment_OnlineOrder = 2130903246;
+			
+			// aapt resource value: 0x7f0300cf
+			public const int fragmentdraftorder = 2130903247;
+			
+			// aapt resource value: 0x7f0300d0
+			public const int FragmentOrderList = 2130903248;
+			
+			// aapt resource value: 0x7f0300d1
+			public const int home_product_cell = 2130903249;
+			
+			// aapt resource value: 0x7f0300d2
+			public const int item_template_infosection = 2130903250;
+			
+			// aapt resource value: 0x7f0300d3
+			public const int item_template_title = 2130903251;
+			
+			// aapt resource value: 0x7f0300d4
+			public const int item_volumn = 2130903252;
+			
+			// aapt resource value: 0x7f0300d5
+			public const int LayoutCollectionsView = 2130903253;
+			
+			// aapt resource value: 0x7f0300d6
+			public const int list_fragment_item_order = 2130903254;
+			
+			// aapt resource value: 0x7f0300d7
+			public const int ListContainer = 2130903255;
+			
+			// aapt resource value: 0x7f0300d8
+			public const int ListItemCheckBox = 2130903256;
+			
+			// aapt resource value: 0x7f0300d9
+			public const int loader_layout = 2130903257;
+			
+			// aapt resource value: 0x7f0300da
+			public const int LoginLayout = 2130903258;
+			
+			// aapt resource value: 0x7f0300db
+			public const int notification_badge = 2130903259;
+			
+			// aapt resource value: 0x7f0300dc
+			public const int OnlineOrderFragment = 2130903260;
+			
+			// aapt resource value: 0x7f0300dd
+			public const int order_detailview = 2130903261;
+			
+			// aapt resource value: 0x7f0300de
+			public const int order_list_row = 2130903262;
+			
+			// aapt resource value: 0x7f0300df
+			public const int order_row = 2130903263;
+			
+			// aapt resource value: 0x7f0300e0
+			public const int OrderCartFragment = 2130903264;
+			
+			// aapt resource value: 0x7f0300e1
+			public const int orders_image_view_item_row = 2130903265;
+			
+			// aapt resource value: 0x7f0300e2
+			public const int orders_row = 2130903266;
+			
+			// aapt resource value: 0x7f0300e3
+			public const int OrderSummaryFragment = 2130903267;
+			
+			// aapt resource value: 0x7f0300e4
+			public const int OrnamentCollectionFragment = 2130903268;
+			
+			// aapt resource value: 0x7f0300e5
+			public const int ParchuranOrderFragment = 2130903269;
+			
+			// aapt resource value: 0x7f0300e6
+			public const int popup_detail_fragment = 2130903270;
+			
+			// aapt resource value: 0x7f0300e7
+			public const int row_jewelry = 2130903271;
+			
+			// aapt resource value: 0x7f0300e8
+			public const int row_loader = 2130903272;
+			
+			// aapt resource value: 0x7f0300e9
+			public const int side_menu_child = 2130903273;
+			
+			// aapt resource value: 0x7f0300ea
+			public const int side_menu_header = 2130903274;
+			
+			// aapt resource value: 0x7f0300eb
+			public const int swipefragment = 2130903275;
+			
+			// aapt resource value: 0x7f0300ec
+			public const int unit_qty_foot = 2130903276;
+			
+			// aapt resource value: 0x7f0300ed
+			public const int unit_qty_row = 2130903277;
+			
+			// aapt resource value: 0x7f0300ee
+			public const int vCollection_view = 2130903278;
+			
+			// aapt resource value: 0x7f0300ef
+			public const int VolumeImageLayout = 2130903279;
+			
+			// aapt resource value: 0x7f0300f0
+			public const int VolumnCollectionFragment = 2130903280;
+			
+			// aapt resource value: 0x7f0300f1
+			public const int VolumnDetailFragment = 2130903281;
+			
+			// aapt resource value: 0x7f0300f2
+			public const int WebViewFragment = 2130903282;
+			
+			// aapt resource value: 0x7f0300f3
+			public const int WizardLayout = 2130903283;
+			
 			static Layout()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -646,6 +832,9 @@ namespace AndroidTestApp
 			
 			// aapt resource value: 0x7f100004
 			public const int reference_image_menu = 2131755012;
+			
+			// aapt resource value: 0x7f100005
+			public const int base_menu = 2131755013;
 			
 			static Menu()
 			{
@@ -1404,6 +1593,135 @@ namespace AndroidTestApp
 			
 			// aapt resource value: 0x7f0800f2
 			public const int state_prompt = 2131230962;
+			
+			// aapt resource value: 0x7f0800f3
+			public const int abc = 2131230963;
+			
+			// aapt resource value: 0x7f0800f4
+			public const int add_to_cart = 2131230964;
+			
+			// aapt resource value: 0x7f0800f5
+			public const int add_to_cart_again = 2131230965;
+			
+			// aapt resource value: 0x7f0800f6
+			public const int countofjewellery = 2131230966;
+			
+			// aapt resource value: 0x7f0800f7
+			public const int design_no = 2131230967;
+			
+			// aapt resource value: 0x7f0800f8
+			public const int double_format = 2131230968;
+			
+			// aapt resource value: 0x7f0800f9
+			public const int email_error = 2131230969;
+			
+			// aapt resource value: 0x7f0800fa
+			public const int err_CompanyName = 2131230970;
+			
+			// aapt resource value: 0x7f0800fb
+			public const int err_mobile = 2131230971;
+			
+			// aapt resource value: 0x7f0800fc
+			public const int err_Name = 2131230972;
+			
+			// aapt resource value: 0x7f0800fd
+			public const int extraLightBlue = 2131230973;
+			
+			// aapt resource value: 0x7f0800fe
+			public const int f = 2131230974;
+			
+			// aapt resource value: 0x7f0800ff
+			public const int f3 = 2131230975;
+			
+			// aapt resource value: 0x7f080100
+			public const int home_starting_code = 2131230976;
+			
+			// aapt resource value: 0x7f080101
+			public const int invalid_password = 2131230977;
+			
+			// aapt resource value: 0x7f080102
+			public const int invalid_username = 2131230978;
+			
+			// aapt resource value: 0x7f080103
+			public const int jewellery_detail = 2131230979;
+			
+			// aapt resource value: 0x7f080104
+			public const int lblPleaseWait = 2131230980;
+			
+			// aapt resource value: 0x7f080105
+			public const int Loading = 2131230981;
+			
+			// aapt resource value: 0x7f080106
+			public const int loading = 2131230982;
+			
+			// aapt resource value: 0x7f080107
+			public const int Loading_sync_data = 2131230983;
+			
+			// aapt resource value: 0x7f080108
+			public const int loadingMsg = 2131230984;
+			
+			// aapt resource value: 0x7f080109
+			public const int loadMsg = 2131230985;
+			
+			// aapt resource value: 0x7f08010a
+			public const int message_Wait = 2131230986;
+			
+			// aapt resource value: 0x7f08010b
+			public const int not_available = 2131230987;
+			
+			// aapt resource value: 0x7f08010c
+			public const int OfflineOrderNameLable = 2131230988;
+			
+			// aapt resource value: 0x7f08010d
+			public const int please_wait___ = 2131230989;
+			
+			// aapt resource value: 0x7f08010e
+			public const int pleaseWait = 2131230990;
+			
+			// aapt resource value: 0x7f08010f
+			public const int string_weight = 2131230991;
+			
+			// aapt resource value: 0x7f080110
+			public const int text_loading = 2131230992;
+			
+			// aapt resource value: 0x7f080111
+			public const int theme_app = 2131230993;
+			
+			// aapt resource value: 0x7f080112
+			public const int total_jewellery = 2131230994;
+			
+			// aapt resource value: 0x7f080113
+			public const int total_weight = 2131230995;
+			
+			// aapt resource value: 0x7f080114
+			public const int two_string_text = 2131230996;
+			
+			// aapt resource value: 0x7f080115
+			public const int txt_double = 2131230997;
+			
+			// aapt resource value: 0x7f080116
+			public const int txt_sr_no = 2131230998;
+			
+			// aapt resource value: 0x7f080117
+			public const int txtSrNo = 2131230999;
+			
+			// aapt resource value: 0x7f080118
+			public const int txtWeight = 2131231000;
+			
+			// aapt resource value: 0x7f080119
+			public const int type_of_jewellery = 2131231001;
+			
+			// aapt resource value: 0x7f08011a
+			public const int weight = 2131231002;
+			
+			// aapt resource value: 0x7f08011b
+			public const int weight_label = 2131231003;
+			
+			// aapt resource value: 0x7f08011c
+			public const int weight_label_2 = 2131231004;
+			
+			// aapt resource value: 0x7f08011d
+			public const int weighttype = 2131231005;
 			
 			static String()
 			{

@@ -271,6 +271,12 @@ namespace AndroidTestApp
 			// aapt resource value: 0x7f04001a
 			public const int view_slide_right = 2130968602;
 			
+			// aapt resource value: 0x7f04001b
+			public const int flipdown_animation = 2130968603;
+			
+			// aapt resource value: 0x7f04001c
+			public const int scaledown_animation = 2130968604;
+			
 			static Animation()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -310,6 +316,9 @@ namespace AndroidTestApp
 			
 			// aapt resource value: 0x7f0f0003
 			public const int sort_list_catalog_detail = 2131689475;
+			
+			// aapt resource value: 0x7f0f0004
+			public const int sort_array = 2131689476;
 			
 			static Array()
 			{

@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Webkit;
 using Android.Widget;
 using AndroidTestApp.Fragments;
-using AndroidTestApp.SharedData.Common;
 using AndroidTestApp.SharedData.Models;
 using AndroidTestApp.Utils;
 using AndroidTestApp.Views;

@@ -22,7 +22,6 @@ using Microsoft.AppCenter.Crashes;
 using System.Text;
 using AndroidTestApp.FastScroll;
 using Android.Support.V7.Widget.Helper;
-using AndroidTestApp.RangeSeekBar.Android.RangeSeekBar;
 using System.Threading.Tasks;
 
 namespace AndroidTestApp.Fragments

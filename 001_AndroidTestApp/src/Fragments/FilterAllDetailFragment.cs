@@ -13,7 +13,6 @@ using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
 using AndroidTestApp.Fragments;
-using AndroidTestApp.Resources.Fonts;
 using AndroidTestApp.SharedData;
 using AndroidTestApp.SharedData.Models;
 using AndroidTestApp.Views;

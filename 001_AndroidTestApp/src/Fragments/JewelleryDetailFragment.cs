@@ -1218,7 +1218,7 @@ namespace AndroidTestApp.Fragments
                         }
                         // The preferences flag tells other screens that favourites changed since
                         // they last loaded.
-                        var res = MainApplication.dataService.UpdateIsFavoriteOProductGPList(detail);
+                        MainApplication.dataService.UpdateIsFavoriteOProductGPList(detail);
                         var editor = MainApplication.sharedPreferences.Edit();
                         editor.PutBoolean(GlobalVariable.prefIsFavouriteUpdated, true);
                         editor.Commit();

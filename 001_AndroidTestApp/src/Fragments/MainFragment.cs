@@ -7,9 +7,7 @@ using Android.Support.V7.Widget;
 using Android.Support.Design.Widget;
 
 using AndroidTestApp.Adapters;
-using AndroidTestApp.Models;
 using Android.Support.V4.Widget;
-using AndroidTestApp.Other;
 
 using Android.Support.V4.App;
 using Android.Support.V4.Content;

@@ -201,7 +201,7 @@ namespace AndroidTestApp.Utils
                     }
 
                     // Runs after the write even when the copy returned false.
-                    var datas = MainApplication.dataService.UpdateImageState(imageUrl, true);
+                    MainApplication.dataService.UpdateImageState(imageUrl, true);
                 }
             }
             catch (Exception )

@@ -1,8 +1,6 @@
 using Android.Graphics;
 using Android.Views;
 using AndroidTestApp.SharedData.Models;
-using AndroidTestApp.SharedData.Utils;
-using AndroidTestApp.SharedData.ViewModels;
 using Com.Nostra13.Universalimageloader.Core.Assist;
 using Com.Nostra13.Universalimageloader.Core.Listener;
 using Java.Lang;

@@ -9,9 +9,7 @@ using Android.Views.InputMethods;
 using AndroidTestApp.Fragments;
 using AndroidTestApp.SharedData.Models;
 using AndroidTestApp.SharedData.Models.Request;
-using AndroidTestApp.SharedData.Realm;
 using AndroidTestApp.SharedData.Service;
-using AndroidTestApp.SharedData.ViewModels;
 using AndroidTestApp.Views;
 using Java.IO;
 using System;
@@ -184,6 +182,14 @@ namespace AndroidTestApp.Utils
             catch (System.IO.IOException e)
             {
             }
+        }
+
+        /// <summary>
+        /// Same daily PD_ file, for callers that have no context at hand.
+        /// </summary>
+        public static void WriteToFile(string data)
+        {
+            WriteToFile(data, MainApplication.context);
         }
 
         /// <summary>

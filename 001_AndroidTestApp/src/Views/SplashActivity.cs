@@ -12,7 +12,6 @@ using AndroidTestApp.SharedData;
 using AndroidTestApp.SharedData.Models.Request;
 using AndroidTestApp.SharedData.Models.Response;
 using AndroidTestApp.Utils;
-using AndroidTestApp.Views.BaseFragment;
 using Com.Nostra13.Universalimageloader.Utils;
 using Java.IO;
 using Microsoft.AppCenter;

@@ -1,0 +1,172 @@
+// Stand-in for Mono.Android's Android.Net: Uri, and ConnectivityManager/NetworkInfo reporting
+// the device's online state (set by the device's offline/online commands).
+using System;
+
+namespace Android.Net
+{
+    public abstract class Uri : Java.Lang.Object
+    {
+        public static Uri Parse(string uriString)
+        {
+            return new StringUri(uriString);
+        }
+
+        public static Uri FromParts(string scheme, string ssp, string fragment)
+        {
+            return new StringUri(scheme + ":" + ssp + (fragment == null ? "" : "#" + fragment));
+        }
+
+        public static Uri FromFile(Java.IO.File file)
+        {
+            return new StringUri("file://" + file.AbsolutePath);
+        }
+
+        public static readonly Uri Empty = new StringUri("");
+
+        public abstract string Scheme { get; }
+
+        public abstract string Path { get; }
+
+        public abstract string Host { get; }
+
+        public string LastPathSegment
+        {
+            get
+            {
+                string path = Path;
+                if (string.IsNullOrEmpty(path))
+                    return null;
+                string[] parts = path.TrimEnd('/').Split('/');
+                return parts[parts.Length - 1];
+            }
+        }
+
+        public string GetQueryParameter(string key)
+        {
+            System.Uri parsed;
+            if (!System.Uri.TryCreate(ToString(), UriKind.Absolute, out parsed))
+                return null;
+            foreach (string pair in parsed.Query.TrimStart('?').Split('&'))
+            {
+                int eq = pair.IndexOf('=');
+                if (eq > 0 && System.Uri.UnescapeDataString(pair.Substring(0, eq)) == key)
+                    return System.Uri.UnescapeDataString(pair.Substring(eq + 1));
+            }
+            return null;
+        }
+
+        sealed class StringUri : Uri
+        {
+            readonly string text;
+
+            public StringUri(string text)
+            {
+                this.text = text ?? "";
+            }
+
+            public override string Scheme
+            {
+                get
+                {
+                    int colon = text.IndexOf(':');
+                    return colon > 0 ? text.Substring(0, colon) : null;
+                }
+            }
+
+            public override string Path
+            {
+                get
+                {
+                    System.Uri parsed;
+                    if (System.Uri.TryCreate(text, UriKind.Absolute, out parsed) && parsed.IsFile)
+                        return parsed.LocalPath;
+                    if (parsed != null && text.Contains("//"))
+                        return System.Uri.UnescapeDataString(parsed.AbsolutePath);
+                    int colon = text.IndexOf(':');
+                    return colon > 0 ? text.Substring(colon + 1) : text;
+                }
+            }
+
+            public override string Host
+            {
+                get
+                {
+                    System.Uri parsed;
+                    return System.Uri.TryCreate(text, UriKind.Absolute, out parsed) ? parsed.Host : null;
+                }
+            }
+
+            public override string ToString()
+            {
+                return text;
+            }
+
+            public override bool Equals(object obj)
+            {
+                StringUri other = obj as StringUri;
+                return other != null && other.text == text;
+            }
+
+            public override int GetHashCode()
+            {
+                return text.GetHashCode();
+            }
+        }
+    }
+
+    public enum ConnectivityType
+    {
+        Mobile = 0,
+        Wifi = 1
+    }
+
+    public class ConnectivityManager : Java.Lang.Object
+    {
+        internal ConnectivityManager()
+        {
+        }
+
+        /// <summary>
+        /// The Wi-Fi network while the device is online, else null (as Android when there is none).
+        /// </summary>
+        public NetworkInfo ActiveNetworkInfo
+        {
+            get { return Android.App.Host.Online ? new NetworkInfo(true) : null; }
+        }
+
+        public NetworkInfo GetNetworkInfo(ConnectivityType networkType)
+        {
+            return new NetworkInfo(Android.App.Host.Online && networkType == ConnectivityType.Wifi);
+        }
+    }
+
+    public class NetworkInfo : Java.Lang.Object
+    {
+        readonly bool connected;
+
+        internal NetworkInfo(bool connected)
+        {
+            this.connected = connected;
+        }
+
+        public bool IsConnected
+        {
+            get { return connected; }
+        }
+
+        public bool IsConnectedOrConnecting
+        {
+            get { return connected; }
+        }
+
+        public bool IsAvailable
+        {
+            get { return connected; }
+        }
+
+        public ConnectivityType Type
+        {
+            get { return ConnectivityType.Wifi; }
+        }
+    }
+}

@@ -1,0 +1,148 @@
+// Stand-in for Mono.Android's Android.Webkit: a WebView that records the URL or HTML it is
+// given (nothing is fetched or rendered) and tells its WebViewClient the page finished.
+using System;
+using Android.Content;
+using Android.Util;
+using Android.Widget;
+
+namespace Android.Webkit
+{
+    public class WebView : FrameLayout
+    {
+        WebViewClient client;
+        readonly WebSettings settings = new WebSettings();
+
+        public WebView(Context context) : base(context)
+        {
+        }
+
+        public WebView(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+        }
+
+        public WebSettings Settings
+        {
+            get { return settings; }
+        }
+
+        /// <summary>The page shown: a URL, or the HTML given.</summary>
+        public string Url { get; private set; }
+
+        internal string Html { get; private set; }
+
+        public void SetWebViewClient(WebViewClient client)
+        {
+            this.client = client;
+        }
+
+        public void SetWebChromeClient(WebChromeClient client)
+        {
+        }
+
+        /// <summary>
+        /// Loads a URL: the client may take it over (ShouldOverrideUrlLoading), else it is shown
+        /// and the page "finishes" after the current UI work.
+        /// </summary>
+        public void LoadUrl(string url)
+        {
+            if (client != null && client.ShouldOverrideUrlLoading(this, url))
+                return;
+            Url = url;
+            Html = null;
+            Finished(url);
+        }
+
+        public void LoadData(string data, string mimeType, string encoding)
+        {
+            Html = data;
+            Url = "data:" + mimeType;
+            Finished(Url);
+        }
+
+        public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl)
+        {
+            Html = data;
+            Url = baseUrl;
+            Finished(baseUrl);
+        }
+
+        void Finished(string url)
+        {
+            WebViewClient current = client;
+            if (current == null)
+                return;
+            Android.App.Host.Post(delegate
+            {
+                current.OnPageStarted(this, url, null);
+                current.OnPageFinished(this, url);
+            });
+        }
+
+        public bool CanGoBack()
+        {
+            return false;
+        }
+
+        public void GoBack()
+        {
+        }
+
+        public void Reload()
+        {
+            if (Url != null && Html == null)
+                LoadUrl(Url);
+        }
+
+        public void StopLoading()
+        {
+        }
+    }
+
+    public class WebSettings : Java.Lang.Object
+    {
+        public bool JavaScriptEnabled { get; set; }
+        public bool BuiltInZoomControls { get; set; }
+        public bool DisplayZoomControls { get; set; }
+        public bool LoadWithOverviewMode { get; set; }
+        public bool UseWideViewPort { get; set; }
+        public bool DomStorageEnabled { get; set; }
+        public bool AllowFileAccess { get; set; }
+        public bool JavaScriptCanOpenWindowsAutomatically { get; set; }
+
+        public void SetSupportZoom(bool support)
+        {
+        }
+    }
+
+    public class WebViewClient : Java.Lang.Object
+    {
+        public virtual bool ShouldOverrideUrlLoading(WebView view, string url)
+        {
+            return false;
+        }
+
+        public virtual void OnPageStarted(WebView view, string url, Android.Graphics.Bitmap favicon)
+        {
+        }
+
+        public virtual void OnPageFinished(WebView view, string url)
+        {
+        }
+
+        public virtual void OnReceivedError(WebView view, ClientError errorCode, string description, string failingUrl)
+        {
+        }
+    }
+
+    public enum ClientError
+    {
+        Unknown = -1,
+        HostLookup = -2,
+        Connect = -6,
+        Timeout = -8
+    }
+
+    public class WebChromeClient : Java.Lang.Object
+    {
+    }
+}
