@@ -54,11 +54,6 @@ namespace Android.App
 
         public bool IsFinishing { get; internal set; }
 
-        public bool IsDestroyed
-        {
-            get { return State == ActivityState.Destroyed; }
-        }
-
         public Window Window
         {
             get
@@ -92,11 +87,6 @@ namespace Android.App
                     fragmentManager = new FragmentManager(FragmentEngines[0]);
                 return fragmentManager;
             }
-        }
-
-        public View CurrentFocus
-        {
-            get { return Window.DecorView.FindFocus(); }
         }
 
         public string Title
@@ -202,32 +192,14 @@ namespace Android.App
             Host.FinishAffinity(this);
         }
 
-        public void FinishAndRemoveTask()
-        {
-            Host.FinishAffinity(this);
-        }
-
-        public void MoveTaskToBack(bool nonRoot)
-        {
-        }
-
         public void RequestPermissions(string[] permissions, int requestCode)
         {
             Host.RequestPermissions(this, permissions, requestCode);
         }
 
-        public bool ShouldShowRequestPermissionRationale(string permission)
-        {
-            return false;
-        }
-
         public virtual void InvalidateOptionsMenu()
         {
             Host.InvalidateOptionsMenu(this);
-        }
-
-        public void OverridePendingTransition(int enterAnim, int exitAnim)
-        {
         }
 
         public virtual void OnBackPressed()
@@ -262,24 +234,6 @@ namespace Android.App
         {
         }
 
-        public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e)
-        {
-            if (keyCode == Keycode.Back)
-            {
-                OnBackPressed();
-                return true;
-            }
-            return false;
-        }
-
-        public virtual void OnWindowFocusChanged(bool hasFocus)
-        {
-        }
-
-        public virtual void OnUserInteraction()
-        {
-        }
-
         public virtual void OnAttachedToWindow()
         {
         }
@@ -289,10 +243,6 @@ namespace Android.App
             Application app = Host.Application;
             if (app != null)
                 app.Dispatch(c => c.OnActivityCreated(this, savedInstanceState));
-        }
-
-        protected virtual void OnPostCreate(Bundle savedInstanceState)
-        {
         }
 
         protected virtual void OnStart()
@@ -311,10 +261,6 @@ namespace Android.App
             Application app = Host.Application;
             if (app != null)
                 app.Dispatch(c => c.OnActivityResumed(this));
-        }
-
-        protected virtual void OnPostResume()
-        {
         }
 
         protected virtual void OnPause()
@@ -345,10 +291,6 @@ namespace Android.App
                 app.Dispatch(c => c.OnActivitySaveInstanceState(this, outState));
         }
 
-        protected virtual void OnRestoreInstanceState(Bundle savedInstanceState)
-        {
-        }
-
         protected virtual void OnNewIntent(Intent intent)
         {
         }
@@ -377,7 +319,6 @@ namespace Android.App
         {
             State = ActivityState.Created;
             OnCreate(state);
-            OnPostCreate(state);
             foreach (FragmentEngine engine in FragmentEngines)
                 engine.DispatchActivityCreated();
         }
@@ -398,7 +339,6 @@ namespace Android.App
             OnResume();
             foreach (FragmentEngine engine in FragmentEngines)
                 engine.MoveTo(FragmentEngine.Resumed);
-            OnPostResume();
         }
 
         internal void PerformPause()
@@ -489,10 +429,6 @@ namespace Android.Views
         }
 
         protected ContextThemeWrapper(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
-        {
-        }
-
-        public virtual void SetTheme(int resid)
         {
         }
     }

@@ -45,10 +45,6 @@ namespace Android.App
         {
         }
 
-        public virtual void OnLowMemory()
-        {
-        }
-
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback)
         {
             callbacks.Add(callback);
@@ -93,9 +89,6 @@ namespace Android.App
         public string Label { get; set; }
         public string Icon { get; set; }
         public string Theme { get; set; }
-        public bool AllowBackup { get; set; }
-        public bool Debuggable { get; set; }
-        public bool LargeHeap { get; set; }
         public string Name { get; set; }
     }
 
@@ -107,20 +100,9 @@ namespace Android.App
         public string Theme { get; set; }
         public string Name { get; set; }
         public bool MainLauncher { get; set; }
-        public bool NoHistory { get; set; }
-        public bool Exported { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
-        public LaunchMode LaunchMode { get; set; }
-        public Type ParentActivity { get; set; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ServiceAttribute : Attribute
-    {
-        public string Name { get; set; }
-        public bool Exported { get; set; }
     }
 }
 
@@ -152,14 +134,6 @@ namespace Android.Content.PM
         Behind = 3,
         Sensor = 4,
         Nosensor = 5
-    }
-
-    public enum LaunchMode
-    {
-        Multiple = 0,
-        SingleTop = 1,
-        SingleTask = 2,
-        SingleInstance = 3
     }
 
     public enum Permission

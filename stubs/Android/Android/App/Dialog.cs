@@ -37,8 +37,6 @@ namespace Android.App
 
         public event EventHandler CancelEvent;
         public event EventHandler DismissEvent;
-        public event EventHandler ShowEvent;
-
         public Context Context
         {
             get { return context; }
@@ -74,10 +72,6 @@ namespace Android.App
             Cancelable = flag;
         }
 
-        public void SetCanceledOnTouchOutside(bool cancel)
-        {
-        }
-
         public virtual void SetTitle(string title)
         {
             TitleText = title;
@@ -86,11 +80,6 @@ namespace Android.App
         public virtual void SetTitle(int titleId)
         {
             SetTitle(context.GetString(titleId));
-        }
-
-        public bool RequestWindowFeature(int featureId)
-        {
-            return true;
         }
 
         public void SetContentView(int layoutResID)
@@ -159,8 +148,6 @@ namespace Android.App
                 OnStart();
                 Window.Attach();
                 Host.DialogShown(this);
-                if (ShowEvent != null)
-                    ShowEvent(this, EventArgs.Empty);
             });
         }
 
@@ -273,11 +260,6 @@ namespace Android.App
             buttons[Index(whichButton)] = button;
         }
 
-        public Button GetButton(int whichButton)
-        {
-            return buttons[Index(whichButton)];
-        }
-
         public IList<Button> Buttons
         {
             get
@@ -327,7 +309,7 @@ namespace Android.App
                 if (items == null)
                 {
                     items = new ListView(dialog.Context);
-                    items.Adapter = new ArrayAdapter<string>(dialog.Context, SingleChoice ? Android.Resource.Layout.SimpleListItemSingleChoice : Android.Resource.Layout.SimpleListItem1, ItemTexts);
+                    items.Adapter = new ArrayAdapter<string>(dialog.Context, Android.Resource.Layout.SimpleListItem1, ItemTexts);
                     if (SingleChoice)
                     {
                         items.ChoiceMode = ChoiceMode.Single;
@@ -398,11 +380,6 @@ namespace Android.App
             alert.SetButton(whichButton, text, handler);
         }
 
-        public Button GetButton(int whichButton)
-        {
-            return alert.GetButton(whichButton);
-        }
-
         public ListView ListView
         {
             get { return alert.ItemList; }
@@ -457,7 +434,6 @@ namespace Android.App
             public Builder SetMessage(Java.Lang.ICharSequence message) { dialog.alert.Message = message == null ? null : message.ToString(); return this; }
             public Builder SetMessage(string message) { dialog.alert.Message = message; return this; }
             public Builder SetMessage(int messageId) { dialog.alert.Message = context.GetString(messageId); return this; }
-            public Builder SetIcon(int iconId) { return this; }
             public Builder SetCancelable(bool cancelable) { dialog.SetCancelable(cancelable); return this; }
             public Builder SetView(View view) { dialog.alert.View = view; return this; }
             public Builder SetView(int layoutResId) { dialog.alert.View = LayoutInflater.From(context).Inflate(layoutResId, null); return this; }
@@ -473,18 +449,6 @@ namespace Android.App
             public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetNeutralButton(context.GetString(textId), handler); }
             public Builder SetNeutralButton(string text, IDialogInterfaceOnClickListener listener) { return SetNeutralButton(text, AlertController.Handler(listener)); }
 
-            public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
-            {
-                dialog.alert.ItemTexts = items;
-                dialog.alert.ItemHandler = handler;
-                return this;
-            }
-
-            public Builder SetItems(string[] items, IDialogInterfaceOnClickListener listener)
-            {
-                return SetItems(items, AlertController.Handler(listener));
-            }
-
             public Builder SetSingleChoiceItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler)
             {
                 dialog.alert.ItemTexts = items;
@@ -498,9 +462,6 @@ namespace Android.App
             {
                 return SetSingleChoiceItems(items, checkedItem, AlertController.Handler(listener));
             }
-
-            public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener listener) { dialog.SetOnCancelListener(listener); return this; }
-            public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener listener) { dialog.SetOnDismissListener(listener); return this; }
 
             public AlertDialog Create()
             {
@@ -549,11 +510,6 @@ namespace Android.App
         {
         }
 
-        public void IncrementProgressBy(int diff)
-        {
-            Progress += diff;
-        }
-
         public static ProgressDialog Show(Context context, string title, string message)
         {
             return Show(context, title, message, true, false);
@@ -595,60 +551,14 @@ namespace Android.App
         {
         }
 
-        public DatePickerDialog(Context context, EventHandler<DateSetEventArgs> callBack, int year, int monthOfYear, int dayOfMonth) : this(context, 0, new DateSetHandler(callBack), year, monthOfYear, dayOfMonth)
-        {
-        }
-
         public DatePicker DatePicker
         {
             get { return picker; }
         }
 
-        public void UpdateDate(int year, int month, int dayOfMonth)
-        {
-            picker.UpdateDate(year, month, dayOfMonth);
-        }
-
         public interface IOnDateSetListener : Android.Runtime.IJavaObject
         {
             void OnDateSet(DatePicker view, int year, int month, int dayOfMonth);
-        }
-
-        public class DateSetEventArgs : EventArgs
-        {
-            public DateSetEventArgs(DatePicker view, int year, int monthOfYear, int dayOfMonth)
-            {
-                View = view;
-                Year = year;
-                MonthOfYear = monthOfYear;
-                DayOfMonth = dayOfMonth;
-            }
-
-            public DatePicker View { get; private set; }
-            public int Year { get; private set; }
-            public int MonthOfYear { get; private set; }
-            public int DayOfMonth { get; private set; }
-
-            public DateTime Date
-            {
-                get { return new DateTime(Year, MonthOfYear + 1, DayOfMonth); }
-            }
-        }
-
-        sealed class DateSetHandler : Java.Lang.Object, IOnDateSetListener
-        {
-            readonly EventHandler<DateSetEventArgs> handler;
-
-            public DateSetHandler(EventHandler<DateSetEventArgs> handler)
-            {
-                this.handler = handler;
-            }
-
-            public void OnDateSet(DatePicker view, int year, int month, int dayOfMonth)
-            {
-                if (handler != null)
-                    handler(view, new DateSetEventArgs(view, year, month, dayOfMonth));
-            }
         }
     }
 }

@@ -1,6 +1,6 @@
 // The stand-in's own fragment machinery, shared by Android.App and Support V4 fragments: the
-// fragments of one activity, their transactions (add, replace, remove, hide, show, back stack)
-// and their lifecycle, which follows the activity's.
+// fragments of one activity, their transactions (add, replace, remove) and their lifecycle,
+// which follows the activity's.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,7 +29,6 @@ namespace Android.App
         void PerformDestroyView();
         void PerformDestroy();
         void PerformDetach();
-        void PerformHiddenChanged(bool hidden);
         void PerformCreateOptionsMenu(IMenu menu, MenuInflater inflater);
         bool PerformOptionsItemSelected(IMenuItem item);
         void PerformActivityResult(int requestCode, Result resultCode, Intent data);
@@ -49,14 +48,12 @@ namespace Android.App
         public View View;
         public bool Added;
         public bool Removing;
-        public bool Hidden;
         public bool HasOptionsMenu;
         public bool MenuVisible = true;
         public Bundle Arguments;
         public object TargetFragment;
         public int TargetRequestCode;
         public bool RetainInstance;
-        public FragmentEngine Children;
     }
 
     internal sealed class FragmentEngine
@@ -69,7 +66,6 @@ namespace Android.App
 
         readonly Activity activity;
         readonly List<IHostedFragment> added = new List<IHostedFragment>();
-        readonly List<List<Op>> backStack = new List<List<Op>>();
         readonly Dictionary<int, IHostedFragment> resultTargets = new Dictionary<int, IHostedFragment>();
         int state = Attached;
 
@@ -88,17 +84,10 @@ namespace Android.App
             get { return added; }
         }
 
-        public int BackStackCount
-        {
-            get { return backStack.Count; }
-        }
-
         public enum OpKind
         {
             Add,
-            Remove,
-            Hide,
-            Show
+            Remove
         }
 
         public sealed class Op
@@ -131,58 +120,25 @@ namespace Android.App
         }
 
         /// <summary>
-        /// Runs a committed transaction's operations; with a back-stack name it can be undone by
-        /// PopBackStack (or the back key).
+        /// Runs a committed transaction's operations.
         /// </summary>
-        public void Execute(List<Op> ops, bool addToBackStack)
+        public void Execute(List<Op> ops)
         {
-            List<Op> undo = new List<Op>();
             foreach (Op op in ops)
             {
-                switch (op.Kind)
+                if (op.Kind == OpKind.Remove)
                 {
-                    case OpKind.Add:
-                        if (op.Replace)
-                        {
-                            foreach (IHostedFragment old in added.Where(f => f.Record.ContainerId == op.ContainerId && f != op.Fragment).ToList())
-                            {
-                                RemoveFragment(old);
-                                undo.Insert(0, new Op { Kind = OpKind.Add, Fragment = old, ContainerId = op.ContainerId, Tag = old.Record.Tag });
-                            }
-                        }
-                        AddFragment(op.Fragment, op.ContainerId, op.Tag);
-                        undo.Insert(0, new Op { Kind = OpKind.Remove, Fragment = op.Fragment });
-                        break;
-                    case OpKind.Remove:
-                        FragmentRecord record = op.Fragment.Record;
-                        int container = record.ContainerId;
-                        string tag = record.Tag;
-                        RemoveFragment(op.Fragment);
-                        undo.Insert(0, new Op { Kind = OpKind.Add, Fragment = op.Fragment, ContainerId = container, Tag = tag });
-                        break;
-                    case OpKind.Hide:
-                        SetHidden(op.Fragment, true);
-                        undo.Insert(0, new Op { Kind = OpKind.Show, Fragment = op.Fragment });
-                        break;
-                    case OpKind.Show:
-                        SetHidden(op.Fragment, false);
-                        undo.Insert(0, new Op { Kind = OpKind.Hide, Fragment = op.Fragment });
-                        break;
+                    RemoveFragment(op.Fragment);
+                    continue;
                 }
+                if (op.Replace)
+                {
+                    foreach (IHostedFragment old in added.Where(f => f.Record.ContainerId == op.ContainerId && f != op.Fragment).ToList())
+                        RemoveFragment(old);
+                }
+                AddFragment(op.Fragment, op.ContainerId, op.Tag);
             }
-            if (addToBackStack)
-                backStack.Add(undo);
             Host.InvalidateOptionsMenu(activity);
-        }
-
-        public bool PopBackStack()
-        {
-            if (backStack.Count == 0)
-                return false;
-            List<Op> undo = backStack[backStack.Count - 1];
-            backStack.RemoveAt(backStack.Count - 1);
-            Execute(undo, false);
-            return true;
         }
 
         void AddFragment(IHostedFragment fragment, int containerId, string tag)
@@ -208,17 +164,6 @@ namespace Android.App
             Move(fragment, Gone);
             added.Remove(fragment);
             record.Added = false;
-        }
-
-        void SetHidden(IHostedFragment fragment, bool hidden)
-        {
-            FragmentRecord record = fragment.Record;
-            if (record.Hidden == hidden)
-                return;
-            record.Hidden = hidden;
-            if (record.View != null)
-                record.View.Visibility = hidden ? ViewStates.Gone : ViewStates.Visible;
-            fragment.PerformHiddenChanged(hidden);
         }
 
         /// <summary>
@@ -265,8 +210,6 @@ namespace Android.App
                             parent.RemoveView(view);
                         container.AddView(view);
                     }
-                    if (r.Hidden)
-                        view.Visibility = ViewStates.Gone;
                     fragment.PerformViewCreated(view, null);
                 }
                 fragment.PerformActivityCreated(null);
@@ -317,7 +260,7 @@ namespace Android.App
             foreach (IHostedFragment fragment in added.ToArray())
             {
                 FragmentRecord r = fragment.Record;
-                if (r.HasOptionsMenu && r.MenuVisible && !r.Hidden && r.State >= Created)
+                if (r.HasOptionsMenu && r.MenuVisible && r.State >= Created)
                     fragment.PerformCreateOptionsMenu(menu, inflater);
             }
         }
@@ -327,7 +270,7 @@ namespace Android.App
             foreach (IHostedFragment fragment in added.ToArray())
             {
                 FragmentRecord r = fragment.Record;
-                if (r.HasOptionsMenu && r.MenuVisible && !r.Hidden && fragment.PerformOptionsItemSelected(item))
+                if (r.HasOptionsMenu && r.MenuVisible && fragment.PerformOptionsItemSelected(item))
                     return true;
             }
             return false;

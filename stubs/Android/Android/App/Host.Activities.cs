@@ -13,7 +13,7 @@ namespace Android.App
     public static partial class Host
     {
         static readonly List<Intent> outwardIntents = new List<Intent>();
-        static readonly Dictionary<FragmentEngine, List<KeyValuePair<List<FragmentEngine.Op>, bool>>> pendingTransactions = new Dictionary<FragmentEngine, List<KeyValuePair<List<FragmentEngine.Op>, bool>>>();
+        static readonly Dictionary<FragmentEngine, List<List<FragmentEngine.Op>>> pendingTransactions = new Dictionary<FragmentEngine, List<List<FragmentEngine.Op>>>();
 
         /// <summary>Intents for other apps (mail, phone, browser): recorded, not carried out.</summary>
         public static IList<Intent> OutwardIntents
@@ -160,40 +160,37 @@ namespace Android.App
             });
         }
 
-        internal static void QueueFragmentTransaction(FragmentEngine engine, List<FragmentEngine.Op> ops, bool addToBackStack)
+        /// <summary>
+        /// A committed fragment transaction runs after the current UI work.
+        /// </summary>
+        internal static void QueueFragmentTransaction(FragmentEngine engine, List<FragmentEngine.Op> ops)
         {
-            List<KeyValuePair<List<FragmentEngine.Op>, bool>> pending;
+            List<List<FragmentEngine.Op>> pending;
             if (!pendingTransactions.TryGetValue(engine, out pending))
             {
-                pending = new List<KeyValuePair<List<FragmentEngine.Op>, bool>>();
+                pending = new List<List<FragmentEngine.Op>>();
                 pendingTransactions[engine] = pending;
             }
-            pending.Add(new KeyValuePair<List<FragmentEngine.Op>, bool>(ops, addToBackStack));
+            pending.Add(ops);
             Post(delegate { RunPendingFragmentTransactions(engine); });
         }
 
-        internal static bool RunPendingFragmentTransactions(FragmentEngine engine)
+        static void RunPendingFragmentTransactions(FragmentEngine engine)
         {
-            List<KeyValuePair<List<FragmentEngine.Op>, bool>> pending;
-            if (!pendingTransactions.TryGetValue(engine, out pending) || pending.Count == 0)
-                return false;
+            List<List<FragmentEngine.Op>> pending;
+            if (!pendingTransactions.TryGetValue(engine, out pending))
+                return;
             pendingTransactions.Remove(engine);
             if (engine.Activity.State == ActivityState.Destroyed)
-                return false;
-            foreach (KeyValuePair<List<FragmentEngine.Op>, bool> transaction in pending)
-                engine.Execute(transaction.Key, transaction.Value);
-            return true;
+                return;
+            foreach (List<FragmentEngine.Op> transaction in pending)
+                engine.Execute(transaction);
         }
 
         /// <summary>
-        /// Sends a broadcast to the receiver the intent names, or to the app's receivers whose
-        /// [IntentFilter] has its action (after the current UI work).
+        /// Delivers a broadcast to the receiver the intent names, or to the app's receivers
+        /// whose [IntentFilter] has its action.
         /// </summary>
-        internal static void SendBroadcast(Context from, Intent intent)
-        {
-            Post(delegate { DeliverBroadcast(intent); });
-        }
-
         internal static void DeliverBroadcast(Intent intent)
         {
             List<Type> receivers = new List<Type>();

@@ -48,17 +48,12 @@ namespace Android.App
             public Builder SetContentTitle(string title) { notification.Title = title; return this; }
             public Builder SetContentText(string text) { notification.Text = text; return this; }
             public Builder SetSmallIcon(int icon) { notification.Icon = icon; return this; }
-            public Builder SetLargeIcon(Android.Graphics.Bitmap icon) { return this; }
             public Builder SetAutoCancel(bool autoCancel) { notification.AutoCancel = autoCancel; return this; }
             public Builder SetContentIntent(PendingIntent intent) { notification.ContentIntent = intent; return this; }
             public Builder SetChannelId(string channelId) { notification.ChannelId = channelId; return this; }
             public Builder SetSound(Android.Net.Uri sound) { return this; }
             public Builder SetDefaults(NotificationDefaults defaults) { return this; }
             public Builder SetPriority(int priority) { return this; }
-            public Builder SetVibrate(long[] pattern) { return this; }
-            public Builder SetWhen(long when) { return this; }
-            public Builder SetOngoing(bool ongoing) { return this; }
-
             public Builder SetStyle(Style style)
             {
                 BigTextStyle big = style as BigTextStyle;
@@ -84,11 +79,6 @@ namespace Android.App
             public BigTextStyle BigText(string cs)
             {
                 Text = cs;
-                return this;
-            }
-
-            public BigTextStyle SetBigContentTitle(string title)
-            {
                 return this;
             }
         }
@@ -125,7 +115,6 @@ namespace Android.App
         public string Id { get; private set; }
         public string Name { get; private set; }
         public NotificationImportance Importance { get; private set; }
-        public string Description { get; set; }
     }
 
     public class NotificationManager : Java.Lang.Object
@@ -154,11 +143,6 @@ namespace Android.App
         public void Cancel(string tag, int id)
         {
             Host.RunOnUiThread(delegate { Host.CancelNotification(tag, id); });
-        }
-
-        public void CancelAll()
-        {
-            Host.RunOnUiThread(Host.CancelAllNotifications);
         }
 
         public void CreateNotificationChannel(NotificationChannel channel)
@@ -266,10 +250,6 @@ namespace Android.App
                 Host.StartActivity(Host.Application, start, -1, null);
             }
         }
-
-        public class CanceledException : Android.Util.AndroidException
-        {
-        }
     }
 
     public enum AlarmType
@@ -286,31 +266,11 @@ namespace Android.App
     public class AlarmManager : Java.Lang.Object
     {
         public const long IntervalFifteenMinutes = 900000L;
-        public const long IntervalHalfHour = 1800000L;
-        public const long IntervalHour = 3600000L;
-        public const long IntervalHalfDay = 43200000L;
-        public const long IntervalDay = 86400000L;
-
         internal AlarmManager()
         {
         }
 
         public void Set(AlarmType type, long triggerAtMillis, PendingIntent operation)
-        {
-            Host.SetAlarm(type, triggerAtMillis, 0, operation);
-        }
-
-        public void SetExact(AlarmType type, long triggerAtMillis, PendingIntent operation)
-        {
-            Host.SetAlarm(type, triggerAtMillis, 0, operation);
-        }
-
-        public void SetAndAllowWhileIdle(AlarmType type, long triggerAtMillis, PendingIntent operation)
-        {
-            Host.SetAlarm(type, triggerAtMillis, 0, operation);
-        }
-
-        public void SetExactAndAllowWhileIdle(AlarmType type, long triggerAtMillis, PendingIntent operation)
         {
             Host.SetAlarm(type, triggerAtMillis, 0, operation);
         }

@@ -25,9 +25,6 @@ namespace Android.Content
         public const string SearchService = "search";
         public const string TelephonyService = "phone";
         public const string WindowService = "window";
-        public const string ClipboardService = "clipboard";
-        public const string PowerService = "power";
-
         protected Context()
         {
         }
@@ -71,35 +68,9 @@ namespace Android.Content
             get { return new PackageManager(); }
         }
 
-        public virtual Java.IO.File FilesDir
-        {
-            get { return Dir(Path.Combine(Host.DataPath, "files")); }
-        }
-
         public virtual Java.IO.File CacheDir
         {
             get { return Dir(Path.Combine(Host.DataPath, "cache")); }
-        }
-
-        public virtual Java.IO.File ExternalCacheDir
-        {
-            get { return Dir(Path.Combine(Host.ExternalStoragePath, "Android", "data", PackageName, "cache")); }
-        }
-
-        public virtual Java.IO.File GetExternalFilesDir(string type)
-        {
-            string path = Path.Combine(Host.ExternalStoragePath, "Android", "data", PackageName, "files");
-            return Dir(type == null ? path : Path.Combine(path, type));
-        }
-
-        public virtual Java.IO.File GetDir(string name, FileCreationMode mode)
-        {
-            return Dir(Path.Combine(Host.DataPath, "app_" + name));
-        }
-
-        public virtual Java.IO.File GetDatabasePath(string name)
-        {
-            return new Java.IO.File(Dir(Path.Combine(Host.DataPath, "databases")), name);
         }
 
         static Java.IO.File Dir(string path)
@@ -116,11 +87,6 @@ namespace Android.Content
         public string GetString(int resId, params Java.Lang.Object[] formatArgs)
         {
             return Resources.GetString(resId, formatArgs);
-        }
-
-        public Java.Lang.ICharSequence GetText(int resId)
-        {
-            return new Java.Lang.String(Resources.GetString(resId));
         }
 
         public virtual Java.Lang.Object GetSystemService(string name)
@@ -148,24 +114,9 @@ namespace Android.Content
             StartActivity(new Intent(this, type));
         }
 
-        public virtual void SendBroadcast(Intent intent)
-        {
-            Host.SendBroadcast(this, intent);
-        }
-
         public virtual Permission CheckSelfPermission(string permission)
         {
             return Host.IsGranted(permission) ? Permission.Granted : Permission.Denied;
-        }
-
-        public virtual Permission CheckCallingOrSelfPermission(string permission)
-        {
-            return CheckSelfPermission(permission);
-        }
-
-        public virtual ComponentName StartService(Intent service)
-        {
-            return service.Component;
         }
     }
 
@@ -187,11 +138,6 @@ namespace Android.Content
 
         protected ContextWrapper(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-        }
-
-        public Context BaseContext
-        {
-            get { return baseContext ?? this; }
         }
     }
 
@@ -285,11 +231,6 @@ namespace Android.Content
     public interface IDialogInterfaceOnDismissListener : Android.Runtime.IJavaObject
     {
         void OnDismiss(IDialogInterface dialog);
-    }
-
-    public interface IDialogInterfaceOnMultiChoiceClickListener : Android.Runtime.IJavaObject
-    {
-        void OnClick(IDialogInterface dialog, int which, bool isChecked);
     }
 
     /// <summary>

@@ -11,24 +11,14 @@ namespace Android.Content
     /// </summary>
     public class Intent : Java.Lang.Object
     {
-        public const string ActionMain = "android.intent.action.MAIN";
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionCall = "android.intent.action.CALL";
-        public const string ActionDial = "android.intent.action.DIAL";
-        public const string ActionSend = "android.intent.action.SEND";
         public const string ActionSendto = "android.intent.action.SENDTO";
         public const string ActionChooser = "android.intent.action.CHOOSER";
-        public const string ActionGetContent = "android.intent.action.GET_CONTENT";
-        public const string ActionPick = "android.intent.action.PICK";
-        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
-        public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
         public const string ExtraText = "android.intent.extra.TEXT";
-        public const string ExtraEmail = "android.intent.extra.EMAIL";
         public const string ExtraIntent = "android.intent.extra.INTENT";
         public const string ExtraTitle = "android.intent.extra.TITLE";
-        public const string ExtraStream = "android.intent.extra.STREAM";
-
         Bundle extras;
 
         public Intent()
@@ -92,46 +82,8 @@ namespace Android.Content
 
         public Intent SetAction(string action) { Action = action; return this; }
         public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
-        public Intent SetType(string type) { Type = type; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
-        public Intent AddCategory(string category) { return this; }
-
-        public Intent SetClass(Context packageContext, Type type)
-        {
-            Component = new ComponentName(packageContext, type);
-            return this;
-        }
-
-        public Intent SetComponent(ComponentName component)
-        {
-            Component = component;
-            return this;
-        }
-
-        public Intent SetPackage(string packageName)
-        {
-            return this;
-        }
-
-        public bool HasExtra(string name)
-        {
-            return extras != null && extras.ContainsKey(name);
-        }
-
-        public Intent RemoveExtra(string name)
-        {
-            if (extras != null)
-                extras.Remove(name);
-            return this;
-        }
-
-        public Intent PutExtras(Bundle values)
-        {
-            Values.PutAll(values);
-            return this;
-        }
-
         public Intent PutExtra(string name, string value) { Values.PutRaw(name, value); return this; }
         public Intent PutExtra(string name, int value) { Values.PutRaw(name, value); return this; }
         public Intent PutExtra(string name, long value) { Values.PutRaw(name, value); return this; }
@@ -142,24 +94,8 @@ namespace Android.Content
         public Intent PutExtra(string name, string[] value) { Values.PutRaw(name, value); return this; }
         public Intent PutExtra(string name, int[] value) { Values.PutRaw(name, value); return this; }
         public Intent PutExtra(string name, Java.Lang.ICharSequence value) { Values.PutRaw(name, value == null ? null : value.ToString()); return this; }
-        public Intent PutExtra(string name, Android.OS.IParcelable value) { Values.PutRaw(name, value); return this; }
-        public Intent PutStringArrayListExtra(string name, IList<string> value) { Values.PutRaw(name, value); return this; }
-
         public string GetStringExtra(string name) { return extras == null ? null : extras.GetRaw(name) as string; }
         public Bundle GetBundleExtra(string name) { return extras == null ? null : extras.GetRaw(name) as Bundle; }
-        public string[] GetStringArrayExtra(string name) { return extras == null ? null : extras.GetRaw(name) as string[]; }
-        public IList<string> GetStringArrayListExtra(string name) { return extras == null ? null : extras.GetRaw(name) as IList<string>; }
-        public int GetIntExtra(string name, int defaultValue) { return Get(name, defaultValue); }
-        public long GetLongExtra(string name, long defaultValue) { return Get(name, defaultValue); }
-        public bool GetBooleanExtra(string name, bool defaultValue) { return Get(name, defaultValue); }
-        public float GetFloatExtra(string name, float defaultValue) { return Get(name, defaultValue); }
-        public double GetDoubleExtra(string name, double defaultValue) { return Get(name, defaultValue); }
-
-        public Java.Lang.Object GetParcelableExtra(string name)
-        {
-            return extras == null ? null : extras.GetRaw(name) as Java.Lang.Object;
-        }
-
         T Get<T>(string name, T defaultValue)
         {
             object value = extras == null ? null : extras.GetRaw(name);
@@ -216,7 +152,6 @@ namespace Android.Content
     public sealed class BroadcastReceiverAttribute : Attribute
     {
         public bool Enabled { get; set; }
-        public bool Exported { get; set; }
         public string Name { get; set; }
         public string Label { get; set; }
         public string Permission { get; set; }
@@ -232,10 +167,5 @@ namespace Android.Content
         }
 
         public string[] Actions { get; private set; }
-        public string[] Categories { get; set; }
-        public string DataScheme { get; set; }
-        public string DataHost { get; set; }
-        public string DataMimeType { get; set; }
-        public int Priority { get; set; }
     }
 }

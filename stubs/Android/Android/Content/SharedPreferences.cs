@@ -18,9 +18,7 @@ namespace Android.Content
         bool GetBoolean(string key, bool defValue);
         float GetFloat(string key, float defValue);
         int GetInt(string key, int defValue);
-        long GetLong(string key, long defValue);
         string GetString(string key, string defValue);
-        ICollection<string> GetStringSet(string key, ICollection<string> defValues);
     }
 
     public interface ISharedPreferencesEditor : Android.Runtime.IJavaObject
@@ -31,9 +29,7 @@ namespace Android.Content
         ISharedPreferencesEditor PutBoolean(string key, bool value);
         ISharedPreferencesEditor PutFloat(string key, float value);
         ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutLong(string key, long value);
         ISharedPreferencesEditor PutString(string key, string value);
-        ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values);
         ISharedPreferencesEditor Remove(string key);
     }
 
@@ -159,10 +155,7 @@ namespace Android.Content
         public bool GetBoolean(string key, bool defValue) { return Get(key, defValue); }
         public float GetFloat(string key, float defValue) { return Get(key, defValue); }
         public int GetInt(string key, int defValue) { return Get(key, defValue); }
-        public long GetLong(string key, long defValue) { return Get(key, defValue); }
         public string GetString(string key, string defValue) { return Get(key, defValue); }
-        public ICollection<string> GetStringSet(string key, ICollection<string> defValues) { return Get(key, defValues); }
-
         /// <summary>
         /// Collects changes; Commit or Apply writes them (removals and clear first, as Android).
         /// </summary>
@@ -189,10 +182,7 @@ namespace Android.Content
             public ISharedPreferencesEditor PutBoolean(string key, bool value) { return Put(key, value); }
             public ISharedPreferencesEditor PutFloat(string key, float value) { return Put(key, value); }
             public ISharedPreferencesEditor PutInt(string key, int value) { return Put(key, value); }
-            public ISharedPreferencesEditor PutLong(string key, long value) { return Put(key, value); }
             public ISharedPreferencesEditor PutString(string key, string value) { return Put(key, value); }
-            public ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values) { return Put(key, values == null ? null : new List<string>(values)); }
-
             public ISharedPreferencesEditor Remove(string key)
             {
                 changes.Remove(key);

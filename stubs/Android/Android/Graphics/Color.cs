@@ -32,16 +32,6 @@ namespace Android.Graphics
             return argb;
         }
 
-        public static Color Argb(int alpha, int red, int green, int blue)
-        {
-            return new Color((byte)red, (byte)green, (byte)blue, (byte)alpha);
-        }
-
-        public static Color Rgb(int red, int green, int blue)
-        {
-            return new Color((byte)red, (byte)green, (byte)blue);
-        }
-
         /// <summary>
         /// "#RRGGBB", "#AARRGGBB", "#RGB" or one of Android's colour names.
         /// </summary>
@@ -82,10 +72,7 @@ namespace Android.Graphics
         public static Color Green { get { return new Color(unchecked((int)0xff00ff00)); } }
         public static Color Blue { get { return new Color(unchecked((int)0xff0000ff)); } }
         public static Color Gray { get { return new Color(unchecked((int)0xff888888)); } }
-        public static Color DarkGray { get { return new Color(unchecked((int)0xff444444)); } }
-        public static Color LightGray { get { return new Color(unchecked((int)0xffcccccc)); } }
         public static Color Yellow { get { return new Color(unchecked((int)0xffffff00)); } }
-        public static Color Orange { get { return new Color(unchecked((int)0xffffa500)); } }
         public static Color Transparent { get { return new Color(0); } }
 
         public static implicit operator int(Color color)

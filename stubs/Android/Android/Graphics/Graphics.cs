@@ -29,11 +29,6 @@ namespace Android.Graphics
 
         public bool IsRecycled { get; private set; }
 
-        public int ByteCount
-        {
-            get { return Width * Height * 4; }
-        }
-
         /// <summary>Where the bitmap came from (a URL or file), when known.</summary>
         internal string Source { get; set; }
 
@@ -46,11 +41,6 @@ namespace Android.Graphics
         public static Bitmap CreateBitmap(int width, int height, Config config)
         {
             return new Bitmap(null, width, height, config);
-        }
-
-        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
-        {
-            return new Bitmap(src.bytes, dstWidth, dstHeight, src.BitmapConfig) { Source = src.Source };
         }
 
         /// <summary>
@@ -86,10 +76,7 @@ namespace Android.Graphics
             }
 
             public string Name { get; private set; }
-
-            public static readonly CompressFormat Jpeg = new CompressFormat("JPEG");
             public static readonly CompressFormat Png = new CompressFormat("PNG");
-            public static readonly CompressFormat Webp = new CompressFormat("WEBP");
         }
     }
 
@@ -100,11 +87,6 @@ namespace Android.Graphics
     {
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length)
         {
-            return DecodeByteArray(data, offset, length, null);
-        }
-
-        public static Bitmap DecodeByteArray(byte[] data, int offset, int length, Options opts)
-        {
             if (data == null || length <= 0)
                 return null;
             byte[] bytes = new byte[length];
@@ -112,52 +94,18 @@ namespace Android.Graphics
             int width, height;
             if (!ReadSize(bytes, out width, out height))
                 return null;
-            if (opts != null)
-            {
-                opts.OutWidth = width;
-                opts.OutHeight = height;
-                if (opts.InJustDecodeBounds)
-                    return null;
-            }
             return new Bitmap(bytes, width, height, Bitmap.Config.Argb8888);
-        }
-
-        public static Bitmap DecodeStream(Stream stream)
-        {
-            return DecodeStream(stream, null, null);
-        }
-
-        public static Bitmap DecodeStream(Stream stream, Rect outPadding, Options opts)
-        {
-            if (stream == null)
-                return null;
-            using (MemoryStream memory = new MemoryStream())
-            {
-                stream.CopyTo(memory);
-                byte[] bytes = memory.ToArray();
-                return DecodeByteArray(bytes, 0, bytes.Length, opts);
-            }
         }
 
         public static Bitmap DecodeFile(string pathName)
         {
-            return DecodeFile(pathName, null);
-        }
-
-        public static Bitmap DecodeFile(string pathName, Options opts)
-        {
             if (!File.Exists(pathName))
                 return null;
             byte[] bytes = File.ReadAllBytes(pathName);
-            Bitmap bitmap = DecodeByteArray(bytes, 0, bytes.Length, opts);
+            Bitmap bitmap = DecodeByteArray(bytes, 0, bytes.Length);
             if (bitmap != null)
                 bitmap.Source = pathName;
             return bitmap;
-        }
-
-        public static Bitmap DecodeResource(Resources res, int id)
-        {
-            return new Bitmap(null, 1, 1, Bitmap.Config.Argb8888) { Source = "@drawable/" + Android.App.Host.ResourceName(id) };
         }
 
         /// <summary>
@@ -199,15 +147,6 @@ namespace Android.Graphics
             }
             return false;
         }
-
-        public class Options : Java.Lang.Object
-        {
-            public bool InJustDecodeBounds { get; set; }
-            public int InSampleSize { get; set; }
-            public int OutWidth { get; set; }
-            public int OutHeight { get; set; }
-            public Bitmap.Config InPreferredConfig { get; set; }
-        }
     }
 
     /// <summary>
@@ -225,20 +164,6 @@ namespace Android.Graphics
         }
 
         internal Bitmap Bitmap { get; private set; }
-
-        public void DrawColor(Color color)
-        {
-        }
-
-        public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint)
-        {
-        }
-    }
-
-    public class Paint : Java.Lang.Object
-    {
-        public Color Color { get; set; }
-        public float TextSize { get; set; }
     }
 
     public class Rect : Java.Lang.Object
@@ -271,14 +196,6 @@ namespace Android.Graphics
         }
     }
 
-    public class RectF : Java.Lang.Object
-    {
-        public float Left { get; set; }
-        public float Top { get; set; }
-        public float Right { get; set; }
-        public float Bottom { get; set; }
-    }
-
     public enum TypefaceStyle
     {
         Normal = 0,
@@ -303,11 +220,7 @@ namespace Android.Graphics
         public TypefaceStyle Style { get; private set; }
 
         public static Typeface Default = new Typeface("sans-serif", TypefaceStyle.Normal);
-        public static Typeface DefaultBold = new Typeface("sans-serif", TypefaceStyle.Bold);
         public static Typeface Serif = new Typeface("serif", TypefaceStyle.Normal);
-        public static Typeface SansSerif = new Typeface("sans-serif", TypefaceStyle.Normal);
-        public static Typeface Monospace = new Typeface("monospace", TypefaceStyle.Normal);
-
         public static Typeface CreateFromAsset(AssetManager mgr, string path)
         {
             return new Typeface(path, TypefaceStyle.Normal);

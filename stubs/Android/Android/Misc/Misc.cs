@@ -11,13 +11,10 @@ namespace Android
     {
         public sealed class Permission
         {
-            public const string AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION";
             public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
-            public const string AccessNetworkState = "android.permission.ACCESS_NETWORK_STATE";
             public const string CallPhone = "android.permission.CALL_PHONE";
             public const string Camera = "android.permission.CAMERA";
             public const string GetAccounts = "android.permission.GET_ACCOUNTS";
-            public const string Internet = "android.permission.INTERNET";
             public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
             public const string ReadPhoneState = "android.permission.READ_PHONE_STATE";
             public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
@@ -57,11 +54,6 @@ namespace Android.Content.PM
             return GetPackageInfo(packageName, (PackageInfoFlags)flags);
         }
 
-        public Intent GetLaunchIntentForPackage(string packageName)
-        {
-            return null;
-        }
-
         public class NameNotFoundException : Android.Util.AndroidException
         {
             public NameNotFoundException()
@@ -86,11 +78,6 @@ namespace Android.Content.PM
         public string PackageName { get; private set; }
         public string VersionName { get; private set; }
         public int VersionCode { get; private set; }
-
-        public long LongVersionCode
-        {
-            get { return VersionCode; }
-        }
     }
 }
 
@@ -138,11 +125,6 @@ namespace Android.Telephony
         {
             get { return "00000000000000000000"; }
         }
-
-        public string Line1Number
-        {
-            get { return ""; }
-        }
     }
 }
 
@@ -153,30 +135,11 @@ namespace Android.Locations
         public Location(string provider)
         {
             Provider = provider;
-            Time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         }
 
         public string Provider { get; private set; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }
-        public double Altitude { get; set; }
-        public float Accuracy { get; set; }
-        public long Time { get; set; }
-    }
-
-    public interface ILocationListener : Android.Runtime.IJavaObject
-    {
-        void OnLocationChanged(Location location);
-        void OnProviderDisabled(string provider);
-        void OnProviderEnabled(string provider);
-        void OnStatusChanged(string provider, Availability status, Android.OS.Bundle extras);
-    }
-
-    public enum Availability
-    {
-        OutOfService = 0,
-        TemporarilyUnavailable = 1,
-        Available = 2
     }
 
     /// <summary>
@@ -185,8 +148,6 @@ namespace Android.Locations
     public class LocationManager : Java.Lang.Object
     {
         public const string GpsProvider = "gps";
-        public const string NetworkProvider = "network";
-
         internal LocationManager()
         {
         }
@@ -194,21 +155,6 @@ namespace Android.Locations
         public Location GetLastKnownLocation(string provider)
         {
             return Android.App.Host.Location;
-        }
-
-        public bool IsProviderEnabled(string provider)
-        {
-            return true;
-        }
-
-        public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)
-        {
-            Android.App.Host.LocationChanged += listener.OnLocationChanged;
-        }
-
-        public void RemoveUpdates(ILocationListener listener)
-        {
-            Android.App.Host.LocationChanged -= listener.OnLocationChanged;
         }
     }
 }

@@ -23,37 +23,9 @@ namespace Android.Net
 
         public static readonly Uri Empty = new StringUri("");
 
-        public abstract string Scheme { get; }
-
         public abstract string Path { get; }
 
         public abstract string Host { get; }
-
-        public string LastPathSegment
-        {
-            get
-            {
-                string path = Path;
-                if (string.IsNullOrEmpty(path))
-                    return null;
-                string[] parts = path.TrimEnd('/').Split('/');
-                return parts[parts.Length - 1];
-            }
-        }
-
-        public string GetQueryParameter(string key)
-        {
-            System.Uri parsed;
-            if (!System.Uri.TryCreate(ToString(), UriKind.Absolute, out parsed))
-                return null;
-            foreach (string pair in parsed.Query.TrimStart('?').Split('&'))
-            {
-                int eq = pair.IndexOf('=');
-                if (eq > 0 && System.Uri.UnescapeDataString(pair.Substring(0, eq)) == key)
-                    return System.Uri.UnescapeDataString(pair.Substring(eq + 1));
-            }
-            return null;
-        }
 
         sealed class StringUri : Uri
         {
@@ -62,15 +34,6 @@ namespace Android.Net
             public StringUri(string text)
             {
                 this.text = text ?? "";
-            }
-
-            public override string Scheme
-            {
-                get
-                {
-                    int colon = text.IndexOf(':');
-                    return colon > 0 ? text.Substring(0, colon) : null;
-                }
             }
 
             public override string Path
@@ -114,12 +77,6 @@ namespace Android.Net
         }
     }
 
-    public enum ConnectivityType
-    {
-        Mobile = 0,
-        Wifi = 1
-    }
-
     public class ConnectivityManager : Java.Lang.Object
     {
         internal ConnectivityManager()
@@ -132,11 +89,6 @@ namespace Android.Net
         public NetworkInfo ActiveNetworkInfo
         {
             get { return Android.App.Host.Online ? new NetworkInfo(true) : null; }
-        }
-
-        public NetworkInfo GetNetworkInfo(ConnectivityType networkType)
-        {
-            return new NetworkInfo(Android.App.Host.Online && networkType == ConnectivityType.Wifi);
         }
     }
 
@@ -154,19 +106,9 @@ namespace Android.Net
             get { return connected; }
         }
 
-        public bool IsConnectedOrConnecting
-        {
-            get { return connected; }
-        }
-
         public bool IsAvailable
         {
             get { return connected; }
-        }
-
-        public ConnectivityType Type
-        {
-            get { return ConnectivityType.Wifi; }
         }
     }
 }

@@ -26,11 +26,6 @@ namespace Android.OS
             return values.Count;
         }
 
-        public bool IsEmpty
-        {
-            get { return values.Count == 0; }
-        }
-
         public ICollection<string> KeySet()
         {
             return new List<string>(values.Keys);
@@ -101,29 +96,12 @@ namespace Android.OS
         public void PutInt(string key, int value) { values[key] = value; }
         public int GetInt(string key) { return GetValue(key, 0); }
         public int GetInt(string key, int defaultValue) { return GetValue(key, defaultValue); }
-        public void PutLong(string key, long value) { values[key] = value; }
-        public long GetLong(string key) { return GetValue(key, 0L); }
-        public long GetLong(string key, long defaultValue) { return GetValue(key, defaultValue); }
         public void PutBoolean(string key, bool value) { values[key] = value; }
         public bool GetBoolean(string key) { return GetValue(key, false); }
         public bool GetBoolean(string key, bool defaultValue) { return GetValue(key, defaultValue); }
         public void PutFloat(string key, float value) { values[key] = value; }
         public float GetFloat(string key) { return GetValue(key, 0f); }
         public float GetFloat(string key, float defaultValue) { return GetValue(key, defaultValue); }
-        public void PutDouble(string key, double value) { values[key] = value; }
-        public double GetDouble(string key) { return GetValue(key, 0d); }
-        public double GetDouble(string key, double defaultValue) { return GetValue(key, defaultValue); }
-        public void PutBundle(string key, Bundle value) { values[key] = value; }
-        public Bundle GetBundle(string key) { return GetValue<Bundle>(key, null); }
-        public void PutStringArray(string key, string[] value) { values[key] = value; }
         public string[] GetStringArray(string key) { return GetValue<string[]>(key, null); }
-        public void PutStringArrayList(string key, IList<string> value) { values[key] = value; }
-        public IList<string> GetStringArrayList(string key) { return GetValue<IList<string>>(key, null); }
-        public void PutIntArray(string key, int[] value) { values[key] = value; }
-        public int[] GetIntArray(string key) { return GetValue<int[]>(key, null); }
-        public void PutSerializable(string key, Java.Lang.Object value) { values[key] = value; }
-        public Java.Lang.Object GetSerializable(string key) { return GetValue<Java.Lang.Object>(key, null); }
-        public void PutParcelable(string key, Java.Lang.Object value) { values[key] = value; }
-        public Java.Lang.Object GetParcelable(string key) { return GetValue<Java.Lang.Object>(key, null); }
     }
 }

@@ -26,8 +26,6 @@ namespace Android.OS
     /// </summary>
     public static class Build
     {
-        public static string Manufacturer { get { return "StandIn"; } }
-        public static string Model { get { return "StandIn Phone"; } }
         public static string Brand { get { return "StandIn"; } }
         public static string Device { get { return "standin"; } }
         public static string Serial { get { return "0000000000"; } }
@@ -35,8 +33,6 @@ namespace Android.OS
         public static class VERSION
         {
             public static BuildVersionCodes SdkInt { get { return BuildVersionCodes.P; } }
-            public static string Release { get { return "9"; } }
-            public static int Sdk { get { return 28; } }
         }
     }
 
@@ -45,25 +41,9 @@ namespace Android.OS
     /// </summary>
     public static class Environment
     {
-        public const string MediaMounted = "mounted";
-        public static string DirectoryPictures { get { return "Pictures"; } }
-        public static string DirectoryDownloads { get { return "Download"; } }
-
         public static Java.IO.File ExternalStorageDirectory
         {
             get { return new Java.IO.File(Android.App.Host.ExternalStoragePath); }
-        }
-
-        public static string ExternalStorageState
-        {
-            get { return MediaMounted; }
-        }
-
-        public static Java.IO.File GetExternalStoragePublicDirectory(string type)
-        {
-            Java.IO.File dir = new Java.IO.File(Android.App.Host.ExternalStoragePath, type);
-            System.IO.Directory.CreateDirectory(dir.AbsolutePath);
-            return dir;
         }
     }
 
@@ -81,11 +61,6 @@ namespace Android.OS
         public static Looper MainLooper
         {
             get { return main; }
-        }
-
-        public static Looper MyLooper()
-        {
-            return Android.App.Host.IsUiThread ? main : null;
         }
     }
 
@@ -113,22 +88,6 @@ namespace Android.OS
             Android.App.Host.Post(runnable.Run);
             return true;
         }
-
-        public bool PostDelayed(Action action, long delayMillis)
-        {
-            Android.App.Host.PostDelayed(action, delayMillis);
-            return true;
-        }
-
-        public bool PostDelayed(Java.Lang.IRunnable runnable, long delayMillis)
-        {
-            Android.App.Host.PostDelayed(runnable.Run, delayMillis);
-            return true;
-        }
-
-        public void RemoveCallbacksAndMessages(Java.Lang.Object token)
-        {
-        }
     }
 
     /// <summary>
@@ -139,14 +98,6 @@ namespace Android.OS
     }
 
     internal sealed class Binder : Java.Lang.Object, IBinder
-    {
-    }
-
-    public interface IParcelable : Android.Runtime.IJavaObject
-    {
-    }
-
-    public class PowerManager : Java.Lang.Object
     {
     }
 }

@@ -42,19 +42,11 @@ namespace Android.Runtime
         public string Signature { get; set; }
         public string Connector { get; set; }
         public bool DoNotGenerateAcw { get; set; }
-        public int ApiSince { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue | AttributeTargets.Property | AttributeTargets.Field)]
     public sealed class GeneratedEnumAttribute : Attribute
     {
-    }
-
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Field | AttributeTargets.Property)]
-    public sealed class PreserveAttribute : Attribute
-    {
-        public bool AllMembers { get; set; }
-        public bool Conditional { get; set; }
     }
 
     /// <summary>

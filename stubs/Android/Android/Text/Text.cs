@@ -1,5 +1,5 @@
-// Stand-in for Mono.Android's Android.Text: text-change events and watchers, IEditable, input
-// types, spannable text (spans recorded only) and TextUtils.
+// Stand-in for Mono.Android's Android.Text: text-change events, IEditable, input types and
+// spannable text (spans recorded only).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -43,13 +43,6 @@ namespace Android.Text
         void Clear();
     }
 
-    public interface ITextWatcher : Android.Runtime.IJavaObject
-    {
-        void AfterTextChanged(IEditable s);
-        void BeforeTextChanged(ICharSequence s, int start, int count, int after);
-        void OnTextChanged(ICharSequence s, int start, int before, int count);
-    }
-
     public class TextChangedEventArgs : EventArgs
     {
         public TextChangedEventArgs(IEnumerable<char> text, int start, int beforeCount, int afterCount)
@@ -74,22 +67,6 @@ namespace Android.Text
         }
 
         public IEditable Editable { get; private set; }
-    }
-
-    public class BeforeTextChangedEventArgs : EventArgs
-    {
-        public BeforeTextChangedEventArgs(IEnumerable<char> text, int start, int beforeCount, int afterCount)
-        {
-            Text = text;
-            Start = start;
-            BeforeCount = beforeCount;
-            AfterCount = afterCount;
-        }
-
-        public IEnumerable<char> Text { get; private set; }
-        public int Start { get; private set; }
-        public int BeforeCount { get; private set; }
-        public int AfterCount { get; private set; }
     }
 
     /// <summary>
@@ -162,13 +139,6 @@ namespace Android.Text
         }
     }
 
-    public class SpannableString : SpannableStringBuilder
-    {
-        public SpannableString(string text) : base(text)
-        {
-        }
-    }
-
     /// <summary>
     /// The text of an edit box as an IEditable (what AfterTextChanged hands over).
     /// </summary>
@@ -211,38 +181,6 @@ namespace Android.Text
             return GetEnumerator();
         }
     }
-
-    public static class TextUtils
-    {
-        public static bool IsEmpty(string str)
-        {
-            return string.IsNullOrEmpty(str);
-        }
-
-        public static bool IsEmpty(ICharSequence str)
-        {
-            return str == null || str.Length() == 0;
-        }
-
-        public enum TruncateAt
-        {
-            Start = 0,
-            Middle = 1,
-            End = 2,
-            Marquee = 3
-        }
-    }
-
-    /// <summary>
-    /// HTML text: the tags are stripped.
-    /// </summary>
-    public static class Html
-    {
-        public static ICharSequence FromHtml(string source)
-        {
-            return new Java.Lang.String(System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(source ?? "", "<[^>]*>", "")));
-        }
-    }
 }
 
 namespace Android.Text.Style
@@ -251,19 +189,6 @@ namespace Android.Text.Style
     {
         public ForegroundColorSpan(Android.Graphics.Color color)
         {
-            ForegroundColor = color;
         }
-
-        public Android.Graphics.Color ForegroundColor { get; private set; }
-    }
-
-    public class StyleSpan : Java.Lang.Object
-    {
-        public StyleSpan(Android.Graphics.TypefaceStyle style)
-        {
-            Style = style;
-        }
-
-        public Android.Graphics.TypefaceStyle Style { get; private set; }
     }
 }

@@ -26,7 +26,6 @@ namespace Android.Util
             HeightPixels = 1920;
             Density = DeviceDensity;
             ScaledDensity = DeviceDensity;
-            DensityDpi = DisplayMetricsDensity.Xxhigh;
             Xdpi = 420f;
             Ydpi = 420f;
         }
@@ -35,18 +34,8 @@ namespace Android.Util
         public int HeightPixels { get; set; }
         public float Density { get; set; }
         public float ScaledDensity { get; set; }
-        public DisplayMetricsDensity DensityDpi { get; set; }
         public float Xdpi { get; set; }
         public float Ydpi { get; set; }
-    }
-
-    public enum DisplayMetricsDensity
-    {
-        Low = 120,
-        Medium = 160,
-        High = 240,
-        Xhigh = 320,
-        Xxhigh = 480
     }
 
     public enum ComplexUnitType
@@ -103,17 +92,9 @@ namespace Android.Util
             }
         }
 
-        public static int Debug(string tag, string msg) { return Write("D", tag, msg); }
-        public static int Debug(string tag, string format, params object[] args) { return Write("D", tag, Format(format, args)); }
-        public static int Info(string tag, string msg) { return Write("I", tag, msg); }
-        public static int Info(string tag, string format, params object[] args) { return Write("I", tag, Format(format, args)); }
-        public static int Warn(string tag, string msg) { return Write("W", tag, msg); }
-        public static int Warn(string tag, string format, params object[] args) { return Write("W", tag, Format(format, args)); }
         public static int Error(string tag, string msg) { return Write("E", tag, msg); }
         public static int Error(string tag, string format, params object[] args) { return Write("E", tag, Format(format, args)); }
         public static int Error(string tag, Java.Lang.Throwable tr, string msg) { return Write("E", tag, msg + " " + tr); }
-        public static int Verbose(string tag, string msg) { return Write("V", tag, msg); }
-        public static int Wtf(string tag, string msg) { return Write("F", tag, msg); }
     }
 
     /// <summary>

@@ -57,17 +57,7 @@ namespace Android.Views
             RawY = y;
         }
 
-        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState)
-        {
-            return new MotionEvent(action, x, y);
-        }
-
         public MotionEventActions Action { get; private set; }
-
-        public MotionEventActions ActionMasked
-        {
-            get { return Action; }
-        }
 
         public float RawX { get; private set; }
 
@@ -110,28 +100,6 @@ namespace Android.Views.Animations
     /// </summary>
     public class Animation : Java.Lang.Object
     {
-        public long Duration { get; set; }
-
-        public bool FillAfter { get; set; }
-
-        public void SetAnimationListener(IAnimationListener listener)
-        {
-        }
-
-        public interface IAnimationListener : Android.Runtime.IJavaObject
-        {
-            void OnAnimationEnd(Animation animation);
-            void OnAnimationRepeat(Animation animation);
-            void OnAnimationStart(Animation animation);
-        }
-    }
-
-    public static class AnimationUtils
-    {
-        public static Animation LoadAnimation(Context context, int id)
-        {
-            return new Animation();
-        }
     }
 }
 
@@ -150,18 +118,6 @@ namespace Android.Views.InputMethods
     {
         Implicit = 1,
         Forced = 2
-    }
-
-    [Flags]
-    public enum ImeAction
-    {
-        Unspecified = 0,
-        None = 1,
-        Go = 2,
-        Search = 3,
-        Send = 4,
-        Next = 5,
-        Done = 6
     }
 
     /// <summary>

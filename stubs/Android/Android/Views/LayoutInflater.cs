@@ -39,11 +39,6 @@ namespace Android.Views
             get { return context; }
         }
 
-        public virtual LayoutInflater CloneInContext(Context newContext)
-        {
-            return new LayoutInflater(newContext);
-        }
-
         public View Inflate(int resource, ViewGroup root)
         {
             return Inflate(resource, root, root != null);

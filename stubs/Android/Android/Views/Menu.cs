@@ -1,8 +1,7 @@
-// Stand-in for Mono.Android's Android.Views menus: IMenu, IMenuItem, MenuInflater (reading the
-// app's Resources/menu XML), and ISubMenu.
+// Stand-in for Mono.Android's Android.Views menus: IMenu, IMenuItem and MenuInflater (reading
+// the app's Resources/menu XML).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Xml.Linq;
 using Android.App;
 using Android.Content;
@@ -16,54 +15,23 @@ namespace Android.Views
         int Size();
         IMenuItem GetItem(int index);
         IMenuItem FindItem(int id);
-        IMenuItem Add(string title);
         IMenuItem Add(int groupId, int itemId, int order, string title);
-        ISubMenu AddSubMenu(string title);
-        void RemoveItem(int id);
-        void Clear();
-        bool HasVisibleItems { get; }
-    }
-
-    public interface ISubMenu : IMenu
-    {
-        IMenuItem Item { get; }
     }
 
     public interface IMenuItem : Android.Runtime.IJavaObject
     {
         int ItemId { get; }
-        int GroupId { get; }
-        int Order { get; }
         string TitleFormatted { get; }
         bool IsVisible { get; }
         bool IsEnabled { get; }
-        bool IsChecked { get; }
-        bool IsCheckable { get; }
-        bool HasSubMenu { get; }
-        ISubMenu SubMenu { get; }
         View ActionView { get; }
         Drawable Icon { get; }
         IMenuItem SetVisible(bool visible);
         IMenuItem SetEnabled(bool enabled);
-        IMenuItem SetChecked(bool isChecked);
-        IMenuItem SetCheckable(bool checkable);
         IMenuItem SetTitle(string title);
-        IMenuItem SetTitle(int title);
         IMenuItem SetIcon(int iconRes);
-        IMenuItem SetIcon(Drawable icon);
         IMenuItem SetActionView(View view);
         IMenuItem SetActionView(int resId);
-        IMenuItem SetShowAsAction(ShowAsAction actionEnum);
-    }
-
-    [Flags]
-    public enum ShowAsAction
-    {
-        Never = 0,
-        IfRoom = 1,
-        Always = 2,
-        WithText = 4,
-        CollapseActionView = 8
     }
 
     /// <summary>
@@ -84,11 +52,6 @@ namespace Android.Views
             get { return context; }
         }
 
-        internal IList<MenuItem> Items
-        {
-            get { return items; }
-        }
-
         public int Size()
         {
             return items.Count;
@@ -105,63 +68,15 @@ namespace Android.Views
             {
                 if (item.ItemId == id)
                     return item;
-                if (item.SubMenuImpl != null)
-                {
-                    IMenuItem found = item.SubMenuImpl.FindItem(id);
-                    if (found != null)
-                        return found;
-                }
             }
             return null;
         }
 
-        public IMenuItem Add(string title)
-        {
-            return Add(0, 0, 0, title);
-        }
-
         public IMenuItem Add(int groupId, int itemId, int order, string title)
         {
-            MenuItem item = new MenuItem(this, groupId, itemId, order, title);
+            MenuItem item = new MenuItem(this, itemId, title);
             items.Add(item);
             return item;
-        }
-
-        public ISubMenu AddSubMenu(string title)
-        {
-            MenuItem item = (MenuItem)Add(title);
-            item.SubMenuImpl = new SubMenu(context, item);
-            return item.SubMenuImpl;
-        }
-
-        public void RemoveItem(int id)
-        {
-            items.RemoveAll(i => i.ItemId == id);
-        }
-
-        public void Clear()
-        {
-            items.Clear();
-        }
-
-        public bool HasVisibleItems
-        {
-            get { return items.Any(i => i.IsVisible); }
-        }
-    }
-
-    internal sealed class SubMenu : Menu, ISubMenu
-    {
-        readonly MenuItem item;
-
-        public SubMenu(Context context, MenuItem item) : base(context)
-        {
-            this.item = item;
-        }
-
-        public IMenuItem Item
-        {
-            get { return item; }
         }
     }
 
@@ -171,25 +86,17 @@ namespace Android.Views
         bool visible = true;
         bool enabled = true;
 
-        public MenuItem(Menu menu, int groupId, int itemId, int order, string title)
+        public MenuItem(Menu menu, int itemId, string title)
         {
             this.menu = menu;
-            GroupId = groupId;
             ItemId = itemId;
-            Order = order;
             TitleFormatted = title;
         }
 
         public int ItemId { get; private set; }
-        public int GroupId { get; private set; }
-        public int Order { get; private set; }
         public string TitleFormatted { get; private set; }
-        public bool IsChecked { get; private set; }
-        public bool IsCheckable { get; private set; }
         public View ActionView { get; private set; }
         public Drawable Icon { get; private set; }
-        public ShowAsAction ShowAs { get; private set; }
-        internal SubMenu SubMenuImpl;
 
         public bool IsVisible
         {
@@ -199,16 +106,6 @@ namespace Android.Views
         public bool IsEnabled
         {
             get { return enabled; }
-        }
-
-        public bool HasSubMenu
-        {
-            get { return SubMenuImpl != null; }
-        }
-
-        public ISubMenu SubMenu
-        {
-            get { return SubMenuImpl; }
         }
 
         public IMenuItem SetVisible(bool visible)
@@ -223,39 +120,15 @@ namespace Android.Views
             return this;
         }
 
-        public IMenuItem SetChecked(bool isChecked)
-        {
-            IsChecked = isChecked;
-            return this;
-        }
-
-        public IMenuItem SetCheckable(bool checkable)
-        {
-            IsCheckable = checkable;
-            return this;
-        }
-
         public IMenuItem SetTitle(string title)
         {
             TitleFormatted = title;
             return this;
         }
 
-        public IMenuItem SetTitle(int title)
-        {
-            TitleFormatted = menu.Context.GetString(title);
-            return this;
-        }
-
         public IMenuItem SetIcon(int iconRes)
         {
             Icon = new ResourceDrawable(iconRes);
-            return this;
-        }
-
-        public IMenuItem SetIcon(Drawable icon)
-        {
-            Icon = icon;
             return this;
         }
 
@@ -272,12 +145,6 @@ namespace Android.Views
             return SetActionView(LayoutInflater.From(menu.Context).Inflate(resId, null));
         }
 
-        public IMenuItem SetShowAsAction(ShowAsAction actionEnum)
-        {
-            ShowAs = actionEnum;
-            return this;
-        }
-
         public override string ToString()
         {
             return TitleFormatted;
@@ -286,7 +153,7 @@ namespace Android.Views
 
     /// <summary>
     /// Fills a menu from Resources/menu/NAME.xml: item id, title, icon, visible, enabled,
-    /// showAsAction, actionLayout and actionViewClass; nested menus become sub-menus.
+    /// actionLayout and actionViewClass.
     /// </summary>
     public class MenuInflater : Java.Lang.Object
     {
@@ -325,10 +192,6 @@ namespace Android.Views
                     item.SetVisible(value != "false");
                 if ((value = (string)element.Attribute(android + "enabled")) != null)
                     item.SetEnabled(value != "false");
-                if ((value = (string)element.Attribute(android + "checkable")) != null)
-                    item.SetCheckable(value == "true");
-                if ((value = (string)element.Attribute(app + "showAsAction") ?? (string)element.Attribute(android + "showAsAction")) != null)
-                    item.SetShowAsAction(value.Contains("always") ? ShowAsAction.Always : value.Contains("ifRoom") ? ShowAsAction.IfRoom : ShowAsAction.Never);
                 if ((value = (string)element.Attribute(app + "actionLayout") ?? (string)element.Attribute(android + "actionLayout")) != null)
                     item.SetActionView(Host.Table.IdOfReference(value));
                 if ((value = (string)element.Attribute(app + "actionViewClass") ?? (string)element.Attribute(android + "actionViewClass")) != null)
@@ -337,13 +200,6 @@ namespace Android.Views
                     if (type == null)
                         throw new InflateException("menu: unknown actionViewClass " + value);
                     item.SetActionView((View)Activator.CreateInstance(type, context));
-                }
-                XElement sub = element.Element("menu");
-                if (sub != null)
-                {
-                    MenuItem owner = (MenuItem)item;
-                    owner.SubMenuImpl = new SubMenu(context, owner);
-                    Fill(sub, owner.SubMenuImpl);
                 }
             }
         }

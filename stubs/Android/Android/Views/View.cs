@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android's Android.Views.View: a node of the view tree that keeps its state
 // (id, visibility, enabled, tag, focus, layout params) and raises its events and listeners
-// (click, long click, focus, key) when the device acts on it. Nothing is drawn.
+// (click, long click, focus) when the device acts on it. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -48,8 +48,6 @@ namespace Android.Views
     {
         public const int NoId = -1;
 
-        static int nextGeneratedId = 0x00ff0000;
-
         readonly Context context;
         ViewStates visibility = ViewStates.Visible;
         bool enabled = true;
@@ -62,9 +60,6 @@ namespace Android.Views
         EventHandler click;
         EventHandler<LongClickEventArgs> longClick;
         EventHandler<FocusChangeEventArgs> focusChange;
-        EventHandler<KeyEventArgs> keyPress;
-        Dictionary<int, Java.Lang.Object> keyedTags;
-
         public View(Context context)
         {
             this.context = context;
@@ -96,11 +91,6 @@ namespace Android.Views
 
         public virtual int Id { get; set; }
 
-        public static int GenerateViewId()
-        {
-            return System.Threading.Interlocked.Increment(ref nextGeneratedId);
-        }
-
         public virtual ViewStates Visibility
         {
             get { return visibility; }
@@ -114,19 +104,6 @@ namespace Android.Views
         }
 
         public Java.Lang.Object Tag { get; set; }
-
-        public Java.Lang.Object GetTag(int key)
-        {
-            Java.Lang.Object value;
-            return keyedTags != null && keyedTags.TryGetValue(key, out value) ? value : null;
-        }
-
-        public void SetTag(int key, Java.Lang.Object tag)
-        {
-            if (keyedTags == null)
-                keyedTags = new Dictionary<int, Java.Lang.Object>();
-            keyedTags[key] = tag;
-        }
 
         public IViewParent Parent
         {
@@ -145,34 +122,14 @@ namespace Android.Views
         }
 
         public virtual ViewGroup.LayoutParams LayoutParameters { get; set; }
-
-        public bool Clickable { get; set; }
-        public bool LongClickable { get; set; }
         public bool Focusable { get; set; }
-        public bool FocusableInTouchMode { get; set; }
         public virtual bool Selected { get; set; }
-        public virtual bool Activated { get; set; }
         public float Alpha { get; set; }
-        public float Elevation { get; set; }
-        public float ScaleX { get; set; }
-        public float ScaleY { get; set; }
-        public float TranslationX { get; set; }
-        public float TranslationY { get; set; }
-        public float Rotation { get; set; }
         public TextAlignment TextAlignment { get; set; }
-        public string ContentDescription { get; set; }
-        public int ScrollX { get; private set; }
-        public int ScrollY { get; private set; }
         public int Left { get; private set; }
         public int Top { get; private set; }
         public int Right { get; private set; }
         public int Bottom { get; private set; }
-        public int PaddingLeft { get; private set; }
-        public int PaddingTop { get; private set; }
-        public int PaddingRight { get; private set; }
-        public int PaddingBottom { get; private set; }
-        public int MeasuredWidth { get; private set; }
-        public int MeasuredHeight { get; private set; }
         public Drawable Background { get; set; }
 
         /// <summary>The drawable resource set as background (recorded only).</summary>
@@ -234,7 +191,6 @@ namespace Android.Views
             {
                 click += value;
                 clickListener = new ClickDispatcher(this);
-                Clickable = true;
             }
             remove
             {
@@ -248,7 +204,6 @@ namespace Android.Views
             {
                 longClick += value;
                 longClickListener = new LongClickDispatcher(this);
-                LongClickable = true;
             }
             remove
             {
@@ -262,24 +217,9 @@ namespace Android.Views
             remove { focusChange -= value; }
         }
 
-        public event EventHandler<KeyEventArgs> KeyPress
-        {
-            add { keyPress += value; }
-            remove { keyPress -= value; }
-        }
-
         public void SetOnClickListener(IOnClickListener listener)
         {
             clickListener = listener;
-            if (listener != null)
-                Clickable = true;
-        }
-
-        public void SetOnLongClickListener(IOnLongClickListener listener)
-        {
-            longClickListener = listener;
-            if (listener != null)
-                LongClickable = true;
         }
 
         public void SetOnKeyListener(IOnKeyListener listener)
@@ -288,11 +228,6 @@ namespace Android.Views
         }
 
         public IOnFocusChangeListener OnFocusChangeListener { get; set; }
-
-        public void SetOnFocusChangeListener(IOnFocusChangeListener listener)
-        {
-            OnFocusChangeListener = listener;
-        }
 
         public bool HasOnClickListeners
         {
@@ -322,38 +257,6 @@ namespace Android.Views
             return longClickListener.OnLongClick(this);
         }
 
-        public virtual bool CallOnClick()
-        {
-            return PerformClick();
-        }
-
-        /// <summary>
-        /// Gives a key to the view: its key listener or KeyPress handlers first.
-        /// </summary>
-        public virtual bool DispatchKeyEvent(KeyEvent e)
-        {
-            if (keyListener != null && keyListener.OnKey(this, e.KeyCode, e))
-                return true;
-            if (keyPress != null)
-            {
-                KeyEventArgs args = new KeyEventArgs(true, e.KeyCode, e);
-                keyPress(this, args);
-                if (args.Handled)
-                    return true;
-            }
-            return e.Action == KeyEventActions.Down ? OnKeyDown(e.KeyCode, e) : OnKeyUp(e.KeyCode, e);
-        }
-
-        public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e)
-        {
-            return false;
-        }
-
-        public virtual bool OnKeyUp(Keycode keyCode, KeyEvent e)
-        {
-            return false;
-        }
-
         public virtual bool CanScrollVertically(int direction)
         {
             return false;
@@ -376,27 +279,7 @@ namespace Android.Views
             get { return RootView.focused == this; }
         }
 
-        public bool HasFocus
-        {
-            get
-            {
-                View f = RootView.focused;
-                for (View v = f; v != null; v = v.parent)
-                {
-                    if (v == this)
-                        return true;
-                }
-                return false;
-            }
-        }
-
-        public View FindFocus()
-        {
-            View f = RootView.focused;
-            return f != null && f.HasFocusIn(this) ? f : null;
-        }
-
-        bool HasFocusIn(View ancestor)
+        internal bool HasFocusIn(View ancestor)
         {
             for (View v = this; v != null; v = v.parent)
             {
@@ -417,15 +300,6 @@ namespace Android.Views
                 old.FocusChanged(false);
             FocusChanged(true);
             return true;
-        }
-
-        public void ClearFocus()
-        {
-            View root = RootView;
-            if (root.focused != this)
-                return;
-            root.focused = null;
-            FocusChanged(false);
         }
 
         void FocusChanged(bool hasFocus)
@@ -514,16 +388,6 @@ namespace Android.Views
             return id == Id ? this : null;
         }
 
-        public View FindViewWithTag(Java.Lang.Object tag)
-        {
-            return FindViewWithTagTraversal(tag);
-        }
-
-        internal virtual View FindViewWithTagTraversal(Java.Lang.Object tag)
-        {
-            return tag != null && tag.Equals(Tag) ? this : null;
-        }
-
         // Appearance and layout: recorded, nothing drawn.
 
         public virtual void SetBackgroundColor(Color color)
@@ -536,21 +400,11 @@ namespace Android.Views
             BackgroundResource = resid;
         }
 
-        public void SetBackgroundDrawable(Drawable background)
-        {
-            Background = background;
-        }
-
         float x, y;
 
         public float GetX()
         {
             return x;
-        }
-
-        public void SetX(float value)
-        {
-            x = value;
         }
 
         public float GetY()
@@ -563,41 +417,12 @@ namespace Android.Views
             y = value;
         }
 
-        public void SetPadding(int left, int top, int right, int bottom)
-        {
-            PaddingLeft = left;
-            PaddingTop = top;
-            PaddingRight = right;
-            PaddingBottom = bottom;
-        }
-
         public void Layout(int l, int t, int r, int b)
         {
             Left = l;
             Top = t;
             Right = r;
             Bottom = b;
-            OnLayout(true, l, t, r, b);
-        }
-
-        public void Measure(int widthMeasureSpec, int heightMeasureSpec)
-        {
-            OnMeasure(widthMeasureSpec, heightMeasureSpec);
-        }
-
-        protected void SetMeasuredDimension(int measuredWidth, int measuredHeight)
-        {
-            MeasuredWidth = measuredWidth;
-            MeasuredHeight = measuredHeight;
-        }
-
-        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
-        {
-            SetMeasuredDimension(MeasureSpec.GetSize(widthMeasureSpec), MeasureSpec.GetSize(heightMeasureSpec));
-        }
-
-        protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom)
-        {
         }
 
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh)
@@ -606,35 +431,10 @@ namespace Android.Views
 
         public virtual void Draw(Canvas canvas)
         {
-            OnDraw(canvas);
-        }
-
-        protected virtual void OnDraw(Canvas canvas)
-        {
-        }
-
-        public void Invalidate()
-        {
-        }
-
-        public void PostInvalidate()
-        {
-        }
-
-        public void RequestLayout()
-        {
         }
 
         public void ScrollTo(int x, int y)
         {
-            ScrollX = x;
-            ScrollY = y;
-        }
-
-        public void GetLocationOnScreen(int[] location)
-        {
-            location[0] = Left;
-            location[1] = Top;
         }
 
         public bool Post(Action action)
@@ -647,20 +447,6 @@ namespace Android.Views
         {
             Android.App.Host.Post(action.Run);
             return true;
-        }
-
-        public bool PostDelayed(Action action, long delayMillis)
-        {
-            Android.App.Host.PostDelayed(action, delayMillis);
-            return true;
-        }
-
-        public void StartAnimation(Android.Views.Animations.Animation animation)
-        {
-        }
-
-        public void ClearAnimation()
-        {
         }
 
         // Listener interfaces and event arguments.
@@ -685,11 +471,6 @@ namespace Android.Views
             bool OnKey(View v, Keycode keyCode, KeyEvent e);
         }
 
-        public interface IOnTouchListener : Android.Runtime.IJavaObject
-        {
-            bool OnTouch(View v, MotionEvent e);
-        }
-
         public class LongClickEventArgs : EventArgs
         {
             public LongClickEventArgs(bool handled)
@@ -708,42 +489,6 @@ namespace Android.Views
             }
 
             public bool HasFocus { get; private set; }
-        }
-
-        public class KeyEventArgs : EventArgs
-        {
-            public KeyEventArgs(bool handled, Keycode keyCode, KeyEvent e)
-            {
-                Handled = handled;
-                KeyCode = keyCode;
-                Event = e;
-            }
-
-            public bool Handled { get; set; }
-            public Keycode KeyCode { get; private set; }
-            public KeyEvent Event { get; private set; }
-        }
-
-        public static class MeasureSpec
-        {
-            public const int Unspecified = 0;
-            public const int Exactly = 0x40000000;
-            public const int AtMost = unchecked((int)0x80000000);
-
-            public static int MakeMeasureSpec(int size, int mode)
-            {
-                return (size & 0x3fffffff) | mode;
-            }
-
-            public static int GetSize(int measureSpec)
-            {
-                return measureSpec & 0x3fffffff;
-            }
-
-            public static int GetMode(int measureSpec)
-            {
-                return measureSpec & unchecked((int)0xc0000000);
-            }
         }
 
         sealed class ClickDispatcher : Java.Lang.Object, IOnClickListener

@@ -7,13 +7,7 @@ using Android.Util;
 
 namespace Android.Views
 {
-    public interface IViewManager : Android.Runtime.IJavaObject
-    {
-        void AddView(View view, ViewGroup.LayoutParams parameters);
-        void RemoveView(View view);
-    }
-
-    public class ViewGroup : View, IViewParent, IViewManager
+    public class ViewGroup : View, IViewParent
     {
         readonly List<View> children = new List<View>();
 
@@ -91,7 +85,6 @@ namespace Android.Views
                 children.Insert(index, child);
             if (IsAttachedToWindow)
                 child.DispatchAttached();
-            OnViewAdded(child);
         }
 
         public virtual void RemoveView(View view)
@@ -106,7 +99,6 @@ namespace Android.Views
             View child = children[index];
             children.RemoveAt(index);
             Detach(child);
-            OnViewRemoved(child);
         }
 
         public virtual void RemoveAllViews()
@@ -116,46 +108,23 @@ namespace Android.Views
             foreach (View child in old)
             {
                 Detach(child);
-                OnViewRemoved(child);
             }
-        }
-
-        public void RemoveAllViewsInLayout()
-        {
-            RemoveAllViews();
         }
 
         void Detach(View child)
         {
             View root = RootView;
-            if (root.focused != null && child.HasFocus)
+            if (root.focused != null && root.focused.HasFocusIn(child))
                 root.focused = null;
             child.parent = null;
             child.DispatchDetached();
         }
-
-        public virtual void OnViewAdded(View child)
-        {
-        }
-
-        public virtual void OnViewRemoved(View child)
-        {
-        }
-
-        public DescendantFocusability DescendantFocusability { get; set; }
-
-        public bool ClipToPadding { get; set; }
 
         public bool ClipChildren { get; set; }
 
         public void SetClipChildren(bool clipChildren)
         {
             ClipChildren = clipChildren;
-        }
-
-        public void SetClipToPadding(bool clipToPadding)
-        {
-            ClipToPadding = clipToPadding;
         }
 
         internal override void DispatchAttached()
@@ -185,26 +154,11 @@ namespace Android.Views
             return null;
         }
 
-        internal override View FindViewWithTagTraversal(Java.Lang.Object tag)
-        {
-            View self = base.FindViewWithTagTraversal(tag);
-            if (self != null)
-                return self;
-            foreach (View child in children)
-            {
-                View found = child.FindViewWithTagTraversal(tag);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         /// <summary>
         /// Width and height a view asks of its parent: a size in pixels, MatchParent or WrapContent.
         /// </summary>
         public class LayoutParams : Java.Lang.Object
         {
-            public const int FillParent = -1;
             public const int MatchParent = -1;
             public const int WrapContent = -2;
 
@@ -245,26 +199,6 @@ namespace Android.Views
             public MarginLayoutParams(Context c, IAttributeSet attrs) : base(c, attrs)
             {
             }
-
-            public int LeftMargin { get; set; }
-            public int TopMargin { get; set; }
-            public int RightMargin { get; set; }
-            public int BottomMargin { get; set; }
-
-            public void SetMargins(int left, int top, int right, int bottom)
-            {
-                LeftMargin = left;
-                TopMargin = top;
-                RightMargin = right;
-                BottomMargin = bottom;
-            }
         }
-    }
-
-    public enum DescendantFocusability
-    {
-        BeforeDescendants = 131072,
-        AfterDescendants = 262144,
-        BlockDescendants = 393216
     }
 }

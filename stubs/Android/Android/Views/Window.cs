@@ -100,55 +100,11 @@ namespace Android.Views
             Attributes.Flags |= flags;
         }
 
-        public void ClearFlags(WindowManagerFlags flags)
-        {
-            Attributes.Flags &= ~flags;
-        }
-
         public void SetLayout(int width, int height)
         {
             Attributes.Width = width;
             Attributes.Height = height;
         }
-
-        public void SetGravity(GravityFlags gravity)
-        {
-            Attributes.Gravity = gravity;
-        }
-
-        public void SetSoftInputMode(SoftInput mode)
-        {
-            Attributes.SoftInputMode = mode;
-        }
-
-        public void SetBackgroundDrawable(Drawable drawable)
-        {
-        }
-
-        public void SetBackgroundDrawableResource(int resId)
-        {
-        }
-
-        public void SetStatusBarColor(Android.Graphics.Color color)
-        {
-        }
-
-        public bool RequestFeature(WindowFeatures featureId)
-        {
-            return true;
-        }
-
-        public void SetWindowAnimations(int resId)
-        {
-        }
-    }
-
-    public enum WindowFeatures
-    {
-        OptionsPanel = 0,
-        NoTitle = 1,
-        Progress = 2,
-        ActionBar = 8
     }
 
     [Flags]
@@ -228,14 +184,11 @@ namespace Android.Views
         public WindowManagerFlags Flags { get; set; }
         public Android.Graphics.Format Format { get; set; }
         public GravityFlags Gravity { get; set; }
-        public SoftInput SoftInputMode { get; set; }
         public int X { get; set; }
         public int Y { get; set; }
-        public float DimAmount { get; set; }
-        public int WindowAnimations { get; set; }
     }
 
-    public interface IWindowManager : IViewManager
+    public interface IWindowManager : Android.Runtime.IJavaObject
     {
         Display DefaultDisplay { get; }
     }
@@ -245,14 +198,6 @@ namespace Android.Views
         public Display DefaultDisplay
         {
             get { return new Display(); }
-        }
-
-        public void AddView(View view, ViewGroup.LayoutParams parameters)
-        {
-        }
-
-        public void RemoveView(View view)
-        {
         }
     }
 
@@ -266,12 +211,6 @@ namespace Android.Views
             outMetrics.SetToDevice();
         }
 
-        public void GetSize(Android.Graphics.Point outSize)
-        {
-            outSize.X = 1080;
-            outSize.Y = 1920;
-        }
-
         public int Width
         {
             get { return 1080; }
@@ -281,18 +220,5 @@ namespace Android.Views
         {
             get { return 1920; }
         }
-
-        public SurfaceOrientation Rotation
-        {
-            get { return SurfaceOrientation.Rotation0; }
-        }
-    }
-
-    public enum SurfaceOrientation
-    {
-        Rotation0 = 0,
-        Rotation90 = 1,
-        Rotation180 = 2,
-        Rotation270 = 3
     }
 }

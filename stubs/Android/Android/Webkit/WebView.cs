@@ -35,10 +35,6 @@ namespace Android.Webkit
             this.client = client;
         }
 
-        public void SetWebChromeClient(WebChromeClient client)
-        {
-        }
-
         /// <summary>
         /// Loads a URL: the client may take it over (ShouldOverrideUrlLoading), else it is shown
         /// and the page "finishes" after the current UI work.
@@ -73,45 +69,14 @@ namespace Android.Webkit
                 return;
             Android.App.Host.Post(delegate
             {
-                current.OnPageStarted(this, url, null);
                 current.OnPageFinished(this, url);
             });
-        }
-
-        public bool CanGoBack()
-        {
-            return false;
-        }
-
-        public void GoBack()
-        {
-        }
-
-        public void Reload()
-        {
-            if (Url != null && Html == null)
-                LoadUrl(Url);
-        }
-
-        public void StopLoading()
-        {
         }
     }
 
     public class WebSettings : Java.Lang.Object
     {
         public bool JavaScriptEnabled { get; set; }
-        public bool BuiltInZoomControls { get; set; }
-        public bool DisplayZoomControls { get; set; }
-        public bool LoadWithOverviewMode { get; set; }
-        public bool UseWideViewPort { get; set; }
-        public bool DomStorageEnabled { get; set; }
-        public bool AllowFileAccess { get; set; }
-        public bool JavaScriptCanOpenWindowsAutomatically { get; set; }
-
-        public void SetSupportZoom(bool support)
-        {
-        }
     }
 
     public class WebViewClient : Java.Lang.Object
@@ -121,28 +86,8 @@ namespace Android.Webkit
             return false;
         }
 
-        public virtual void OnPageStarted(WebView view, string url, Android.Graphics.Bitmap favicon)
-        {
-        }
-
         public virtual void OnPageFinished(WebView view, string url)
         {
         }
-
-        public virtual void OnReceivedError(WebView view, ClientError errorCode, string description, string failingUrl)
-        {
-        }
-    }
-
-    public enum ClientError
-    {
-        Unknown = -1,
-        HostLookup = -2,
-        Connect = -6,
-        Timeout = -8
-    }
-
-    public class WebChromeClient : Java.Lang.Object
-    {
     }
 }

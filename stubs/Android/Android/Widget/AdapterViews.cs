@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's adapter views: AdapterView, AbsListView, ListView, GridView,
+// Stand-in for Mono.Android's adapter views: AdapterView, AbsListView, ListView,
 // ExpandableListView, AbsSpinner, Spinner and AutoCompleteTextView. They build their item views
 // through their adapter when it is set or notified (so the items are on the screen as child
 // views) and raise their item events when the device taps an item.
@@ -38,51 +38,18 @@ namespace Android.Widget
         internal abstract IAdapter AnyAdapter { get; }
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
-        public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
-        public event EventHandler<NothingSelectedEventArgs> NothingSelected;
-
         public IOnItemClickListener OnItemClickListener { get; set; }
-        public IOnItemLongClickListener OnItemLongClickListener { get; set; }
-        public IOnItemSelectedListener OnItemSelectedListener { get; set; }
-
-        public View EmptyView { get; set; }
-
         public int Count
         {
             get { return AnyAdapter == null ? 0 : AnyAdapter.Count; }
         }
 
-        public int FirstVisiblePosition
-        {
-            get { return 0; }
-        }
-
-        public int LastVisiblePosition
-        {
-            get { return Count - 1; }
-        }
-
         public int SelectedItemPosition { get; internal set; }
-
-        public long SelectedItemId
-        {
-            get { return SelectedItemPosition < 0 || AnyAdapter == null ? long.MinValue : AnyAdapter.GetItemId(SelectedItemPosition); }
-        }
 
         public Java.Lang.Object SelectedItem
         {
             get { return SelectedItemPosition < 0 || SelectedItemPosition >= Count ? null : AnyAdapter.GetItem(SelectedItemPosition); }
-        }
-
-        public View SelectedView
-        {
-            get { return ItemView(SelectedItemPosition); }
-        }
-
-        public Java.Lang.Object GetItemAtPosition(int position)
-        {
-            return AnyAdapter == null || position < 0 || position >= Count ? null : AnyAdapter.GetItem(position);
         }
 
         public long GetItemIdAtPosition(int position)
@@ -112,17 +79,9 @@ namespace Android.Widget
         {
             SelectedItemPosition = position;
             if (position < 0)
-            {
-                if (OnItemSelectedListener != null)
-                    OnItemSelectedListener.OnNothingSelected(this);
-                if (NothingSelected != null)
-                    NothingSelected(this, new NothingSelectedEventArgs(this));
                 return;
-            }
             View view = ItemView(position);
             long id = GetItemIdAtPosition(position);
-            if (OnItemSelectedListener != null)
-                OnItemSelectedListener.OnItemSelected(this, view, position, id);
             if (ItemSelected != null)
                 ItemSelected(this, new ItemSelectedEventArgs(this, view, position, id));
         }
@@ -154,20 +113,6 @@ namespace Android.Widget
             return handled;
         }
 
-        internal bool PerformItemLongClick(View view, int position, long id)
-        {
-            bool handled = false;
-            if (OnItemLongClickListener != null)
-                handled = OnItemLongClickListener.OnItemLongClick(this, view, position, id);
-            if (ItemLongClick != null)
-            {
-                ItemLongClickEventArgs args = new ItemLongClickEventArgs(true, this, view, position, id);
-                ItemLongClick(this, args);
-                handled = handled || args.Handled;
-            }
-            return handled;
-        }
-
         /// <summary>
         /// The device taps item position of the list.
         /// </summary>
@@ -180,7 +125,8 @@ namespace Android.Widget
         internal virtual void HoldItem(int position)
         {
             View view = ItemView(position);
-            PerformItemLongClick(view, position, GetItemIdAtPosition(position));
+            if (view != null)
+                view.PerformLongClick();
         }
 
         internal override IList<View> ListItems
@@ -245,8 +191,6 @@ namespace Android.Widget
             {
                 building = false;
             }
-            if (EmptyView != null)
-                EmptyView.Visibility = Count == 0 ? ViewStates.Visible : ViewStates.Gone;
             AfterRebuild();
         }
 
@@ -269,17 +213,6 @@ namespace Android.Widget
             void OnItemClick(AdapterView parent, View view, int position, long id);
         }
 
-        public interface IOnItemLongClickListener : Android.Runtime.IJavaObject
-        {
-            bool OnItemLongClick(AdapterView parent, View view, int position, long id);
-        }
-
-        public interface IOnItemSelectedListener : Android.Runtime.IJavaObject
-        {
-            void OnItemSelected(AdapterView parent, View view, int position, long id);
-            void OnNothingSelected(AdapterView parent);
-        }
-
         public class ItemClickEventArgs : EventArgs
         {
             public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
@@ -290,24 +223,6 @@ namespace Android.Widget
                 Id = id;
             }
 
-            public AdapterView Parent { get; private set; }
-            public View View { get; private set; }
-            public int Position { get; private set; }
-            public long Id { get; private set; }
-        }
-
-        public class ItemLongClickEventArgs : EventArgs
-        {
-            public ItemLongClickEventArgs(bool handled, AdapterView parent, View view, int position, long id)
-            {
-                Handled = handled;
-                Parent = parent;
-                View = view;
-                Position = position;
-                Id = id;
-            }
-
-            public bool Handled { get; set; }
             public AdapterView Parent { get; private set; }
             public View View { get; private set; }
             public int Position { get; private set; }
@@ -328,16 +243,6 @@ namespace Android.Widget
             public View View { get; private set; }
             public int Position { get; private set; }
             public long Id { get; private set; }
-        }
-
-        public class NothingSelectedEventArgs : EventArgs
-        {
-            public NothingSelectedEventArgs(AdapterView parent)
-            {
-                Parent = parent;
-            }
-
-            public AdapterView Parent { get; private set; }
         }
     }
 
@@ -384,20 +289,6 @@ namespace Android.Widget
 
         public ChoiceMode ChoiceMode { get; set; }
 
-        public bool TextFilterEnabled { get; set; }
-
-        public bool FastScrollEnabled { get; set; }
-
-        public int CheckedItemPosition
-        {
-            get
-            {
-                foreach (int position in checkedItems)
-                    return position;
-                return -1;
-            }
-        }
-
         public void SetItemChecked(int position, bool value)
         {
             if (ChoiceMode == ChoiceMode.Single || ChoiceMode == ChoiceMode.None)
@@ -408,40 +299,8 @@ namespace Android.Widget
                 checkedItems.Remove(position);
         }
 
-        public bool IsItemChecked(int position)
-        {
-            return checkedItems.Contains(position);
-        }
-
-        public void ClearChoices()
-        {
-            checkedItems.Clear();
-        }
-
         public void SmoothScrollToPosition(int position)
         {
-        }
-
-        public void SetSelectionFromTop(int position, int y)
-        {
-        }
-
-        public event EventHandler<ScrollEventArgs> Scroll;
-
-        public class ScrollEventArgs : EventArgs
-        {
-            public ScrollEventArgs(AbsListView view, int firstVisibleItem, int visibleItemCount, int totalItemCount)
-            {
-                View = view;
-                FirstVisibleItem = firstVisibleItem;
-                VisibleItemCount = visibleItemCount;
-                TotalItemCount = totalItemCount;
-            }
-
-            public AbsListView View { get; private set; }
-            public int FirstVisibleItem { get; private set; }
-            public int VisibleItemCount { get; private set; }
-            public int TotalItemCount { get; private set; }
         }
     }
 
@@ -466,35 +325,6 @@ namespace Android.Widget
                 Observe(value);
             }
         }
-
-        public int DividerHeight { get; set; }
-
-        public Android.Graphics.Drawables.Drawable Divider { get; set; }
-    }
-
-    public class GridView : AbsListView
-    {
-        IListAdapter adapter;
-
-        public GridView(Context context) : base(context)
-        {
-        }
-
-        public GridView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public override IListAdapter Adapter
-        {
-            get { return adapter; }
-            set
-            {
-                adapter = value;
-                Observe(value);
-            }
-        }
-
-        public int NumColumns { get; set; }
     }
 
     /// <summary>
@@ -520,14 +350,8 @@ namespace Android.Widget
         }
 
         public event EventHandler<ChildClickEventArgs> ChildClick;
-        public event EventHandler<GroupClickEventArgs> GroupClick;
         public event EventHandler<GroupExpandEventArgs> GroupExpand;
         public event EventHandler<GroupCollapseEventArgs> GroupCollapse;
-
-        public IExpandableListAdapter ExpandableListAdapter
-        {
-            get { return expandable; }
-        }
 
         public void SetAdapter(IExpandableListAdapter adapter)
         {
@@ -611,11 +435,6 @@ namespace Android.Widget
             return flatListPosition >= 0 && flatListPosition < rows.Count ? rows[flatListPosition] : 0xFFFFFFFFL;
         }
 
-        public int GetFlatListPosition(long packedPosition)
-        {
-            return rows.IndexOf(packedPosition);
-        }
-
         public static long GetPackedPositionForGroup(int groupPosition)
         {
             return ((long)(groupPosition & 0x7fffffff) << 32) | 0xFFFFFFFFL;
@@ -643,13 +462,8 @@ namespace Android.Widget
             return packedPosition < 0 ? PackedPositionTypeChild : PackedPositionTypeGroup;
         }
 
-        public void SetGroupIndicator(Android.Graphics.Drawables.Drawable groupIndicator)
-        {
-        }
-
         /// <summary>
-        /// A tap on a group row toggles it (unless a GroupClick handler takes it); a tap on a
-        /// child row raises ChildClick.
+        /// A tap on a group row toggles it; a tap on a child row raises ChildClick.
         /// </summary>
         internal override void TapItem(int position)
         {
@@ -662,13 +476,6 @@ namespace Android.Widget
                 if (ChildClick != null)
                     ChildClick(this, new ChildClickEventArgs(false, this, view, group, child, expandable.GetChildId(group, child)));
                 return;
-            }
-            if (GroupClick != null)
-            {
-                GroupClickEventArgs args = new GroupClickEventArgs(false, this, view, group, expandable.GetGroupId(group));
-                GroupClick(this, args);
-                if (args.Handled)
-                    return;
             }
             if (IsGroupExpanded(group))
                 CollapseGroup(group);
@@ -693,24 +500,6 @@ namespace Android.Widget
             public View ClickedView { get; private set; }
             public int GroupPosition { get; private set; }
             public int ChildPosition { get; private set; }
-            public long Id { get; private set; }
-        }
-
-        public class GroupClickEventArgs : EventArgs
-        {
-            public GroupClickEventArgs(bool handled, ExpandableListView parent, View clickedView, int groupPosition, long id)
-            {
-                Handled = handled;
-                Parent = parent;
-                ClickedView = clickedView;
-                GroupPosition = groupPosition;
-                Id = id;
-            }
-
-            public bool Handled { get; set; }
-            public ExpandableListView Parent { get; private set; }
-            public View ClickedView { get; private set; }
-            public int GroupPosition { get; private set; }
             public long Id { get; private set; }
         }
 
@@ -807,8 +596,6 @@ namespace Android.Widget
         protected Spinner(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : this(Android.App.Host.CurrentActivity)
         {
         }
-
-        public string Prompt { get; set; }
     }
 
     /// <summary>
@@ -953,17 +740,6 @@ namespace Android.Widget
                 OnItemClickListener.OnItemClick(DropDown, view, position, id);
             if (ItemClick != null)
                 ItemClick(this, new AdapterView.ItemClickEventArgs(DropDown, view, position, id));
-        }
-    }
-
-    public class MultiAutoCompleteTextView : AutoCompleteTextView
-    {
-        public MultiAutoCompleteTextView(Context context) : base(context)
-        {
-        }
-
-        public MultiAutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
         }
     }
 }

@@ -84,8 +84,6 @@ namespace Android.Widget
     {
         int Count { get; }
         bool HasStableIds { get; }
-        bool IsEmpty { get; }
-        int ViewTypeCount { get; }
         Java.Lang.Object GetItem(int position);
         long GetItemId(int position);
         int GetItemViewType(int position);
@@ -96,8 +94,6 @@ namespace Android.Widget
 
     public interface IListAdapter : IAdapter
     {
-        bool AreAllItemsEnabled();
-        bool IsEnabled(int position);
     }
 
     public interface ISpinnerAdapter : IAdapter
@@ -114,7 +110,6 @@ namespace Android.Widget
     {
         int GroupCount { get; }
         bool HasStableIds { get; }
-        bool IsEmpty { get; }
         Java.Lang.Object GetChild(int groupPosition, int childPosition);
         long GetChildId(int groupPosition, int childPosition);
         int GetChildrenCount(int groupPosition);
@@ -155,29 +150,9 @@ namespace Android.Widget
             get { return false; }
         }
 
-        public virtual bool IsEmpty
-        {
-            get { return Count == 0; }
-        }
-
-        public virtual int ViewTypeCount
-        {
-            get { return 1; }
-        }
-
         public virtual int GetItemViewType(int position)
         {
             return 0;
-        }
-
-        public virtual bool AreAllItemsEnabled()
-        {
-            return true;
-        }
-
-        public virtual bool IsEnabled(int position)
-        {
-            return true;
         }
 
         public virtual void RegisterDataSetObserver(DataSetObserver observer)
@@ -278,24 +253,9 @@ namespace Android.Widget
             return position;
         }
 
-        public int GetPosition(Java.Lang.Object item)
-        {
-            for (int i = 0; i < objects.Count; i++)
-            {
-                if (Equals(Wrap(objects[i]), item))
-                    return i;
-            }
-            return -1;
-        }
-
         public void SetDropDownViewResource(int resource)
         {
             dropDownResource = resource;
-        }
-
-        public void SetNotifyOnChange(bool notifyOnChange)
-        {
-            this.notifyOnChange = notifyOnChange;
         }
 
         public void Add(Java.Lang.Object item)
@@ -306,20 +266,6 @@ namespace Android.Widget
         internal void AddItem(object item)
         {
             Writable().Add(item);
-            Changed();
-        }
-
-        public void AddAll(ICollection collection)
-        {
-            IList list = Writable();
-            foreach (object item in collection)
-                list.Add(item);
-            Changed();
-        }
-
-        public void Insert(Java.Lang.Object item, int index)
-        {
-            Writable().Insert(index, item);
             Changed();
         }
 
@@ -498,16 +444,6 @@ namespace Android.Widget
         public abstract View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent);
         public abstract bool IsChildSelectable(int groupPosition, int childPosition);
 
-        public virtual bool IsEmpty
-        {
-            get { return GroupCount == 0; }
-        }
-
-        public virtual bool AreAllItemsEnabled()
-        {
-            return true;
-        }
-
         public virtual void OnGroupCollapsed(int groupPosition)
         {
         }
@@ -562,21 +498,9 @@ namespace Android.Widget
             InvokeFilter(constraint == null ? null : new Java.Lang.String(constraint));
         }
 
-        public void InvokeFilter(ICharSequence constraint, IFilterListener listener)
-        {
-            InvokeFilter(constraint);
-            if (listener != null)
-                listener.OnFilterComplete(0);
-        }
-
         public virtual ICharSequence ConvertResultToStringFormatted(Java.Lang.Object resultValue)
         {
             return resultValue == null ? new Java.Lang.String("") : new Java.Lang.String(resultValue.ToString());
-        }
-
-        public interface IFilterListener : Android.Runtime.IJavaObject
-        {
-            void OnFilterComplete(int count);
         }
 
         public class FilterResults : Java.Lang.Object

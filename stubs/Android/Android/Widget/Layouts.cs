@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android's layout containers (LinearLayout, RelativeLayout, FrameLayout,
-// ScrollView, HorizontalScrollView, GridLayout, TableLayout, CardView's base) with their
-// LayoutParams; ImageView (recording what it shows), ProgressBar, RatingBar, SeekBar, DatePicker.
+// ScrollView, HorizontalScrollView) with their LayoutParams; ImageView (recording what it shows),
+// ImageButton, ProgressBar and DatePicker.
 using System;
 using Android.Content;
 using Android.Graphics;
@@ -69,12 +69,6 @@ namespace Android.Widget
 
         public Orientation Orientation { get; set; }
 
-        public float WeightSum { get; set; }
-
-        public void SetGravity(GravityFlags gravity)
-        {
-        }
-
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height)
@@ -96,21 +90,6 @@ namespace Android.Widget
         }
     }
 
-    public enum LayoutRules
-    {
-        LeftOf = 0,
-        RightOf = 1,
-        Above = 2,
-        Below = 3,
-        AlignParentLeft = 9,
-        AlignParentTop = 10,
-        AlignParentRight = 11,
-        AlignParentBottom = 12,
-        CenterInParent = 13,
-        CenterHorizontal = 14,
-        CenterVertical = 15
-    }
-
     public class RelativeLayout : ViewGroup
     {
         public RelativeLayout(Context context) : base(context)
@@ -129,10 +108,6 @@ namespace Android.Widget
         {
         }
 
-        public void SetGravity(GravityFlags gravity)
-        {
-        }
-
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height)
@@ -140,14 +115,6 @@ namespace Android.Widget
             }
 
             public LayoutParams(ViewGroup.LayoutParams source) : base(source)
-            {
-            }
-
-            public void AddRule(LayoutRules verb)
-            {
-            }
-
-            public void AddRule(LayoutRules verb, int subject)
             {
             }
         }
@@ -162,16 +129,6 @@ namespace Android.Widget
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
-
-        public void SmoothScrollTo(int x, int y)
-        {
-            ScrollTo(x, y);
-        }
-
-        public bool FullScroll(FocusSearchDirection direction)
-        {
-            return true;
-        }
     }
 
     public class HorizontalScrollView : FrameLayout
@@ -181,53 +138,6 @@ namespace Android.Widget
         }
 
         public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public void SmoothScrollTo(int x, int y)
-        {
-            ScrollTo(x, y);
-        }
-
-        public bool FullScroll(FocusSearchDirection direction)
-        {
-            return true;
-        }
-    }
-
-    public class GridLayout : ViewGroup
-    {
-        public GridLayout(Context context) : base(context)
-        {
-        }
-
-        public GridLayout(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public int ColumnCount { get; set; }
-
-        public int RowCount { get; set; }
-    }
-
-    public class TableLayout : LinearLayout
-    {
-        public TableLayout(Context context) : base(context)
-        {
-        }
-
-        public TableLayout(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-    }
-
-    public class TableRow : LinearLayout
-    {
-        public TableRow(Context context) : base(context)
-        {
-        }
-
-        public TableRow(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
     }
@@ -281,41 +191,12 @@ namespace Android.Widget
             ImageSource = drawable == null ? null : ((BitmapDrawable)drawable).Describe();
         }
 
-        public virtual void SetImageDrawable(Drawable value)
-        {
-            drawable = value;
-            ImageSource = value == null ? null : value.Describe();
-        }
-
-        public void SetScaleType(ScaleType scaleType)
-        {
-        }
-
         public void SetColorFilter(Color color)
         {
         }
 
         public void SetColorFilter(Color color, PorterDuff.Mode mode)
         {
-        }
-
-        public bool AdjustViewBounds { get; set; }
-
-        public sealed class ScaleType : Java.Lang.Object
-        {
-            ScaleType(string name)
-            {
-                Name = name;
-            }
-
-            public string Name { get; private set; }
-
-            public static readonly ScaleType Center = new ScaleType("CENTER");
-            public static readonly ScaleType CenterCrop = new ScaleType("CENTER_CROP");
-            public static readonly ScaleType CenterInside = new ScaleType("CENTER_INSIDE");
-            public static readonly ScaleType FitCenter = new ScaleType("FIT_CENTER");
-            public static readonly ScaleType FitXy = new ScaleType("FIT_XY");
-            public static readonly ScaleType Matrix = new ScaleType("MATRIX");
         }
     }
 
@@ -349,34 +230,6 @@ namespace Android.Widget
         public int Progress { get; set; }
 
         public int Max { get; set; }
-
-        public Drawable IndeterminateDrawable { get; set; }
-    }
-
-    public class SeekBar : ProgressBar
-    {
-        public SeekBar(Context context) : base(context)
-        {
-        }
-
-        public SeekBar(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-    }
-
-    public class RatingBar : ProgressBar
-    {
-        public RatingBar(Context context) : base(context)
-        {
-        }
-
-        public RatingBar(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public float Rating { get; set; }
-
-        public int NumStars { get; set; }
     }
 
     /// <summary>
@@ -399,9 +252,6 @@ namespace Android.Widget
         public int Year { get; private set; }
         public int Month { get; private set; }
         public int DayOfMonth { get; private set; }
-        public long MinDate { get; set; }
-        public long MaxDate { get; set; }
-
         public void UpdateDate(int year, int month, int dayOfMonth)
         {
             Year = year;

@@ -40,7 +40,6 @@ namespace Android.Widget
 
         public ToastLength Duration { get; set; }
 
-        public View View { get; set; }
 
         public void SetText(string value)
         {
@@ -52,18 +51,9 @@ namespace Android.Widget
             text = Android.App.Host.AppResources.GetString(resId);
         }
 
-        public void SetGravity(GravityFlags gravity, int xOffset, int yOffset)
-        {
-        }
-
         public void Show()
         {
             string shown = text;
-            if (shown == null && View != null)
-            {
-                TextView textView = View as TextView ?? View.FindViewById<TextView>(Android.Resource.Id.Message);
-                shown = textView == null ? "" : textView.Text;
-            }
             Android.App.Host.RunOnUiThread(delegate { Android.App.Host.Toast(shown ?? ""); });
         }
 

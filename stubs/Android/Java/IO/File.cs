@@ -41,26 +41,6 @@ namespace Java.IO
             get { return System.IO.Path.GetFileName(path.TrimEnd('/')); }
         }
 
-        public string Parent
-        {
-            get { return System.IO.Path.GetDirectoryName(AbsolutePath); }
-        }
-
-        public File ParentFile
-        {
-            get { string parent = Parent; return parent == null ? null : new File(parent); }
-        }
-
-        public bool IsDirectory
-        {
-            get { return Directory.Exists(path); }
-        }
-
-        public bool IsFile
-        {
-            get { return System.IO.File.Exists(path); }
-        }
-
         public bool Exists()
         {
             return System.IO.File.Exists(path) || Directory.Exists(path);
@@ -141,17 +121,6 @@ namespace Java.IO
             for (int i = 0; i < entries.Length; i++)
                 entries[i] = System.IO.Path.GetFileName(entries[i]);
             return entries;
-        }
-
-        public File[] ListFiles()
-        {
-            string[] names = List();
-            if (names == null)
-                return null;
-            File[] files = new File[names.Length];
-            for (int i = 0; i < names.Length; i++)
-                files[i] = new File(this, names[i]);
-            return files;
         }
 
         public override string ToString()

@@ -56,11 +56,6 @@ namespace Java.Lang
         public void Dispose()
         {
         }
-
-        public virtual void PrintStackTrace()
-        {
-            Console.Error.WriteLine(ToString());
-        }
     }
 
     public class Exception : Throwable
@@ -210,24 +205,13 @@ namespace Java.Lang
         {
         }
     }
-
-    public class NullPointerException : RuntimeException
-    {
-        public NullPointerException()
-        {
-        }
-
-        public NullPointerException(string message) : base(message)
-        {
-        }
-    }
 }
 
 namespace Java.Lang
 {
-    public class NotImplementedException : RuntimeException
+    public class UnsupportedOperationException : RuntimeException
     {
-        public NotImplementedException(string message) : base(message)
+        public UnsupportedOperationException(string message) : base(message)
         {
         }
     }

@@ -134,16 +134,6 @@ namespace Java.Lang
         {
             return (int)DoubleValue();
         }
-
-        public long LongValue()
-        {
-            return (long)DoubleValue();
-        }
-
-        public float FloatValue()
-        {
-            return (float)DoubleValue();
-        }
     }
 
     /// <summary>

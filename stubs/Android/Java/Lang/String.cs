@@ -68,15 +68,4 @@ namespace Java.Lang
             return value == null ? null : new String(value);
         }
     }
-
-    /// <summary>
-    /// Mono.Android's extension methods that turn .NET strings into Java char sequences and back.
-    /// </summary>
-    public static class StringExtensions
-    {
-        public static ICharSequence ToJavaString(this string value)
-        {
-            return value == null ? null : new String(value);
-        }
-    }
 }

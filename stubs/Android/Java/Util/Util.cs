@@ -8,12 +8,6 @@ namespace Java.Util
     /// </summary>
     public class Calendar : Java.Lang.Object
     {
-        public const int Year = 1;
-        public const int Month = 2;
-        public const int DayOfMonth = 5;
-        public const int HourOfDay = 11;
-        public const int Minute = 12;
-
         DateTime time;
 
         Calendar(DateTime time)
@@ -24,28 +18,6 @@ namespace Java.Util
         public static Calendar Instance
         {
             get { return new Calendar(DateTime.Now); }
-        }
-
-        /// <summary>
-        /// A field of the date; months count from 0, as in Java.
-        /// </summary>
-        public int Get(int field)
-        {
-            switch (field)
-            {
-                case Year: return time.Year;
-                case Month: return time.Month - 1;
-                case DayOfMonth: return time.Day;
-                case HourOfDay: return time.Hour;
-                case Minute: return time.Minute;
-                default: return 0;
-            }
-        }
-
-        public long TimeInMillis
-        {
-            get { return new DateTimeOffset(time).ToUnixTimeMilliseconds(); }
-            set { time = DateTimeOffset.FromUnixTimeMilliseconds(value).LocalDateTime; }
         }
     }
 }
@@ -63,11 +35,6 @@ namespace Java.Security
 
         public SecureRandom(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer)
         {
-        }
-
-        public virtual void NextBytes(byte[] bytes)
-        {
-            System.Security.Cryptography.RandomNumberGenerator.Fill(bytes);
         }
     }
 }

@@ -72,44 +72,9 @@ namespace Android.Support.V4.App
             get { return record.Added && record.Activity != null; }
         }
 
-        public bool IsVisible
-        {
-            get { return IsAdded && !record.Hidden && record.View != null && record.View.IsShown; }
-        }
-
-        public bool IsHidden
-        {
-            get { return record.Hidden; }
-        }
-
-        public bool IsRemoving
-        {
-            get { return record.Removing; }
-        }
-
-        public bool IsResumed
-        {
-            get { return record.State == FragmentEngine.Resumed; }
-        }
-
         public Android.Views.LayoutInflater LayoutInflater
         {
             get { return Android.Views.LayoutInflater.From(record.Activity); }
-        }
-
-        public bool UserVisibleHint { get; set; }
-
-        public FragmentManager ChildFragmentManager
-        {
-            get
-            {
-                if (record.Children == null)
-                {
-                    record.Children = new FragmentEngine(record.Activity);
-                    record.Activity.FragmentEngines.Add(record.Children);
-                }
-                return new FragmentManager(record.Children);
-            }
         }
 
         public bool RetainInstance
@@ -126,11 +91,6 @@ namespace Android.Support.V4.App
         public Fragment TargetFragment
         {
             get { return record.TargetFragment as Fragment; }
-        }
-
-        public int TargetRequestCode
-        {
-            get { return record.TargetRequestCode; }
         }
 
         public void SetTargetFragment(Fragment fragment, int requestCode)
@@ -227,10 +187,6 @@ namespace Android.Support.V4.App
         {
         }
 
-        public virtual void OnHiddenChanged(bool hidden)
-        {
-        }
-
         public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater)
         {
         }
@@ -285,7 +241,6 @@ namespace Android.Support.V4.App
         void IHostedFragment.PerformDestroyView() { ViewDestroyed(); }
         void IHostedFragment.PerformDestroy() { OnDestroy(); }
         void IHostedFragment.PerformDetach() { OnDetach(); }
-        void IHostedFragment.PerformHiddenChanged(bool hidden) { OnHiddenChanged(hidden); }
         void IHostedFragment.PerformCreateOptionsMenu(IMenu menu, MenuInflater inflater) { OnCreateOptionsMenu(menu, inflater); }
         bool IHostedFragment.PerformOptionsItemSelected(IMenuItem item) { return OnOptionsItemSelected(item); }
         void IHostedFragment.PerformActivityResult(int requestCode, Result resultCode, Intent data) { OnActivityResult(requestCode, (int)resultCode, data); }
@@ -317,12 +272,6 @@ namespace Android.Support.V4.App
         public bool ShowsDialog { get; set; }
 
         internal int Theme;
-
-        public const int StyleNormal = 0;
-        public const int StyleNoTitle = 1;
-        public const int StyleNoFrame = 2;
-        public const int StyleNoInput = 3;
-
         public void SetStyle(int style, int theme)
         {
             Theme = theme;
@@ -362,11 +311,6 @@ namespace Android.Support.V4.App
                 dialog.Dismiss();
             if (IsAdded)
                 FragmentManager.BeginTransaction().Remove(this).Commit();
-        }
-
-        public void DismissAllowingStateLoss()
-        {
-            Dismiss();
         }
 
         internal override View CreateView(LayoutInflater inflater, ViewGroup container, Bundle state)
@@ -420,39 +364,12 @@ namespace Android.Support.V4.App
         {
             return engine.FindByTag(tag) as Fragment;
         }
-
-        public Fragment FindFragmentById(int id)
-        {
-            return engine.FindById(id) as Fragment;
-        }
-
-        public int BackStackEntryCount
-        {
-            get { return engine.BackStackCount; }
-        }
-
-        public void PopBackStack()
-        {
-            Host.Post(delegate { engine.PopBackStack(); });
-        }
-
-        public bool PopBackStackImmediate()
-        {
-            return engine.PopBackStack();
-        }
-
-        public bool ExecutePendingTransactions()
-        {
-            return Host.RunPendingFragmentTransactions(engine);
-        }
     }
 
     public class FragmentTransaction : Java.Lang.Object
     {
         readonly FragmentEngine engine;
         readonly List<FragmentEngine.Op> ops = new List<FragmentEngine.Op>();
-        bool addToBackStack;
-
         internal FragmentTransaction(FragmentEngine engine)
         {
             this.engine = engine;
@@ -470,35 +387,14 @@ namespace Android.Support.V4.App
         public FragmentTransaction Replace(int containerViewId, Fragment fragment) { return Op(FragmentEngine.OpKind.Add, fragment, containerViewId, null, true); }
         public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) { return Op(FragmentEngine.OpKind.Add, fragment, containerViewId, tag, true); }
         public FragmentTransaction Remove(Fragment fragment) { return Op(FragmentEngine.OpKind.Remove, fragment, 0, null, false); }
-        public FragmentTransaction Hide(Fragment fragment) { return Op(FragmentEngine.OpKind.Hide, fragment, 0, null, false); }
-        public FragmentTransaction Show(Fragment fragment) { return Op(FragmentEngine.OpKind.Show, fragment, 0, null, false); }
         public FragmentTransaction SetCustomAnimations(int enter, int exit) { return this; }
-        public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) { return this; }
-        public FragmentTransaction SetTransition(int transit) { return this; }
-
-        public FragmentTransaction AddToBackStack(string name)
-        {
-            addToBackStack = true;
-            return this;
-        }
-
         /// <summary>
         /// Queues the transaction; it runs on the UI thread after the current work.
         /// </summary>
         public int Commit()
         {
-            Host.QueueFragmentTransaction(engine, ops, addToBackStack);
+            Host.QueueFragmentTransaction(engine, ops);
             return 0;
-        }
-
-        public int CommitAllowingStateLoss()
-        {
-            return Commit();
-        }
-
-        public void CommitNow()
-        {
-            engine.Execute(ops, addToBackStack);
         }
     }
 }

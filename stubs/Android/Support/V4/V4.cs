@@ -31,20 +31,6 @@ namespace Android.Support.V4.App
                 return supportManager;
             }
         }
-
-        /// <summary>
-        /// Back first undoes the last fragment transaction put on the back stack.
-        /// </summary>
-        public override void OnBackPressed()
-        {
-            if (!supportEngine.PopBackStack())
-                base.OnBackPressed();
-        }
-
-        public virtual void SupportInvalidateOptionsMenu()
-        {
-            InvalidateOptionsMenu();
-        }
     }
 
     public class ActivityCompat : Java.Lang.Object
@@ -52,21 +38,6 @@ namespace Android.Support.V4.App
         public static void RequestPermissions(Android.App.Activity activity, string[] permissions, int requestCode)
         {
             activity.RequestPermissions(permissions, requestCode);
-        }
-
-        public static bool ShouldShowRequestPermissionRationale(Android.App.Activity activity, string permission)
-        {
-            return false;
-        }
-
-        public static void FinishAffinity(Android.App.Activity activity)
-        {
-            activity.FinishAffinity();
-        }
-
-        public interface IOnRequestPermissionsResultCallback : Android.Runtime.IJavaObject
-        {
-            void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults);
         }
     }
 }
@@ -83,19 +54,6 @@ namespace Android.Support.V4.Content
         public static int GetColor(Context context, int id)
         {
             return context.Resources.GetColor(id, null);
-        }
-
-        public static Drawable GetDrawable(Context context, int id)
-        {
-            return context.Resources.GetDrawable(id);
-        }
-    }
-
-    public class FileProvider : Java.Lang.Object
-    {
-        public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file)
-        {
-            return Android.Net.Uri.Parse("content://" + authority + "/" + file.Name);
         }
     }
 }
@@ -118,29 +76,6 @@ namespace Android.Support.V4.View
         {
             return item.ActionView;
         }
-
-        public static void SetShowAsAction(IMenuItem item, int actionEnum)
-        {
-            item.SetShowAsAction((ShowAsAction)actionEnum);
-        }
-    }
-
-    public class ViewCompat : Java.Lang.Object
-    {
-        public static void SetElevation(Android.Views.View view, float elevation)
-        {
-            view.Elevation = elevation;
-        }
-
-        public static void SetNestedScrollingEnabled(Android.Views.View view, bool enabled)
-        {
-        }
-    }
-
-    public class GravityCompat : Java.Lang.Object
-    {
-        public const int Start = 8388611;
-        public const int End = 8388613;
     }
 }
 
@@ -148,13 +83,5 @@ namespace Android.Support.V4.Graphics.Drawable
 {
     public class DrawableCompat : Java.Lang.Object
     {
-        public static Android.Graphics.Drawables.Drawable Wrap(Android.Graphics.Drawables.Drawable drawable)
-        {
-            return drawable;
-        }
-
-        public static void SetTint(Android.Graphics.Drawables.Drawable drawable, int tint)
-        {
-        }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Android Support V4 ViewPager and PagerAdapter (pages built through the
-// adapter, one current page), SwipeRefreshLayout (pulled by the device's tap), DrawerLayout
-// (closed drawers are invisible, as on Android) and NestedScrollView.
+// adapter, one current page), SwipeRefreshLayout (pulled by the device's tap) and DrawerLayout
+// (closed drawers are invisible, as on Android).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,9 +14,6 @@ namespace Android.Support.V4.View
 {
     public abstract class PagerAdapter : Java.Lang.Object
     {
-        public const int PositionUnchanged = -1;
-        public const int PositionNone = -2;
-
         readonly ObserverList observers = new ObserverList();
 
         protected PagerAdapter()
@@ -29,22 +26,12 @@ namespace Android.Support.V4.View
 
         public virtual Java.Lang.Object InstantiateItem(ViewGroup container, int position)
         {
-            throw new Java.Lang.NotImplementedException("Required method instantiateItem was not overridden");
+            throw new Java.Lang.UnsupportedOperationException("Required method instantiateItem was not overridden");
         }
 
         public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
         {
-            throw new Java.Lang.NotImplementedException("Required method destroyItem was not overridden");
-        }
-
-        public virtual int GetItemPosition(Java.Lang.Object @object)
-        {
-            return PositionUnchanged;
-        }
-
-        public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position)
-        {
-            return null;
+            throw new Java.Lang.UnsupportedOperationException("Required method destroyItem was not overridden");
         }
 
         public virtual void StartUpdate(ViewGroup container)
@@ -82,7 +69,6 @@ namespace Android.Support.V4.View
     {
         PagerAdapter adapter;
         readonly List<Java.Lang.Object> pages = new List<Java.Lang.Object>();
-        readonly List<IOnPageChangeListener> listeners = new List<IOnPageChangeListener>();
         DataSetObserver observer;
         int current;
 
@@ -93,10 +79,6 @@ namespace Android.Support.V4.View
         public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
-
-        public event EventHandler<PageSelectedEventArgs> PageSelected;
-        public event EventHandler<PageScrolledEventArgs> PageScrolled;
-        public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
 
         public PagerAdapter Adapter
         {
@@ -120,16 +102,6 @@ namespace Android.Support.V4.View
             }
         }
 
-        public int CurrentItem
-        {
-            get { return current; }
-            set { SetCurrentItem(value, false); }
-        }
-
-        public int OffscreenPageLimit { get; set; }
-
-        public int PageMargin { get; set; }
-
         public void SetCurrentItem(int item, bool smoothScroll)
         {
             int count = adapter == null ? 0 : adapter.Count;
@@ -141,27 +113,12 @@ namespace Android.Support.V4.View
             current = item;
             if (adapter != null && item < pages.Count)
                 adapter.SetPrimaryItem(this, item, pages[item]);
-            foreach (IOnPageChangeListener listener in listeners.ToArray())
-                listener.OnPageSelected(item);
-            if (PageSelected != null)
-                PageSelected(this, new PageSelectedEventArgs(item));
         }
 
-        public void AddOnPageChangeListener(IOnPageChangeListener listener)
+        /// <summary>The page shown.</summary>
+        internal int CurrentPage
         {
-            listeners.Add(listener);
-        }
-
-        public void RemoveOnPageChangeListener(IOnPageChangeListener listener)
-        {
-            listeners.Remove(listener);
-        }
-
-        public void SetOnPageChangeListener(IOnPageChangeListener listener)
-        {
-            listeners.Clear();
-            if (listener != null)
-                listeners.Add(listener);
+            get { return current; }
         }
 
         void BuildPages()
@@ -220,62 +177,6 @@ namespace Android.Support.V4.View
         {
             SetCurrentItem(n, true);
         }
-
-        public interface IOnPageChangeListener : Android.Runtime.IJavaObject
-        {
-            void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels);
-            void OnPageScrollStateChanged(int state);
-            void OnPageSelected(int position);
-        }
-
-        public class SimpleOnPageChangeListener : Java.Lang.Object, IOnPageChangeListener
-        {
-            public virtual void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels)
-            {
-            }
-
-            public virtual void OnPageScrollStateChanged(int state)
-            {
-            }
-
-            public virtual void OnPageSelected(int position)
-            {
-            }
-        }
-
-        public class PageSelectedEventArgs : EventArgs
-        {
-            public PageSelectedEventArgs(int position)
-            {
-                Position = position;
-            }
-
-            public int Position { get; private set; }
-        }
-
-        public class PageScrolledEventArgs : EventArgs
-        {
-            public PageScrolledEventArgs(int position, float positionOffset, int positionOffsetPixels)
-            {
-                Position = position;
-                PositionOffset = positionOffset;
-                PositionOffsetPixels = positionOffsetPixels;
-            }
-
-            public int Position { get; private set; }
-            public float PositionOffset { get; private set; }
-            public int PositionOffsetPixels { get; private set; }
-        }
-
-        public class PageScrollStateChangedEventArgs : EventArgs
-        {
-            public PageScrollStateChangedEventArgs(int state)
-            {
-                State = state;
-            }
-
-            public int State { get; private set; }
-        }
     }
 }
 
@@ -309,14 +210,6 @@ namespace Android.Support.V4.Widget
         {
         }
 
-        public void SetColorSchemeColors(params int[] colors)
-        {
-        }
-
-        public void SetProgressViewOffset(bool scale, int start, int end)
-        {
-        }
-
         public override bool PerformClick()
         {
             if (listener == null && Refresh == null)
@@ -335,64 +228,17 @@ namespace Android.Support.V4.Widget
         }
     }
 
-    public class NestedScrollView : FrameLayout
-    {
-        public NestedScrollView(Context context) : base(context)
-        {
-        }
-
-        public NestedScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public void SmoothScrollTo(int x, int y)
-        {
-            ScrollTo(x, y);
-        }
-
-        public bool FullScroll(FocusSearchDirection direction)
-        {
-            return true;
-        }
-    }
-
     /// <summary>
     /// A layout whose children with a layout_gravity of start/left/end/right are drawers:
     /// invisible while closed, visible while open.
     /// </summary>
     public class DrawerLayout : ViewGroup
     {
-        readonly List<IDrawerListener> listeners = new List<IDrawerListener>();
-
         public DrawerLayout(Context context) : base(context)
         {
         }
 
         public DrawerLayout(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public event EventHandler<DrawerOpenedEventArgs> DrawerOpened;
-        public event EventHandler<DrawerClosedEventArgs> DrawerClosed;
-
-        public void AddDrawerListener(IDrawerListener listener)
-        {
-            listeners.Add(listener);
-        }
-
-        public void RemoveDrawerListener(IDrawerListener listener)
-        {
-            listeners.Remove(listener);
-        }
-
-        public void SetDrawerListener(IDrawerListener listener)
-        {
-            listeners.Clear();
-            if (listener != null)
-                listeners.Add(listener);
-        }
-
-        public void SetDrawerLockMode(int lockMode)
         {
         }
 
@@ -448,10 +294,6 @@ namespace Android.Support.V4.Widget
             if (drawer == null || drawer.Visibility == ViewStates.Visible)
                 return;
             drawer.Visibility = ViewStates.Visible;
-            foreach (IDrawerListener listener in listeners.ToArray())
-                listener.OnDrawerOpened(drawer);
-            if (DrawerOpened != null)
-                DrawerOpened(this, new DrawerOpenedEventArgs(drawer));
         }
 
         public void CloseDrawer(int gravity)
@@ -464,10 +306,6 @@ namespace Android.Support.V4.Widget
             if (drawer == null || drawer.Visibility != ViewStates.Visible)
                 return;
             drawer.Visibility = ViewStates.Invisible;
-            foreach (IDrawerListener listener in listeners.ToArray())
-                listener.OnDrawerClosed(drawer);
-            if (DrawerClosed != null)
-                DrawerClosed(this, new DrawerClosedEventArgs(drawer));
         }
 
         public void CloseDrawers()
@@ -477,34 +315,6 @@ namespace Android.Support.V4.Widget
                 if (IsDrawer(GetChildAt(i)))
                     CloseDrawer(GetChildAt(i));
             }
-        }
-
-        public interface IDrawerListener : Android.Runtime.IJavaObject
-        {
-            void OnDrawerClosed(Android.Views.View drawerView);
-            void OnDrawerOpened(Android.Views.View drawerView);
-            void OnDrawerSlide(Android.Views.View drawerView, float slideOffset);
-            void OnDrawerStateChanged(int newState);
-        }
-
-        public class DrawerOpenedEventArgs : EventArgs
-        {
-            public DrawerOpenedEventArgs(Android.Views.View drawerView)
-            {
-                DrawerView = drawerView;
-            }
-
-            public Android.Views.View DrawerView { get; private set; }
-        }
-
-        public class DrawerClosedEventArgs : EventArgs
-        {
-            public DrawerClosedEventArgs(Android.Views.View drawerView)
-            {
-                DrawerView = drawerView;
-            }
-
-            public Android.Views.View DrawerView { get; private set; }
         }
     }
 }

@@ -49,11 +49,6 @@ namespace Android.Support.V7.App
             return false;
         }
 
-        public virtual void SupportFinishAfterTransition()
-        {
-            Finish();
-        }
-
         /// <summary>
         /// The up button: the toolbar's own navigation listener if set, else the Home item.
         /// </summary>
@@ -91,52 +86,14 @@ namespace Android.Support.V7.App
             set { toolbar.Title = value; }
         }
 
-        public string Subtitle
-        {
-            get { return toolbar.Subtitle; }
-            set { toolbar.Subtitle = value; }
-        }
-
         public bool IsShowing
         {
             get { return toolbar.Visibility == ViewStates.Visible; }
         }
 
-        public View CustomView { get; private set; }
-
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp)
         {
             HomeAsUp = showHomeAsUp;
-        }
-
-        public void SetHomeButtonEnabled(bool enabled)
-        {
-        }
-
-        public void SetDisplayShowHomeEnabled(bool showHome)
-        {
-        }
-
-        public void SetDisplayShowTitleEnabled(bool showTitle)
-        {
-        }
-
-        public void SetDisplayShowCustomEnabled(bool showCustom)
-        {
-        }
-
-        public void SetHomeAsUpIndicator(int resId)
-        {
-        }
-
-        public void SetCustomView(View view)
-        {
-            CustomView = view;
-        }
-
-        public void SetCustomView(int resId)
-        {
-            CustomView = LayoutInflater.From(activity).Inflate(resId, null);
         }
 
         public void Hide()
@@ -195,11 +152,6 @@ namespace Android.Support.V7.App
             alert.SetButton(whichButton, text, handler);
         }
 
-        public Button GetButton(int whichButton)
-        {
-            return alert.GetButton(whichButton);
-        }
-
         public ListView ListView
         {
             get { return alert.ItemList; }
@@ -254,7 +206,6 @@ namespace Android.Support.V7.App
             public Builder SetMessage(Java.Lang.ICharSequence message) { dialog.alert.Message = message == null ? null : message.ToString(); return this; }
             public Builder SetMessage(string message) { dialog.alert.Message = message; return this; }
             public Builder SetMessage(int messageId) { dialog.alert.Message = context.GetString(messageId); return this; }
-            public Builder SetIcon(int iconId) { return this; }
             public Builder SetCancelable(bool cancelable) { dialog.SetCancelable(cancelable); return this; }
             public Builder SetView(View view) { dialog.alert.View = view; return this; }
             public Builder SetView(int layoutResId) { dialog.alert.View = LayoutInflater.From(context).Inflate(layoutResId, null); return this; }
@@ -270,18 +221,6 @@ namespace Android.Support.V7.App
             public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetNeutralButton(context.GetString(textId), handler); }
             public Builder SetNeutralButton(string text, IDialogInterfaceOnClickListener listener) { return SetNeutralButton(text, AlertController.Handler(listener)); }
 
-            public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
-            {
-                dialog.alert.ItemTexts = items;
-                dialog.alert.ItemHandler = handler;
-                return this;
-            }
-
-            public Builder SetItems(string[] items, IDialogInterfaceOnClickListener listener)
-            {
-                return SetItems(items, AlertController.Handler(listener));
-            }
-
             public Builder SetSingleChoiceItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler)
             {
                 dialog.alert.ItemTexts = items;
@@ -296,9 +235,6 @@ namespace Android.Support.V7.App
                 return SetSingleChoiceItems(items, checkedItem, AlertController.Handler(listener));
             }
 
-            public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener listener) { dialog.SetOnCancelListener(listener); return this; }
-            public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener listener) { dialog.SetOnDismissListener(listener); return this; }
-
             public AlertDialog Create()
             {
                 dialog.EnsureCreated();
@@ -311,65 +247,6 @@ namespace Android.Support.V7.App
                 created.Show();
                 return created;
             }
-        }
-    }
-
-    /// <summary>
-    /// Ties a drawer to the toolbar's navigation button: the button (and the Home item)
-    /// opens and closes the drawer.
-    /// </summary>
-    public class ActionBarDrawerToggle : Java.Lang.Object, Android.Support.V4.Widget.DrawerLayout.IDrawerListener
-    {
-        readonly Android.Support.V4.Widget.DrawerLayout drawer;
-
-        public ActionBarDrawerToggle(Activity activity, Android.Support.V4.Widget.DrawerLayout drawerLayout, int openDrawerContentDescRes, int closeDrawerContentDescRes)
-        {
-            drawer = drawerLayout;
-        }
-
-        public ActionBarDrawerToggle(Activity activity, Android.Support.V4.Widget.DrawerLayout drawerLayout, Toolbar toolbar, int openDrawerContentDescRes, int closeDrawerContentDescRes)
-        {
-            drawer = drawerLayout;
-            if (toolbar != null)
-                toolbar.NavigationClick += delegate { Toggle(); };
-        }
-
-        public bool DrawerIndicatorEnabled { get; set; }
-
-        void Toggle()
-        {
-            if (drawer.IsDrawerOpen((int)GravityFlags.Start))
-                drawer.CloseDrawer((int)GravityFlags.Start);
-            else
-                drawer.OpenDrawer((int)GravityFlags.Start);
-        }
-
-        public void SyncState()
-        {
-        }
-
-        public bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item == null || item.ItemId != Android.Resource.Id.Home)
-                return false;
-            Toggle();
-            return true;
-        }
-
-        public virtual void OnDrawerClosed(View drawerView)
-        {
-        }
-
-        public virtual void OnDrawerOpened(View drawerView)
-        {
-        }
-
-        public virtual void OnDrawerSlide(View drawerView, float slideOffset)
-        {
-        }
-
-        public virtual void OnDrawerStateChanged(int newState)
-        {
         }
     }
 }

@@ -17,9 +17,6 @@ namespace Android.Support.V7.Widget
     public class RecyclerView : ViewGroup
     {
         public const int NoPosition = -1;
-        public const int ScrollStateIdle = 0;
-        public const int ScrollStateDragging = 1;
-        public const int ScrollStateSettling = 2;
         public const int Horizontal = 0;
         public const int Vertical = 1;
 
@@ -45,17 +42,6 @@ namespace Android.Support.V7.Widget
         }
 
         public bool HasFixedSize { get; set; }
-
-        public bool NestedScrollingEnabled { get; set; }
-
-        public ItemAnimator GetItemAnimator()
-        {
-            return null;
-        }
-
-        public void SetItemAnimator(ItemAnimator animator)
-        {
-        }
 
         public void SetAdapter(Adapter value)
         {
@@ -96,31 +82,9 @@ namespace Android.Support.V7.Widget
             decorations.Add(decor);
         }
 
-        public void RemoveItemDecoration(ItemDecoration decor)
-        {
-            decorations.Remove(decor);
-        }
-
         public void AddOnScrollListener(OnScrollListener listener)
         {
             scrollListeners.Add(listener);
-        }
-
-        public void RemoveOnScrollListener(OnScrollListener listener)
-        {
-            scrollListeners.Remove(listener);
-        }
-
-        public void ClearOnScrollListeners()
-        {
-            scrollListeners.Clear();
-        }
-
-        public void SetOnScrollListener(OnScrollListener listener)
-        {
-            scrollListeners.Clear();
-            if (listener != null)
-                scrollListeners.Add(listener);
         }
 
         /// <summary>
@@ -161,20 +125,10 @@ namespace Android.Support.V7.Widget
             PostScrolled();
         }
 
-        public void ScrollBy(int x, int y)
-        {
-            PostScrolled();
-        }
-
         /// <summary>
         /// The adapter position of the item whose view child is (a direct child of the list).
         /// </summary>
         public int GetChildPosition(View child)
-        {
-            return GetChildViewHolder(child).AdapterPosition;
-        }
-
-        public int GetChildAdapterPosition(View child)
         {
             return GetChildViewHolder(child).AdapterPosition;
         }
@@ -192,21 +146,6 @@ namespace Android.Support.V7.Widget
             if (holder == null)
                 throw new Java.Lang.IllegalArgumentException("View " + child + " is not an item of " + this);
             return holder;
-        }
-
-        public ViewHolder FindViewHolderForAdapterPosition(int position)
-        {
-            return holders.FirstOrDefault(h => h.AdapterPosition == position);
-        }
-
-        public ViewHolder FindViewHolderForLayoutPosition(int position)
-        {
-            return holders.FirstOrDefault(h => h.LayoutPosition == position);
-        }
-
-        public View FindChildViewUnder(float x, float y)
-        {
-            return null;
         }
 
         internal int ItemCount
@@ -367,10 +306,6 @@ namespace Android.Support.V7.Widget
             {
             }
 
-            public virtual void OnDetachedFromRecyclerView(RecyclerView recyclerView)
-            {
-            }
-
             void Changed()
             {
                 foreach (RecyclerView view in Views.ToArray())
@@ -382,10 +317,7 @@ namespace Android.Support.V7.Widget
             public void NotifyItemChanged(int position, Java.Lang.Object payload) { Changed(); }
             public void NotifyItemInserted(int position) { Changed(); }
             public void NotifyItemRemoved(int position) { Changed(); }
-            public void NotifyItemMoved(int fromPosition, int toPosition) { Changed(); }
             public void NotifyItemRangeChanged(int positionStart, int itemCount) { Changed(); }
-            public void NotifyItemRangeInserted(int positionStart, int itemCount) { Changed(); }
-            public void NotifyItemRangeRemoved(int positionStart, int itemCount) { Changed(); }
         }
 
         public abstract class ViewHolder : Java.Lang.Object
@@ -412,23 +344,9 @@ namespace Android.Support.V7.Widget
                 get { return LayoutPosition; }
             }
 
-            public int OldPosition
-            {
-                get { return NoPosition; }
-            }
-
             public int ItemViewType { get; internal set; }
 
             public long ItemId { get; internal set; }
-
-            public bool IsRecyclable
-            {
-                get { return true; }
-            }
-
-            public void SetIsRecyclable(bool recyclable)
-            {
-            }
         }
 
         public abstract class LayoutManager : Java.Lang.Object
@@ -448,12 +366,6 @@ namespace Android.Support.V7.Widget
             public View GetChildAt(int index)
             {
                 return Recycler == null ? null : Recycler.GetChildAt(index);
-            }
-
-            public View FindViewByPosition(int position)
-            {
-                ViewHolder holder = Recycler == null ? null : Recycler.FindViewHolderForLayoutPosition(position);
-                return holder == null ? null : holder.ItemView;
             }
 
             public int GetPosition(View view)
@@ -477,10 +389,6 @@ namespace Android.Support.V7.Widget
         }
 
         public abstract class ItemDecoration : Java.Lang.Object
-        {
-        }
-
-        public abstract class ItemAnimator : Java.Lang.Object
         {
         }
 
@@ -533,32 +441,6 @@ namespace Android.Support.V7.Widget
 
         public bool ReverseLayout { get; set; }
 
-        public bool StackFromEnd { get; set; }
-
-        public int FindFirstVisibleItemPosition()
-        {
-            return ItemCount == 0 ? RecyclerView.NoPosition : 0;
-        }
-
-        public int FindFirstCompletelyVisibleItemPosition()
-        {
-            return FindFirstVisibleItemPosition();
-        }
-
-        public int FindLastVisibleItemPosition()
-        {
-            return ItemCount - 1;
-        }
-
-        public int FindLastCompletelyVisibleItemPosition()
-        {
-            return ItemCount - 1;
-        }
-
-        public void ScrollToPositionWithOffset(int position, int offset)
-        {
-        }
-
         public override bool CanScrollVertically()
         {
             return Orientation == Vertical;
@@ -583,36 +465,6 @@ namespace Android.Support.V7.Widget
         }
 
         public int SpanCount { get; set; }
-
-        public SpanSizeLookup GetSpanSizeLookup()
-        {
-            return lookup;
-        }
-
-        SpanSizeLookup lookup;
-
-        public void SetSpanSizeLookup(SpanSizeLookup spanSizeLookup)
-        {
-            lookup = spanSizeLookup;
-        }
-
-        public abstract class SpanSizeLookup : Java.Lang.Object
-        {
-            public abstract int GetSpanSize(int position);
-        }
-    }
-
-    public class StaggeredGridLayoutManager : RecyclerView.LayoutManager
-    {
-        public const int Horizontal = 0;
-        public const int Vertical = 1;
-
-        public StaggeredGridLayoutManager(int spanCount, int orientation)
-        {
-            SpanCount = spanCount;
-        }
-
-        public int SpanCount { get; set; }
     }
 
     public class DividerItemDecoration : RecyclerView.ItemDecoration
@@ -623,14 +475,6 @@ namespace Android.Support.V7.Widget
         public DividerItemDecoration(Context context, int orientation)
         {
         }
-
-        public void SetDrawable(Android.Graphics.Drawables.Drawable drawable)
-        {
-        }
-    }
-
-    public class DefaultItemAnimator : RecyclerView.ItemAnimator
-    {
     }
 }
 
@@ -645,18 +489,6 @@ namespace Android.Support.V7.Widget.Helper
         public const int Right = 8;
         public const int Up = 1;
         public const int Down = 2;
-
-        public ItemTouchHelper(Callback callback)
-        {
-        }
-
-        public void AttachToRecyclerView(Android.Support.V7.Widget.RecyclerView recyclerView)
-        {
-        }
-
-        public abstract class Callback : Java.Lang.Object
-        {
-        }
     }
 }
 

@@ -15,7 +15,6 @@ namespace Android.Support.V7.Widget
     public class Toolbar : ViewGroup
     {
         View.IOnClickListener navigationListener;
-        EventHandler<NavigationClickEventArgs> navigationClick;
         Android.Views.Menu menu;
 
         public Toolbar(Context context) : base(context)
@@ -32,28 +31,8 @@ namespace Android.Support.V7.Widget
 
         public string Title { get; set; }
 
-        public string Subtitle { get; set; }
-
         /// <summary>The activity whose action bar this toolbar is.</summary>
         internal Android.App.Activity ActionBarOwner { get; set; }
-
-        public IMenu Menu
-        {
-            get
-            {
-                if (menu == null)
-                    menu = new Android.Views.Menu(Context);
-                return menu;
-            }
-        }
-
-        public event EventHandler<NavigationClickEventArgs> NavigationClick
-        {
-            add { navigationClick += value; }
-            remove { navigationClick -= value; }
-        }
-
-        public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
 
         public void SetTitle(int resId)
         {
@@ -63,23 +42,6 @@ namespace Android.Support.V7.Widget
         public void SetNavigationOnClickListener(View.IOnClickListener listener)
         {
             navigationListener = listener;
-        }
-
-        public void SetNavigationIcon(int resId)
-        {
-        }
-
-        public void SetNavigationIcon(Android.Graphics.Drawables.Drawable icon)
-        {
-        }
-
-        public void SetTitleTextColor(Color color)
-        {
-        }
-
-        public void InflateMenu(int resId)
-        {
-            new MenuInflater(Context).Inflate(resId, Menu);
         }
 
         /// <summary>
@@ -92,51 +54,15 @@ namespace Android.Support.V7.Widget
                 navigationListener.OnClick(this);
                 return true;
             }
-            if (navigationClick != null)
-            {
-                navigationClick(this, new NavigationClickEventArgs(this));
-                return true;
-            }
             return false;
-        }
-
-        internal bool MenuItemClicked(IMenuItem item)
-        {
-            if (MenuItemClick == null)
-                return false;
-            MenuItemClickEventArgs args = new MenuItemClickEventArgs(true, item);
-            MenuItemClick(this, args);
-            return args.Handled;
-        }
-
-        public class NavigationClickEventArgs : EventArgs
-        {
-            public NavigationClickEventArgs(View view)
-            {
-                View = view;
-            }
-
-            public View View { get; private set; }
-        }
-
-        public class MenuItemClickEventArgs : EventArgs
-        {
-            public MenuItemClickEventArgs(bool handled, IMenuItem item)
-            {
-                Handled = handled;
-                Item = item;
-            }
-
-            public bool Handled { get; set; }
-            public IMenuItem Item { get; private set; }
         }
     }
 
     /// <summary>
-    /// A search box: what the device types becomes the query (OnQueryTextChange); a typed
-    /// line ending in a newline is also submitted (OnQueryTextSubmit).
+    /// A search box: what the device types becomes the query (OnQueryTextChange) and is
+    /// submitted (OnQueryTextSubmit).
     /// </summary>
-    public class SearchView : LinearLayoutCompat
+    public class SearchView : LinearLayout
     {
         IOnQueryTextListener listener;
         string query = "";
@@ -149,27 +75,14 @@ namespace Android.Support.V7.Widget
         {
         }
 
-        public event EventHandler<QueryTextChangeEventArgs> QueryTextChange;
-        public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
-        public event EventHandler<CloseEventArgs> Close;
-
         public string Query
         {
             get { return query; }
         }
 
-        public string QueryHint { get; set; }
-
         public bool SubmitButtonEnabled { get; set; }
 
         public bool Iconified { get; set; }
-
-        public int MaxWidth { get; set; }
-
-        public void SetIconifiedByDefault(bool iconified)
-        {
-            Iconified = iconified;
-        }
 
         public void SetSearchableInfo(Android.App.SearchableInfo searchable)
         {
@@ -183,24 +96,20 @@ namespace Android.Support.V7.Widget
         public void SetQuery(string value, bool submit)
         {
             query = value ?? "";
-            bool handled = false;
-            if (listener != null)
-                handled = listener.OnQueryTextChange(query);
-            if (QueryTextChange != null)
-                QueryTextChange(this, new QueryTextChangeEventArgs(handled, query));
-            if (!submit)
+            if (listener == null)
                 return;
-            if (listener != null)
+            listener.OnQueryTextChange(query);
+            if (submit)
                 listener.OnQueryTextSubmit(query);
-            if (QueryTextSubmit != null)
-                QueryTextSubmit(this, new QueryTextSubmitEventArgs(false, query));
         }
 
+        /// <summary>
+        /// Typing a query and pressing the search key.
+        /// </summary>
         internal override bool TypeText(string text)
         {
             Iconified = false;
-            bool submit = text.EndsWith("\n", StringComparison.Ordinal);
-            SetQuery(text.TrimEnd('\n'), submit);
+            SetQuery(text, true);
             return true;
         }
 
@@ -208,51 +117,6 @@ namespace Android.Support.V7.Widget
         {
             bool OnQueryTextChange(string newText);
             bool OnQueryTextSubmit(string query);
-        }
-
-        public class QueryTextChangeEventArgs : EventArgs
-        {
-            public QueryTextChangeEventArgs(bool handled, string newText)
-            {
-                Handled = handled;
-                NewText = newText;
-            }
-
-            public bool Handled { get; set; }
-            public string NewText { get; private set; }
-        }
-
-        public class QueryTextSubmitEventArgs : EventArgs
-        {
-            public QueryTextSubmitEventArgs(bool handled, string query)
-            {
-                Handled = handled;
-                Query = query;
-            }
-
-            public bool Handled { get; set; }
-            public string Query { get; private set; }
-        }
-
-        public class CloseEventArgs : EventArgs
-        {
-            public CloseEventArgs(bool handled)
-            {
-                Handled = handled;
-            }
-
-            public bool Handled { get; set; }
-        }
-    }
-
-    public class LinearLayoutCompat : ViewGroup
-    {
-        public LinearLayoutCompat(Context context) : base(context)
-        {
-        }
-
-        public LinearLayoutCompat(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
         }
     }
 
@@ -263,108 +127,6 @@ namespace Android.Support.V7.Widget
         }
 
         public CardView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public float CardElevation { get; set; }
-
-        public float Radius { get; set; }
-
-        public bool UseCompatPadding { get; set; }
-
-        public void SetCardBackgroundColor(Color color)
-        {
-        }
-
-        public void SetCardBackgroundColor(int color)
-        {
-        }
-    }
-
-    public class AppCompatTextView : TextView
-    {
-        public AppCompatTextView(Context context) : base(context)
-        {
-        }
-
-        public AppCompatTextView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-    }
-
-    public class AppCompatEditText : EditText
-    {
-        public AppCompatEditText(Context context) : base(context)
-        {
-        }
-
-        public AppCompatEditText(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-    }
-
-    public class AppCompatButton : Button
-    {
-        public AppCompatButton(Context context) : base(context)
-        {
-        }
-
-        public AppCompatButton(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-    }
-
-    public class AppCompatImageView : ImageView
-    {
-        public AppCompatImageView(Context context) : base(context)
-        {
-        }
-
-        public AppCompatImageView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-    }
-
-    public class AppCompatCheckBox : CheckBox
-    {
-        public AppCompatCheckBox(Context context) : base(context)
-        {
-        }
-
-        public AppCompatCheckBox(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-    }
-
-    public class AppCompatAutoCompleteTextView : AutoCompleteTextView
-    {
-        public AppCompatAutoCompleteTextView(Context context) : base(context)
-        {
-        }
-
-        public AppCompatAutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-    }
-
-    public class AppCompatSpinner : Spinner
-    {
-        public AppCompatSpinner(Context context) : base(context)
-        {
-        }
-
-        public AppCompatSpinner(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-    }
-
-    public class SwitchCompat : CompoundButton
-    {
-        public SwitchCompat(Context context) : base(context)
-        {
-        }
-
-        public SwitchCompat(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
     }

@@ -80,12 +80,6 @@ namespace Android.Content.Res
             return names.TryGetValue(id, out entry) ? entry.Value : null;
         }
 
-        public string KindOf(int id)
-        {
-            KeyValuePair<string, string> entry;
-            return names.TryGetValue(id, out entry) ? entry.Key : null;
-        }
-
         /// <summary>
         /// The id of kind/name (Android's own with an "android:" prefix), or 0. Exact names
         /// first, then ignoring case (Android's file names are lower case).
@@ -179,22 +173,11 @@ namespace Android.Content.Res
         }
 
         /// <summary>
-        /// Android's own layouts the app uses: one TextView with the id text1.
+        /// Android's own list item layouts the app uses: one TextView with the id text1.
         /// </summary>
         static string BuiltIn(string name)
         {
-            switch (name)
-            {
-                case "SimpleListItem2":
-                    return "<LinearLayout xmlns:android=\"http://schemas.android.com/apk/res/android\" android:orientation=\"vertical\">"
-                        + "<TextView android:id=\"@android:id/text1\"/><TextView android:id=\"@android:id/text2\"/></LinearLayout>";
-                case "SimpleListItemChecked":
-                case "SimpleListItemSingleChoice":
-                case "SimpleListItemMultipleChoice":
-                    return "<CheckedTextView xmlns:android=\"http://schemas.android.com/apk/res/android\" android:id=\"@android:id/text1\"/>";
-                default:
-                    return "<TextView xmlns:android=\"http://schemas.android.com/apk/res/android\" android:id=\"@android:id/text1\"/>";
-            }
+            return "<TextView xmlns:android=\"http://schemas.android.com/apk/res/android\" android:id=\"@android:id/text1\"/>";
         }
 
         // values/*.xml
@@ -277,7 +260,6 @@ namespace Android.Content.Res
             {
                 case "Transparent": return 0;
                 case "White": return unchecked((int)0xffffffff);
-                case "Black": return unchecked((int)0xff000000);
                 default: return unchecked((int)0xff888888);
             }
         }
@@ -287,21 +269,6 @@ namespace Android.Content.Res
             if (text.StartsWith("@", StringComparison.Ordinal))
                 return GetColor(IdOfReference(text));
             return Android.Graphics.Color.ParseColor(text).ToArgb();
-        }
-
-        public float GetDimension(int id)
-        {
-            return ParseDimension(Value("dimen", id).Value.Trim());
-        }
-
-        public int GetInteger(int id)
-        {
-            return int.Parse(Value("integer", id).Value.Trim(), CultureInfo.InvariantCulture);
-        }
-
-        public bool GetBoolean(int id)
-        {
-            return Value("bool", id).Value.Trim() == "true";
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
-// Stand-in for Mono.Android's Android.Content.Res.Resources (and AssetManager, Configuration):
-// strings, colours, arrays and dimensions from the app's Resources/values, display metrics of a
-// fixed phone screen.
+// Stand-in for Mono.Android's Android.Content.Res.Resources (and AssetManager): strings, colours
+// and arrays from the app's Resources/values, display metrics of a fixed phone screen.
 using System;
 using System.Globalization;
 using System.Text;
@@ -29,11 +28,6 @@ namespace Android.Content.Res
             get { return DisplayMetrics.Device(); }
         }
 
-        public Configuration Configuration
-        {
-            get { return new Configuration(); }
-        }
-
         public string GetString(int id)
         {
             return table.GetString(id);
@@ -45,11 +39,6 @@ namespace Android.Content.Res
         public string GetString(int id, params Java.Lang.Object[] formatArgs)
         {
             return JavaFormat(table.GetString(id), formatArgs);
-        }
-
-        public Java.Lang.ICharSequence GetText(int id)
-        {
-            return new Java.Lang.String(table.GetString(id));
         }
 
         public string[] GetStringArray(int id)
@@ -65,69 +54,6 @@ namespace Android.Content.Res
         public int GetColor(int id, Theme theme)
         {
             return table.GetColor(id);
-        }
-
-        public ColorStateList GetColorStateList(int id)
-        {
-            return ColorStateList.ValueOf(new Color(table.GetColor(id)));
-        }
-
-        public float GetDimension(int id)
-        {
-            return table.GetDimension(id);
-        }
-
-        public int GetDimensionPixelSize(int id)
-        {
-            return (int)Math.Round(table.GetDimension(id));
-        }
-
-        public int GetDimensionPixelOffset(int id)
-        {
-            return (int)table.GetDimension(id);
-        }
-
-        public int GetInteger(int id)
-        {
-            return table.GetInteger(id);
-        }
-
-        public bool GetBoolean(int id)
-        {
-            return table.GetBoolean(id);
-        }
-
-        public Drawable GetDrawable(int id)
-        {
-            return new ResourceDrawable(id);
-        }
-
-        public Drawable GetDrawable(int id, Theme theme)
-        {
-            return new ResourceDrawable(id);
-        }
-
-        public int GetIdentifier(string name, string defType, string defPackage)
-        {
-            return table.IdOf(defType, name);
-        }
-
-        public string GetResourceEntryName(int resid)
-        {
-            string name = table.NameOf(resid);
-            if (name == null)
-                throw new NotFoundException("Resource ID #0x" + resid.ToString("x"));
-            return name.StartsWith("android:", StringComparison.Ordinal) ? name.Substring(8) : name;
-        }
-
-        public string GetResourceName(int resid)
-        {
-            string name = table.NameOf(resid);
-            if (name == null)
-                throw new NotFoundException("Resource ID #0x" + resid.ToString("x"));
-            return name.StartsWith("android:", StringComparison.Ordinal)
-                ? "android:" + table.KindOf(resid) + "/" + name.Substring(8)
-                : Android.App.Host.Manifest.PackageName + ":" + table.KindOf(resid) + "/" + name;
         }
 
         /// <summary>
@@ -227,29 +153,6 @@ namespace Android.Content.Res
     }
 
     /// <summary>
-    /// The device configuration: a portrait phone.
-    /// </summary>
-    public class Configuration : Java.Lang.Object
-    {
-        public Android.Content.Res.Orientation Orientation
-        {
-            get { return Android.Content.Res.Orientation.Portrait; }
-        }
-
-        public float FontScale
-        {
-            get { return 1f; }
-        }
-    }
-
-    public enum Orientation
-    {
-        Undefined = 0,
-        Portrait = 1,
-        Landscape = 2
-    }
-
-    /// <summary>
     /// The app's assets (fonts): nothing is read from them.
     /// </summary>
     public class AssetManager : Java.Lang.Object
@@ -257,21 +160,6 @@ namespace Android.Content.Res
         public System.IO.Stream Open(string fileName)
         {
             throw new Java.IO.FileNotFoundException(fileName);
-        }
-    }
-
-    public class ColorStateList : Java.Lang.Object
-    {
-        ColorStateList(Color color)
-        {
-            DefaultColor = color.ToArgb();
-        }
-
-        public int DefaultColor { get; private set; }
-
-        public static ColorStateList ValueOf(Color color)
-        {
-            return new ColorStateList(color);
         }
     }
 }

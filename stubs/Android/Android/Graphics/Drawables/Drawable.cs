@@ -7,44 +7,16 @@ namespace Android.Graphics.Drawables
 {
     public abstract class Drawable : Java.Lang.Object
     {
-        public Rect Bounds { get; private set; }
-
-        public ColorFilter ColorFilter { get; private set; }
-
-        public int Alpha { get; set; }
-
-        public virtual int IntrinsicWidth
-        {
-            get { return -1; }
-        }
-
-        public virtual int IntrinsicHeight
-        {
-            get { return -1; }
-        }
-
         public void SetBounds(int left, int top, int right, int bottom)
         {
-            Bounds = new Rect(left, top, right, bottom);
         }
 
         public void SetColorFilter(ColorFilter colorFilter)
         {
-            ColorFilter = colorFilter;
-        }
-
-        public void SetColorFilter(Color color, PorterDuff.Mode mode)
-        {
-            ColorFilter = new PorterDuffColorFilter(color, mode);
         }
 
         public virtual void Draw(Canvas canvas)
         {
-        }
-
-        public Drawable Mutate()
-        {
-            return this;
         }
 
         /// <summary>What the drawable shows, for the device's screen.</summary>
@@ -83,16 +55,6 @@ namespace Android.Graphics.Drawables
         }
 
         public Bitmap Bitmap { get; private set; }
-
-        public override int IntrinsicWidth
-        {
-            get { return Bitmap == null ? -1 : Bitmap.Width; }
-        }
-
-        public override int IntrinsicHeight
-        {
-            get { return Bitmap == null ? -1 : Bitmap.Height; }
-        }
 
         internal override string Describe()
         {
