@@ -1,9 +1,13 @@
 // The stand-in's own host side: the one UI thread. Work for it (RunOnUiThread from other
 // threads, Handler.Post, await continuations through its SynchronizationContext, activity and
-// fragment transitions) goes into one queue that the device pumps until idle.
+// fragment transitions) goes into one queue that the device pumps until idle. The app's
+// background work counts as activity: thread-pool work that flowed from the UI thread (its
+// ExecutionContext carries a marker) and HTTP requests in flight; other work in the process
+// (a test runner's timers, say) does not.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Diagnostics.Metrics;
 using System.Threading;
 
 namespace Android.App
@@ -18,8 +22,15 @@ namespace Android.App
         static Thread uiThread;
         static int pendingOperations;
         static long lastActivity;
+        static readonly object appMarker = new object();
+        static readonly AsyncLocal<object> appFlow = new AsyncLocal<object>(FlowChanged);
+        static int runningWork;
+        static long activeRequests;
+        static MeterListener requestListener;
+        [ThreadStatic]
+        static bool countedWork;
 
-        /// <summary>How long the queue must stay empty, with no background work seen, to count as idle.</summary>
+        /// <summary>How long the queue must stay empty, with no background work of the app seen, to count as idle.</summary>
         public static int QuietMilliseconds = 250;
 
         /// <summary>The longest one Pump call runs.</summary>
@@ -52,6 +63,44 @@ namespace Android.App
         {
             uiThread = Thread.CurrentThread;
             SynchronizationContext.SetSynchronizationContext(context);
+            appFlow.Value = appMarker;
+            ListenToRequests();
+        }
+
+        /// <summary>
+        /// A thread-pool thread starts or stops running work that flowed from the UI thread.
+        /// </summary>
+        static void FlowChanged(AsyncLocalValueChangedArgs<object> args)
+        {
+            if (!args.ThreadContextChanged || !Thread.CurrentThread.IsThreadPoolThread || Thread.CurrentThread == uiThread)
+                return;
+            bool app = args.CurrentValue == appMarker;
+            if (app == countedWork)
+                return;
+            countedWork = app;
+            Interlocked.Add(ref runningWork, app ? 1 : -1);
+            Interlocked.Exchange(ref lastActivity, clock.ElapsedMilliseconds);
+        }
+
+        /// <summary>
+        /// Counts HttpClient's requests in flight (its "http.client.active_requests" meter).
+        /// </summary>
+        static void ListenToRequests()
+        {
+            if (requestListener != null)
+                return;
+            requestListener = new MeterListener();
+            requestListener.InstrumentPublished = delegate (Instrument instrument, MeterListener listener)
+            {
+                if (instrument.Meter.Name == "System.Net.Http" && instrument.Name == "http.client.active_requests")
+                    listener.EnableMeasurementEvents(instrument);
+            };
+            requestListener.SetMeasurementEventCallback<long>(delegate (Instrument instrument, long value, ReadOnlySpan<KeyValuePair<string, object>> tags, object state)
+            {
+                Interlocked.Add(ref activeRequests, value);
+                Interlocked.Exchange(ref lastActivity, clock.ElapsedMilliseconds);
+            });
+            requestListener.Start();
         }
 
         /// <summary>
@@ -112,8 +161,9 @@ namespace Android.App
         /// <summary>
         /// Runs the UI queue on the calling thread until it is idle: nothing queued, no async
         /// method of the UI thread in flight, no progress dialog showing and no background work
-        /// seen for QuietMilliseconds; or until PumpLimitMilliseconds have passed. Delayed posts
-        /// that fall due meanwhile run too. Returns true when it became idle.
+        /// of the app (thread-pool work from the UI thread, HTTP requests) for QuietMilliseconds;
+        /// or until PumpLimitMilliseconds have passed. Delayed posts that fall due meanwhile run
+        /// too. Returns true when it became idle.
         /// </summary>
         public static bool Pump()
         {
@@ -124,8 +174,7 @@ namespace Android.App
         {
             BecomeUiThread();
             long deadline = clock.ElapsedMilliseconds + limitMilliseconds;
-            long completed = ThreadPool.CompletedWorkItemCount;
-            lastActivity = clock.ElapsedMilliseconds;
+            Interlocked.Exchange(ref lastActivity, clock.ElapsedMilliseconds);
             while (true)
             {
                 Action next = null;
@@ -153,13 +202,9 @@ namespace Android.App
                     continue;
                 }
                 long nowMs = clock.ElapsedMilliseconds;
-                long done = ThreadPool.CompletedWorkItemCount;
-                if (done != completed || ThreadPool.PendingWorkItemCount > 0)
-                {
-                    completed = done;
-                    lastActivity = nowMs;
-                }
-                if (!busy && !AnyProgressShowing() && nowMs - lastActivity >= QuietMilliseconds)
+                if (Volatile.Read(ref runningWork) > 0 || Interlocked.Read(ref activeRequests) > 0)
+                    Interlocked.Exchange(ref lastActivity, nowMs);
+                if (!busy && !AnyProgressShowing() && nowMs - Interlocked.Read(ref lastActivity) >= QuietMilliseconds)
                     return true;
                 if (nowMs >= deadline)
                     return false;

@@ -130,9 +130,9 @@ namespace Android.App
             DataPath = Path.GetFullPath(dataPath);
             Directory.CreateDirectory(DataPath);
             Directory.CreateDirectory(ExternalStoragePath);
-            // As in Xamarin.Android, the "personal" folder of System.Environment is the app's
-            // files folder.
-            Directory.CreateDirectory(Path.Combine(DataPath, "files"));
+            // As in Xamarin.Android, the "personal" folder of System.Environment is in the app's
+            // files folder (.NET on Linux takes it as $HOME/Documents, when that folder exists).
+            Directory.CreateDirectory(Path.Combine(DataPath, "files", "Documents"));
             System.Environment.SetEnvironmentVariable("HOME", Path.Combine(DataPath, "files"));
             Type resourceType = appAssembly.GetType(appAssembly.GetName().Name + ".Resource");
             Table = new ResourceTable(resourceType, resourcesPath);
