@@ -7,6 +7,8 @@ namespace Device
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Net;
+    using System.Text.RegularExpressions;
     using Android.App;
     using Android.Support.Design.Widget;
     using Android.Support.V4.View;
@@ -254,6 +256,8 @@ namespace Device
             WebView web = view as WebView;
             if (web != null && web.Url != null)
                 parts.Add("url " + web.Url);
+            if (web != null && web.Html != null)
+                parts.Add("text " + Quote(PageText(web.Html)));
             ViewPager pager = view as ViewPager;
             if (pager != null && pager.ListItems.Count > 0)
                 parts.Add("page " + pager.CurrentPage + " of " + pager.ListItems.Count);
@@ -277,6 +281,15 @@ namespace Device
                 return source;
             string last = source.Substring(source.LastIndexOfAny(new char[] { '/', '=' }) + 1);
             return last.Length == 0 ? source : last;
+        }
+
+        /// <summary>
+        /// The words an HTML page shows: its tags dropped, entities decoded, spaces collapsed.
+        /// </summary>
+        static string PageText(string html)
+        {
+            string text = Regex.Replace(html, "<[^>]*>", " ");
+            return Regex.Replace(WebUtility.HtmlDecode(text), "\\s+", " ").Trim();
         }
 
         /// <summary>The text in double quotes, on one line.</summary>
