@@ -58,7 +58,7 @@ namespace Com.Nostra13.Universalimageloader.Core
         /// <summary>
         /// Sets the loader up once per run of the app; later calls keep the first configuration.
         /// (The host may load the app again in the same process: a new Application starts
-        /// afresh, with the loads of the old one cancelled.)
+        /// afresh, with the loads of the old one cancelled and the loader not paused.)
         /// </summary>
         public void Init(ImageLoaderConfiguration configuration)
         {
@@ -70,6 +70,7 @@ namespace Com.Nostra13.Universalimageloader.Core
                     return;
                 if (this.configuration != null)
                     Stop();
+                notPaused.Set();
                 this.configuration = configuration;
                 initedFor = Android.App.Host.Application;
                 if (queue != null)
