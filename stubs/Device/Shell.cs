@@ -21,7 +21,7 @@ namespace Device
     /// </summary>
     public sealed class Shell : IDisposable
     {
-        const string Commands = "screen, type ID TEXT, tap ID [ITEM], hold ID [ITEM], item ID N, menu [ID], press LABEL, back, up, allow, deny, offline, online, alarm, wait SECONDS, quit";
+        const string Commands = "screen, type ID TEXT, tap ID [ITEM[.SUB]], hold ID [ITEM[.SUB]], item ID N[.SUB], menu [ID], press LABEL, back, up, allow, deny, offline, online, alarm, wait SECONDS, quit";
 
         readonly Assembly app;
         readonly string dataPath;
@@ -107,11 +107,21 @@ namespace Device
                 case "hold":
                     {
                         if (words.Length < 1 || words.Length > 2)
-                            throw new FormatException("usage: " + verb + " ID [ITEM]");
-                        int item = words.Length == 2 ? Number(words[1]) : -1;
-                        View view = item < 0 ? Find(words[0]) : Host.FindView(words[0], item);
-                        if (view == null)
+                            throw new FormatException("usage: " + verb + " ID [ITEM[.SUB]]");
+                        int sub = -1;
+                        int item = words.Length == 2 ? Number(words[1], out sub) : -1;
+                        View view = item < 0 ? Find(words[0]) : sub < 0 ? Host.FindView(words[0], item) : Host.FindView(words[0], item, sub);
+                        if (view != null && sub >= 0 && view.ListItems != null && Host.ResourceName(view.Id) == words[0])
                         {
+                            if (verb == "tap")
+                                Host.TapItem(view, sub);
+                            else
+                                Host.HoldItem(view, sub);
+                        }
+                        else if (view == null)
+                        {
+                            if (sub >= 0)
+                                throw new InvalidOperationException("item " + item + "." + sub + " has no " + words[0]);
                             View list = Find(words[0]);
                             if (list.ListItems == null)
                                 throw new InvalidOperationException("item " + item + " has no " + words[0]);
@@ -127,10 +137,22 @@ namespace Device
                         return false;
                     }
                 case "item":
-                    if (words.Length != 2)
-                        throw new FormatException("usage: item ID N");
-                    Host.TapItem(Find(words[0]), Number(words[1]));
-                    return false;
+                    {
+                        if (words.Length != 2)
+                            throw new FormatException("usage: item ID N[.SUB]");
+                        int sub;
+                        int n = Number(words[1], out sub);
+                        if (sub < 0)
+                        {
+                            Host.TapItem(Find(words[0]), n);
+                            return false;
+                        }
+                        View list = Host.FindView(words[0], n, sub);
+                        if (list == null || list.ListItems == null || Host.ResourceName(list.Id) != words[0])
+                            throw new InvalidOperationException("item " + n + " has no list " + words[0]);
+                        Host.TapItem(list, sub);
+                        return false;
+                    }
                 case "menu":
                     if (rest.Length == 0)
                     {
@@ -193,6 +215,19 @@ namespace Device
             if (view == null)
                 throw new InvalidOperationException("no " + idName + " on the screen");
             return view;
+        }
+
+        /// <summary>
+        /// An item number, or ITEM.SUB: item SUB of the list inside item ITEM (sub is -1 without one).
+        /// </summary>
+        static int Number(string text, out int sub)
+        {
+            sub = -1;
+            int dot = text.IndexOf('.');
+            if (dot < 0)
+                return Number(text);
+            sub = Number(text.Substring(dot + 1));
+            return Number(text.Substring(0, dot));
         }
 
         static int Number(string text)

@@ -338,14 +338,22 @@ namespace Server
         }
 
         /// <summary>
-        /// One page (PageNumber from 1, PageSize rows) of the products changed after SyncDate.
+        /// One page (PageNumber from 1, PageSize rows) of the products changed after SyncDate,
+        /// each with IsFavorite set when it is among the caller's favourites.
         /// </summary>
         private AllProductGPListV2Response GetAllProductGPListV2(JObject req)
         {
             List<JObject> products = ProductsChangedAfter(ServiceState.Date(req["SyncDate"]));
             int size = (int?)req["PageSize"] ?? 0;
             int page = Math.Max((int?)req["PageNumber"] ?? 1, 1);
-            IEnumerable<JObject> rows = size > 0 ? products.Skip((page - 1) * size).Take(size) : products;
+            JObject user = Caller(req);
+            HashSet<int> favourites = new HashSet<int>(state.Rows("Favourites").Where(x => user != null && (int?)x["UserID"] == (int)user["UserID"]).Select(x => (int?)x["ProductID"] ?? 0));
+            IEnumerable<JObject> rows = (size > 0 ? products.Skip((page - 1) * size).Take(size) : products).Select(x =>
+            {
+                JObject row = (JObject)x.DeepClone();
+                row["IsFavorite"] = favourites.Contains((int?)x["ID"] ?? 0);
+                return row;
+            });
             return new AllProductGPListV2Response
             {
                 IsSuccess = true,

@@ -322,6 +322,36 @@ namespace Android.App
             return null;
         }
 
+        /// <summary>
+        /// For a list nested in a list item (a home row's products): the view with that id name
+        /// in item sub of the list inside item `item` of a list on the screen, else the inner list
+        /// itself when the id names it, else null.
+        /// </summary>
+        public static View FindView(string idName, int item, int sub)
+        {
+            View root = ScreenRoot;
+            if (root == null)
+                return null;
+            View named = null;
+            foreach (View list in Lists(root))
+            {
+                IList<View> items = list.ListItems;
+                if (item >= items.Count || items[item] == null)
+                    continue;
+                foreach (View inner in Lists(items[item]))
+                {
+                    List<View> found = new List<View>();
+                    if (sub < inner.ListItems.Count)
+                        Collect(inner.ListItems[sub], idName, found);
+                    if (found.Count > 0)
+                        return found.FirstOrDefault(v => v.IsShown) ?? found[0];
+                    if (named == null && inner.Id != View.NoId && ResourceName(inner.Id) == idName)
+                        named = inner;
+                }
+            }
+            return named;
+        }
+
         static void Collect(View view, string idName, List<View> found)
         {
             if (view.Id != View.NoId && ResourceName(view.Id) == idName)

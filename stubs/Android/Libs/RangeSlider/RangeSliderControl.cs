@@ -2,6 +2,7 @@
 // that selects a range [selected minimum, selected maximum] within [absolute minimum, absolute
 // maximum]. It keeps the values and its display settings; nothing is drawn.
 using System;
+using System.Globalization;
 using Android.Content;
 using Android.Graphics;
 using Android.Util;
@@ -125,6 +126,20 @@ namespace Xamarin.RangeSlider
             normalizedMaxValue = Math.Min(1f, Math.Max(Normalize(value), normalizedMinValue));
             if (notifyChange && UpperValueChanged != null)
                 UpperValueChanged(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// The device drags the thumbs: "MIN MAX" moves both, raising the change events.
+        /// </summary>
+        internal override bool TypeText(string text)
+        {
+            string[] values = (text ?? "").Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            float min, max;
+            if (values.Length != 2 || !float.TryParse(values[0], NumberStyles.Float, CultureInfo.InvariantCulture, out min) || !float.TryParse(values[1], NumberStyles.Float, CultureInfo.InvariantCulture, out max))
+                throw new FormatException("a range slider takes MIN MAX");
+            SetSelectedMaxValue(max, true);
+            SetSelectedMinValue(min, true);
+            return true;
         }
 
         float Normalize(float value)
