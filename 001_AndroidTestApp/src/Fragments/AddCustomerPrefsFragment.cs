@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -11,9 +9,9 @@ using Android.Support.Design.Widget;
 using Android.Views;
 using Android.Widget;
 using AndroidTestApp.Adapters;
+using AndroidTestApp.Helper;
 using AndroidTestApp.SharedData;
 using AndroidTestApp.SharedData.Models;
-using AndroidTestApp.SharedData.Models.Response;
 using AndroidTestApp.SharedData.Service;
 using AndroidTestApp.Utils;
 using AndroidTestApp.Views;
@@ -25,9 +23,8 @@ namespace AndroidTestApp.Fragments
     /// <summary>
     /// Party form that turns the cart into an order. The form is kept in the OrderDetail
     /// preference while it is being filled, each party code's form is saved for reuse, and a
-    /// placed order is stored locally with status 0 (pending) and then sent with SaveLiveOrder
-    /// the same way the background receiver sends pending orders. Offline it stays pending and is
-    /// sent later.
+    /// placed order is stored locally with status 0 (pending); AlarmReceiver sends it with
+    /// SaveLiveOrder, at once when online, else at its next alarm.
     /// </summary>
     public class AddCustomerPrefsFragment : SettingFragment, View.IOnClickListener
     {
@@ -48,7 +45,6 @@ namespace AndroidTestApp.Fragments
         /// The image view whose crop is awaited; AddImage puts the result there.
         /// </summary>
         int imageFor = -1;
-        ProgressDialog progress;
         List<OCustomerPartyForm> partyForms = new List<OCustomerPartyForm>();
         List<string> subPartyNames = new List<string>();
         /// <summary>
@@ -82,12 +78,6 @@ namespace AndroidTestApp.Fragments
                 SaveOrderDetailPref(ReadForm());
             }
             base.OnPause();
-        }
-
-        public override void OnDestroy()
-        {
-            HideLoader();
-            base.OnDestroy();
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -540,10 +530,9 @@ namespace AndroidTestApp.Fragments
 
         /// <summary>
         /// Builds the order from the cart and the form, stores it locally as pending, empties the
-        /// cart and, when online, sends it at once. This is async void, so exceptions are caught
-        /// here.
+        /// cart and, when online, has it sent at once.
         /// </summary>
-        async void PlaceOrder(bool isDraft)
+        void PlaceOrder(bool isDraft)
         {
             try
             {
@@ -570,7 +559,6 @@ namespace AndroidTestApp.Fragments
                 }
                 tilPartyCode.ErrorEnabled = false;
 
-                ShowLoader();
                 var orderDetail = ReadForm();
 
                 // The party's form is saved (or updated) for reuse, and the order points at it.
@@ -666,29 +654,20 @@ namespace AndroidTestApp.Fragments
                     Utilities.mainActivity.SetMenuItem();
                 }
 
+                // Online, the order goes at once to AlarmReceiver, the app's sender of pending
+                // orders; offline it waits there for the next alarm.
                 string message;
                 if (Utilities.IsInternetConnection(Context))
                 {
-                    progress.SetMessage("Sending order...");
-                    var response = await SendLiveOrder(Context, order);
-                    if (response != null && response.IsSuccess)
-                    {
-                        message = isDraft ? "Order has been saved as draft." : "Order has been placed successfully.";
-                    }
-                    else if (response != null && !string.IsNullOrEmpty(response.Message))
-                    {
-                        message = "Order saved offline. " + response.Message;
-                    }
-                    else
-                    {
-                        message = "Order saved offline, it will be sent automatically.";
-                    }
+                    var sendIntent = new Intent(Activity, typeof(AlarmReceiver));
+                    sendIntent.SetAction(AlarmReceiver.ACTION);
+                    Activity.SendBroadcast(sendIntent);
+                    message = isDraft ? "Draft saved, it is being sent now." : "Order saved, it is being sent now.";
                 }
                 else
                 {
                     message = "No internet connection. Order saved offline, it will be sent automatically.";
                 }
-                HideLoader();
                 Toast.MakeText(Context, message, ToastLength.Long).Show();
 
                 var intent = new Intent(Activity, typeof(MainActivity));
@@ -697,275 +676,7 @@ namespace AndroidTestApp.Fragments
             }
             catch (Exception ex)
             {
-                HideLoader();
                 Crashes.TrackError(ex);
-            }
-        }
-
-        /// <summary>
-        /// Sends one locally stored pending order with SaveLiveOrder, the same steps as the
-        /// background receiver: attachments and photos are uploaded first and replaced by their
-        /// server file names, and on success the local order is replaced by the server's copy. A
-        /// reply saying the order was not created, or is a duplicate, drops the local order. Any
-        /// other failure leaves it pending for the next send.
-        /// </summary>
-        internal static async Task<OrderResponseList> SendLiveOrder(Context context, Order order)
-        {
-            OrderRequest request = new OrderRequest()
-            {
-                CustomerID = order.CustomerID,
-                IsDraft = order.IsDraft,
-                OrderGuid = order.OrderGuid,
-                OrderNo = order.OrderNo,
-                OrderStatusId = 18,
-                Comment = order.Comment,
-                IsExhibition = order.IsExhibition,
-                list = new List<OrderItemRequest>(),
-                imageDetail = new List<string>(),
-                orderDetail = new OrderDetailRequest()
-            };
-
-            foreach (OrderItem item in MainApplication.dataService.GetOrderItemListOrderWise(order.OrderGuid))
-            {
-                request.list.Add(new OrderItemRequest
-                {
-                    Comment = item.Comment,
-                    FSID = item.FSID,
-                    ProductType = item.ProductType,
-                    Qty = item.Qty1,
-                    Qty2 = item.Qty2,
-                    Qty3 = item.Qty3,
-                    SrNo = item.SrNo,
-                    Weight = item.Weight,
-                    Weight2 = item.Weight2,
-                    Weight3 = item.Weight3,
-                });
-            }
-
-            OrderDetail orderDetail = MainApplication.dataService.GetOrderDetailListOrderWise(order.OrderGuid).FirstOrDefault();
-            OrderDetailRequest oDetail = new OrderDetailRequest();
-            if (orderDetail != null)
-            {
-                orderDetail.AttachedFile2 = await UploadAttachment(orderDetail.AttachedFile2);
-                orderDetail.AttachedFile = await UploadAttachment(orderDetail.AttachedFile);
-                orderDetail.OPStampImageUrl = await UploadAttachment(orderDetail.OPStampImageUrl);
-                orderDetail.DallavelStampImageUrl = await UploadAttachment(orderDetail.DallavelStampImageUrl);
-                oDetail = new OrderDetailRequest()
-                {
-                    AdDetail = orderDetail.AdDetail,
-                    AdMotaColor = orderDetail.AdMotaColor,
-                    AdNana = orderDetail.AdNana,
-                    BLLength = orderDetail.BLLength,
-                    CashDate = orderDetail.CashDate,
-                    DeliveryDate = orderDetail.DeliveryDate,
-                    GBlLength = orderDetail.GBlLength,
-                    GRLength1 = orderDetail.GRLength1,
-                    GRLength2 = orderDetail.GRLength2,
-                    ImpNote = orderDetail.ImpNote,
-                    IsHm = orderDetail.IsHm,
-                    Kundan = orderDetail.Kundan,
-                    LatakanDetail = orderDetail.LatakanDetail,
-                    LoopDetail = orderDetail.LoopDetail,
-                    LRLength1 = orderDetail.LRLength1,
-                    LRLength2 = orderDetail.LRLength2,
-                    MinaDetail = orderDetail.MinaDetail,
-                    Note1 = orderDetail.Note1,
-                    OrderDate = orderDetail.OrderDate,
-                    PartyCode = orderDetail.PartyCode,
-                    SubPartyCode = orderDetail.Extra3,
-                    PartyEmail = orderDetail.PartyEmail,
-                    PartyName = orderDetail.PartyName,
-                    PartyPhone = orderDetail.PartyPhone,
-                    PartyStamp = orderDetail.PartyStamp,
-                    PartyTouch = orderDetail.PartyTouch,
-                    DallavelStamp = orderDetail.DallavelStamp,
-                    DallavelTouch = orderDetail.DallavelTouch,
-                    PatchBhungaliDetail = orderDetail.PatchBhungaliDetail,
-                    RohdiumType = orderDetail.RohdiumType,
-                    Override = orderDetail.Override,
-                    CustomerPartyFormGUID = orderDetail.CustomerPartyFormGUID,
-                    JewellersName = orderDetail.JewellersName,
-                    PartyAddress = orderDetail.PartyAddress,
-                    City = orderDetail.City,
-                    State = orderDetail.State,
-                    AttachedFile = orderDetail.AttachedFile,
-                    AttachedFile2 = orderDetail.AttachedFile2,
-                    ReferenceBy = orderDetail.ReferenceBy,
-                    DallavelStampImageUrl = orderDetail.DallavelStampImageUrl,
-                    OPStampImageUrl = orderDetail.OPStampImageUrl
-                };
-            }
-            request.orderDetail = oDetail;
-
-            foreach (var image in MainApplication.dataService.GetOrderImages(order.OrderGuid).Select(x => x.ImageUrl).ToList())
-            {
-                request.imageDetail.Add(await UploadAttachment(image));
-            }
-
-            var jsonData = DataSerializer.Serialize(request);
-            Utilities.WriteToFile(AppMethods.SaveOrder + "\n" + jsonData, context);
-            OrderResponseList response = await GlobalVariable.ServiceCallOrder(AppMethods.SaveOrder, request);
-
-            if (response != null && response.IsSuccess && response.Result != null)
-            {
-                foreach (OrderRequest item in response.Result)
-                {
-                    Order order1 = new Order
-                    {
-                        Comment = item.Comment,
-                        CustomerID = item.CustomerID,
-                        IsDraft = item.IsDraft,
-                        OrderDate = DateTime.Now,
-                        OrderGuid = item.OrderGuid,
-                        OrderNo = item.OrderNo,
-                        OrderStatusId = item.OrderStatusId,
-                        UserID = item.UserID,
-                        IsExhibition = item.IsExhibition
-                    };
-
-                    List<OrderItem> itemList1 = new List<OrderItem>();
-                    if (item.list != null)
-                    {
-                        foreach (OrderItemRequest request1 in item.list)
-                        {
-                            itemList1.Add(new OrderItem
-                            {
-                                Comment = request1.Comment,
-                                FSID = request1.FSID,
-                                OrderGuid = request1.OrderGuid,
-                                ProductType = request1.ProductType,
-                                Qty1 = request1.Qty,
-                                Qty2 = request1.Qty2,
-                                Qty3 = request1.Qty3,
-                                SrNo = request1.SrNo,
-                                Weight = request1.Weight,
-                                Weight2 = request1.Weight2,
-                                Weight3 = request1.Weight3
-                            });
-                        }
-                    }
-
-                    OrderDetail orderDetail1 = new OrderDetail();
-                    if (item.orderDetail != null)
-                    {
-                        orderDetail1.PartyCode = item.orderDetail.PartyCode;
-                        orderDetail1.Extra3 = item.orderDetail.SubPartyCode;
-                        orderDetail1.PartyName = item.orderDetail.PartyName;
-                        orderDetail1.PartyStamp = item.orderDetail.PartyStamp;
-                        orderDetail1.DallavelStamp = item.orderDetail.DallavelStamp;
-                        orderDetail1.PartyTouch = item.orderDetail.PartyTouch;
-                        orderDetail1.DallavelTouch = item.orderDetail.DallavelTouch;
-                        orderDetail1.OPStampImageUrl = item.orderDetail.OPStampImageUrl;
-                        orderDetail1.DallavelStampImageUrl = item.orderDetail.DallavelStampImageUrl;
-                        orderDetail1.PartyEmail = item.orderDetail.PartyEmail;
-                        orderDetail1.PartyPhone = item.orderDetail.PartyPhone;
-                        orderDetail1.ReferenceBy = item.orderDetail.ReferenceBy;
-                        orderDetail1.JewellersName = item.orderDetail.JewellersName;
-                        orderDetail1.PartyAddress = item.orderDetail.PartyAddress;
-                        orderDetail1.City = item.orderDetail.City;
-                        orderDetail1.State = item.orderDetail.State;
-                        orderDetail1.AttachedFile = item.orderDetail.AttachedFile;
-                        orderDetail1.AttachedFile2 = item.orderDetail.AttachedFile2;
-                        orderDetail1.OrderDate = item.orderDetail.OrderDate;
-                        orderDetail1.CashDate = item.orderDetail.CashDate;
-                        orderDetail1.DeliveryDate = item.orderDetail.DeliveryDate;
-                        orderDetail1.GRLength1 = item.orderDetail.GRLength1;
-                        orderDetail1.LRLength1 = item.orderDetail.LRLength1;
-                        orderDetail1.BLLength = item.orderDetail.BLLength;
-                        orderDetail1.GBlLength = item.orderDetail.GBlLength;
-                        orderDetail1.LatakanDetail = item.orderDetail.LatakanDetail;
-                        orderDetail1.LoopDetail = item.orderDetail.LoopDetail;
-                        orderDetail1.PatchBhungaliDetail = item.orderDetail.PatchBhungaliDetail;
-                        orderDetail1.Kundan = item.orderDetail.Kundan;
-                        orderDetail1.IsHm = item.orderDetail.IsHm;
-                        orderDetail1.Override = item.orderDetail.Override;
-                        orderDetail1.AdDetail = item.orderDetail.AdDetail;
-                        orderDetail1.AdNana = item.orderDetail.AdNana;
-                        orderDetail1.AdMotaColor = item.orderDetail.AdMotaColor;
-                        orderDetail1.RohdiumType = item.orderDetail.RohdiumType;
-                        orderDetail1.MinaDetail = item.orderDetail.MinaDetail;
-                        orderDetail1.ImpNote = item.orderDetail.ImpNote;
-                        orderDetail1.Note1 = item.orderDetail.Note1;
-                        orderDetail1.PartyTouchMaster = item.orderDetail.PartyTouch;
-                        orderDetail1.DallavelTouchMaster = item.orderDetail.DallavelTouch;
-                        orderDetail1.PartyStampMaster = item.orderDetail.PartyStamp;
-                        orderDetail1.DallavelStampMaster = item.orderDetail.DallavelStamp;
-                        orderDetail1.CustomerPartyFormGUID = item.orderDetail.CustomerPartyFormGUID;
-                        orderDetail1.OrderGuid = item.orderDetail.OrderGuid;
-                    }
-
-                    MainApplication.dataService.RemoveOrderList(order.OrderGuid);
-                    MainApplication.dataService.SaveOrderList(order1);
-                    MainApplication.dataService.SaveOrderItemList(itemList1);
-                    MainApplication.dataService.SaveOrderDetailList(orderDetail1);
-
-                    // A party form the server stored under another GUID is moved to that GUID.
-                    if (item.orderDetail != null && item.orderDetail.CustomerPartyFormGUID != oDetail.CustomerPartyFormGUID)
-                    {
-                        MainApplication.dataService.UpdateOCustomerPartyForm(oDetail.CustomerPartyFormGUID, item.orderDetail.CustomerPartyFormGUID);
-                    }
-                }
-            }
-            else if (response != null && !response.IsSuccess && response.Message != null)
-            {
-                if (response.Message.ToLower().Contains("order not created") ||
-                    response.Message.ToLower().Contains("orderguid can not be duplicate"))
-                {
-                    MainApplication.dataService.RemoveOrderList(order.OrderGuid);
-                }
-            }
-            return response;
-        }
-
-        /// <summary>
-        /// Uploads a device file and gives back the server's file name. An empty value, a server
-        /// file name (which cannot be opened as a file) or a refused upload keeps the value as
-        /// it was.
-        /// </summary>
-        static async Task<string> UploadAttachment(string path)
-        {
-            if (string.IsNullOrEmpty(path))
-                return path;
-            try
-            {
-                using (var stream = File.Open(path, FileMode.Open))
-                {
-                    var result = await GlobalVariable.ServiceCalls<UploadFile>(AppMethods.UploadImage + stream.Name.Split('/')[stream.Name.Split('/').Length - 1], stream);
-                    if (result != null && string.IsNullOrEmpty(result.error))
-                    {
-                        return result.Filename;
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                Crashes.TrackError(ex);
-            }
-            return path;
-        }
-
-        void ShowLoader()
-        {
-            if (progress == null)
-            {
-                progress = new ProgressDialog(Activity);
-                progress.SetMessage(GetString(Resource.String.please_wait));
-                progress.SetProgressStyle(ProgressDialogStyle.Spinner);
-                progress.Indeterminate = true;
-                progress.SetCancelable(false);
-                progress.Show();
-            }
-            else if (!progress.IsShowing)
-            {
-                progress.Show();
-            }
-        }
-
-        void HideLoader()
-        {
-            if (progress != null)
-            {
-                progress.Dismiss();
             }
         }
 

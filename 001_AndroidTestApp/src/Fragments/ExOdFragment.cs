@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Android.App;
+using Android.Content;
 using Android.OS;
 using Android.Support.Design.Widget;
 using Android.Support.V7.Widget;
@@ -10,6 +11,7 @@ using Android.Views;
 using Android.Widget;
 using AndroidTestApp.Adapters;
 using AndroidTestApp.FastScroll;
+using AndroidTestApp.Helper;
 using AndroidTestApp.SharedData;
 using AndroidTestApp.SharedData.Models;
 using AndroidTestApp.Utils;
@@ -477,20 +479,11 @@ namespace AndroidTestApp.Fragments
                 string message;
                 if (Utilities.IsInternetConnection(Context))
                 {
-                    progress.SetMessage("Sending order...");
-                    var response = await AddCustomerPrefsFragment.SendLiveOrder(Context, order);
-                    if (response != null && response.IsSuccess)
-                    {
-                        message = isDraft ? "Order has been saved as draft." : "Order has been placed successfully.";
-                    }
-                    else if (response != null && !string.IsNullOrEmpty(response.Message))
-                    {
-                        message = "Order saved offline. " + response.Message;
-                    }
-                    else
-                    {
-                        message = "Order saved offline, it will be sent automatically.";
-                    }
+                    // AlarmReceiver, the app's sender of pending orders, sends it at once.
+                    var sendIntent = new Intent(Activity, typeof(AlarmReceiver));
+                    sendIntent.SetAction(AlarmReceiver.ACTION);
+                    Activity.SendBroadcast(sendIntent);
+                    message = isDraft ? "Draft saved, it is being sent now." : "Order saved, it is being sent now.";
                 }
                 else
                 {

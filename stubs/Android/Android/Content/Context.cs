@@ -114,6 +114,15 @@ namespace Android.Content
             StartActivity(new Intent(this, type));
         }
 
+        /// <summary>
+        /// Delivers the broadcast to its receiver on the UI thread once the caller's work there
+        /// is done, as Android does.
+        /// </summary>
+        public virtual void SendBroadcast(Intent intent)
+        {
+            Host.Post(delegate { Host.DeliverBroadcast(intent); });
+        }
+
         public virtual Permission CheckSelfPermission(string permission)
         {
             return Host.IsGranted(permission) ? Permission.Granted : Permission.Denied;
