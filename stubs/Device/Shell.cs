@@ -48,9 +48,48 @@ namespace Device
         /// </summary>
         public string Start()
         {
+            NewProcess();
             Host.Load(app, dataPath);
             Host.Start();
             return Output(true, true);
+        }
+
+        /// <summary>
+        /// The app's static fields as a new process has them, taken at the first start.
+        /// </summary>
+        static List<KeyValuePair<FieldInfo, object>> initialStatics;
+
+        /// <summary>
+        /// Android starts the app in a new process, so the app's own static state (its assembly's
+        /// and those of its own libraries, named after it) starts afresh: each static field gets
+        /// back the value it had at the first start in this process, and a field that held an
+        /// object made by a plain constructor (an empty cart, say) gets a new one.
+        /// </summary>
+        void NewProcess()
+        {
+            if (initialStatics == null)
+            {
+                string name = app.GetName().Name + ".";
+                var own = new[] { app }.Concat(app.GetReferencedAssemblies().Where(a => a.Name.StartsWith(name, StringComparison.Ordinal)).Select(Assembly.Load));
+                initialStatics = new List<KeyValuePair<FieldInfo, object>>();
+                foreach (Type type in own.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters))
+                {
+                    System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                    foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (!field.IsLiteral && !field.IsInitOnly)
+                            initialStatics.Add(new KeyValuePair<FieldInfo, object>(field, field.GetValue(null)));
+                    }
+                }
+                return;
+            }
+            foreach (var pair in initialStatics)
+            {
+                object value = pair.Value;
+                if (value != null && !(value is string) && !(value is Delegate) && !(value is Array) && !value.GetType().IsValueType && value.GetType().GetConstructor(Type.EmptyTypes) != null)
+                    value = Activator.CreateInstance(value.GetType());
+                pair.Key.SetValue(null, value);
+            }
         }
 
         /// <summary>
