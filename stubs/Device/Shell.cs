@@ -110,6 +110,10 @@ namespace Device
                             throw new FormatException("usage: " + verb + " ID [ITEM]");
                         int item = words.Length == 2 ? Number(words[1]) : -1;
                         View view = item < 0 ? Find(words[0]) : Host.FindView(words[0], item);
+                        ViewGroup row = view == null ? Find(words[0]) as ViewGroup : null;
+                        // A layout that is no list (a row of page buttons ...): its item-th child.
+                        if (row != null && row.ListItems == null && item < row.ChildCount)
+                            view = row.GetChildAt(item);
                         if (view == null)
                         {
                             View list = Find(words[0]);

@@ -286,6 +286,10 @@ namespace AndroidTestApp.Adapters
                     {
                         MainApplication.dataService.RemoveParchuranOrderList(order.UniqueGUID);
                         Toast.MakeText(context, "Order has been deleted successfully.", ToastLength.Long).Show();
+                        // The row goes at once; the fragment shows its empty view when none is left.
+                        ActualOrderList.Remove(order);
+                        orderList.Remove(order);
+                        NotifyDataSetChanged();
                         fragment.RefreshList();
                     }
                     else if (response != null && !string.IsNullOrEmpty(response.Message))

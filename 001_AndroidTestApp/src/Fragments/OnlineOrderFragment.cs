@@ -686,10 +686,11 @@ namespace AndroidTestApp.Fragments
                                 MainApplication.dataService.SaveOrderList(orderList);
                                 MainApplication.dataService.SaveOrderItemList(orderItemList);
                                 MainApplication.dataService.SaveOrderDetailList(orderDetailList);
+                                MainApplication.dataService.SaveOrderImages(OrderImageList);
 
 
                                 var settings = MainApplication.sharedPreferences.Edit();
-                                // The sync date is saved only after all three tables are written.
+                                // The sync date is saved only after all four tables are written.
                                 // A failure in the saves skips this line, and the next sync asks
                                 // again from the older date.
                                 settings.PutString(GlobalVariable.prefOrderSyncDate, lastSyncDate.ToString());
@@ -1323,6 +1324,7 @@ namespace AndroidTestApp.Fragments
                                 MainApplication.dataService.SaveOrderList(orderList);
                                 MainApplication.dataService.SaveOrderItemList(orderItemList);
                                 MainApplication.dataService.SaveOrderDetailList(orderDetailList);
+                                MainApplication.dataService.SaveOrderImages(OrderImageList);
 
                                 var settings = MainApplication.sharedPreferences.Edit();
                                 settings.PutString(GlobalVariable.prefOrderSyncDate, lastSyncDate.ToString());

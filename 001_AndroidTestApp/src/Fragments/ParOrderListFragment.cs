@@ -769,6 +769,7 @@ namespace AndroidTestApp.Fragments
         public void HideFullScreen()
         {
             rlFullview.Visibility = ViewStates.Gone;
+            rlWebControl.Visibility = ViewStates.Gone;
             Utilities.IsImageZoom = false;
         }
 

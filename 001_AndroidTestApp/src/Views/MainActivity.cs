@@ -82,6 +82,12 @@ namespace AndroidTestApp.Views {
             SetSideMenu();
             ScheduleReceivers();
 
+            // The special-order dialogs accept only the saved KT names (party names of type 2):
+            // the KTs of the catalogue.
+            foreach (string kt in MainApplication.dataService.GetKTList()) {
+                MainApplication.dataService.AddParchuranOrderPartyName(new ParchuranOrderPartyName { PartyName = kt, Type = 2 });
+            }
+
             if (MainApplication.sharedPreferences.GetBoolean(GlobalVariable.preAutodownload, false)) {
                 DownloadImage();
             }
@@ -104,6 +110,16 @@ namespace AndroidTestApp.Views {
                 }
             }
             InvalidateOptionsMenu();
+        }
+
+        /// <summary>
+        /// The reference image cropped for a home card's special order goes to its open dialog.
+        /// </summary>
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data) {
+            base.OnActivityResult(requestCode, resultCode, data);
+            if (requestCode == Xamarin.Android.ImageCropper.CropImage.CropImageActivityRequestCode && resultCode == Result.Ok && Adapters.HomeProductAdapter.ivReferenceImage != null) {
+                Adapters.HomeProductAdapter.SetImage(Xamarin.Android.ImageCropper.CropImage.GetActivityResult(data).Uri);
+            }
         }
 
         protected override void OnDestroy() {

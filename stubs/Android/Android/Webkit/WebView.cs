@@ -41,6 +41,9 @@ namespace Android.Webkit
         /// </summary>
         public void LoadUrl(string url)
         {
+            // A javascript: URL runs a script in the page shown; it is no new page.
+            if (url.StartsWith("javascript:"))
+                return;
             if (client != null && client.ShouldOverrideUrlLoading(this, url))
                 return;
             Url = url;

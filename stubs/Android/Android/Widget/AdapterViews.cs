@@ -437,7 +437,7 @@ namespace Android.Widget
 
         public static long GetPackedPositionForGroup(int groupPosition)
         {
-            return ((long)(groupPosition & 0x7fffffff) << 32) | 0xFFFFFFFFL;
+            return (long)(groupPosition & 0x7fffffff) << 32;
         }
 
         public static long GetPackedPositionForChild(int groupPosition, int childPosition)
