@@ -150,6 +150,10 @@ namespace Device
                         int sub = -1;
                         int item = words.Length == 2 ? Number(words[1], out sub) : -1;
                         View view = item < 0 ? Find(words[0]) : sub < 0 ? Host.FindView(words[0], item) : Host.FindView(words[0], item, sub);
+                        ViewGroup row = view == null && sub < 0 ? Find(words[0]) as ViewGroup : null;
+                        // A layout that is no list (a row of page buttons ...): its item-th child.
+                        if (row != null && row.ListItems == null && item < row.ChildCount)
+                            view = row.GetChildAt(item);
                         if (view != null && sub >= 0 && view.ListItems != null && Host.ResourceName(view.Id) == words[0])
                         {
                             if (verb == "tap")
