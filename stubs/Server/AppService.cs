@@ -156,7 +156,10 @@ namespace Server
             }
             if ((string)req["Password"] != (string)user["Password"])
             {
-                return new AppLoginResponse { IsSuccess = false, Message = "Invalid Password." };
+                // While the temporary password of a password reset stands, the app is told so.
+                return Flag(user, "IsTempPassword")
+                    ? new AppLoginResponse { IsSuccess = false, Message = "Invalid Temp. Password.", result = new AppUser() }
+                    : new AppLoginResponse { IsSuccess = false, Message = "Invalid Password." };
             }
             // Blocked and in-active users get the user with its flags, which the app acts on.
             if (Flag(user, "IsBlock"))
@@ -192,36 +195,44 @@ namespace Server
             }
             string otp = random.Next(100000, 1000000).ToString();
             user["OTP"] = otp;
+            Mail(user, "one-time code", otp);
+            return new ForgotPasswordResponse { IsSuccess = true, Message = "OTP has been sent to your registered email address.", Result = ToAppUser(user) };
+        }
+
+        /// <summary>
+        /// Writes what the service would e-mail to a user to the log.
+        /// </summary>
+        private void Mail(JObject user, string what, string text)
+        {
             TextWriter log = Log;
             if (log != null)
             {
                 lock (log)
                 {
-                    log.WriteLine("server: one-time code for " + (string)user["AppUsername"] + ": " + otp);
+                    log.WriteLine("server: " + what + " for " + (string)user["AppUsername"] + ": " + text);
                     log.Flush();
                 }
             }
-            return new ForgotPasswordResponse { IsSuccess = true, Message = "OTP has been sent to your registered email address.", Result = ToAppUser(user) };
         }
 
         /// <summary>
-        /// Checks the one-time code; with a new password in the request it also sets it.
+        /// Checks the one-time code (OTP, AppUserName, UserID); a right code replaces the password
+        /// with a temporary one, e-mailed to the user, until the user changes it.
         /// </summary>
         private ForgotPasswordResponse AppForgotPasswordRecover(JObject req)
         {
-            JObject user = state.FindUser((int?)req["UserID"] ?? 0) ?? state.FindUser((string)Field(req, "AppUserName")) ?? state.FindUser((string)Field(req, "Email"));
+            JObject user = state.FindUser((int?)req["UserID"] ?? 0) ?? state.FindUser((string)Field(req, "AppUserName"));
             string otp = (string)Field(req, "OTP");
             if (user == null || user["OTP"] == null || string.IsNullOrEmpty(otp) || otp != (string)user["OTP"])
             {
                 return new ForgotPasswordResponse { IsSuccess = false, Message = "Invalid OTP." };
             }
-            string password = (string)Field(req, "NewPassword") ?? (string)Field(req, "Password");
-            if (!string.IsNullOrEmpty(password))
-            {
-                user["Password"] = password;
-            }
+            string password = "T" + random.Next(100000, 1000000);
+            user["Password"] = password;
+            user["IsTempPassword"] = true;
             user.Remove("OTP");
-            return new ForgotPasswordResponse { IsSuccess = true, Message = "OTP verified successfully.", Result = ToAppUser(user) };
+            Mail(user, "temporary password", password);
+            return new ForgotPasswordResponse { IsSuccess = true, Message = "OTP verified, a temporary password has been sent to your registered email address.", Result = ToAppUser(user) };
         }
 
         private BaseResponse AppChangePassword(JObject req)
@@ -241,6 +252,7 @@ namespace Server
                 return Reply(false, "New password cannot be empty.");
             }
             user["Password"] = password;
+            user.Remove("IsTempPassword");
             return Reply(true, "Password changed successfully.");
         }
 

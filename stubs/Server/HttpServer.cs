@@ -59,8 +59,8 @@ namespace Server
         public int Port { get; private set; }
 
         /// <summary>
-        /// Gets or sets where one line per request, and each one-time code, is written (null:
-        /// nowhere).
+        /// Gets or sets where one line per request, and each one-time code and temporary password,
+        /// is written (null: nowhere).
         /// </summary>
         public TextWriter Log
         {
