@@ -43,12 +43,13 @@ namespace Device
         public bool Ended { get; private set; }
 
         /// <summary>
-        /// Starts the app as Android does (the [Application] class, then the launcher activity)
-        /// and returns the first screen.
+        /// Starts the app as Android does (the [Application] class, then the launcher activity),
+        /// on a device with or without a network connection, and returns the first screen.
         /// </summary>
-        public string Start()
+        public string Start(bool online = true)
         {
             Host.Load(app, dataPath);
+            Host.SetOnline(online);
             Host.Start();
             return Output(true, true);
         }

@@ -42,6 +42,20 @@ namespace AndroidTestApp.Tests
             return Shell.Run(command);
         }
 
+        /// <summary>
+        /// Quits the app and starts the device again on the same data folder, online or not, as a
+        /// person starts it again; returns what it printed when the app started.
+        /// </summary>
+        public string Restart(bool online = true)
+        {
+            if (!Shell.Ended)
+                Shell.Run("quit");
+            Shell.Dispose();
+            Shell = new Shell(typeof(AndroidTestApp.MainApplication).Assembly, DataPath);
+            FirstScreen = Shell.Start(online);
+            return FirstScreen;
+        }
+
         public void Dispose()
         {
             if (!Shell.Ended)
