@@ -19,13 +19,6 @@ namespace AndroidTestApp.Tests
             return device;
         }
 
-        static string LogIn(DeviceSession device, string user, string password)
-        {
-            device.Run("type txt_email " + user);
-            device.Run("type login_password " + password);
-            return device.Run("tap btn_login");
-        }
-
         static JObject User(DeviceSession device, string name)
         {
             return device.Server.State.FindUser(name);
@@ -46,7 +39,7 @@ namespace AndroidTestApp.Tests
             // Another data file of the same form: the user has another name and password.
             using (var device = Start(DeviceSession.SampleData.Replace("\"asha\"", "\"meera\"").Replace("asha@123", "meera#77")))
             {
-                string home = LogIn(device, "meera", "meera#77");
+                string home = device.LogIn("meera", "meera#77");
                 Assert.StartsWith("MainActivity  fragment HomeFragment", home);
                 Assert.Contains("txtTitleTitle  \"Bridal Collection\"", home);
                 Assert.Contains("tvDesignCode  \"D.No: HG-R-101\"", home);
@@ -65,14 +58,14 @@ namespace AndroidTestApp.Tests
                 Assert.Contains("txt_email  TextInputLayout  error \"Invalid Username\"", device.Run("tap btn_login"));
                 device.Run("type txt_email asha");
                 Assert.Contains("txt_password  TextInputLayout  error \"Invalid Password\"", device.Run("tap btn_login"));
-                Assert.Contains("error \"Invalid Password.\"", LogIn(device, "asha", "wrong1"));
-                Assert.Contains("error \"Invalid Username.\"", LogIn(device, "nobody", "asha@123"));
-                Assert.Contains("error \"Username is blocked, please contact to administrator.\"", LogIn(device, "kiran", "kiran@123"));
+                Assert.Contains("error \"Invalid Password.\"", device.LogIn("asha", "wrong1"));
+                Assert.Contains("error \"Invalid Username.\"", device.LogIn("nobody", "asha@123"));
+                Assert.Contains("error \"Username is blocked, please contact to administrator.\"", device.LogIn("kiran", "kiran@123"));
                 User(device, "asha")["IsActive"] = false;
-                Assert.Contains("error \"Username is in-active temporary, please contact to administrator.\"", LogIn(device, "asha", "asha@123"));
+                Assert.Contains("error \"Username is in-active temporary, please contact to administrator.\"", device.LogIn("asha", "asha@123"));
                 User(device, "asha")["IsActive"] = true;
                 device.Server.State.Data["MinimumAppVersion"] = "9.0";
-                Assert.Contains("error \"Your Android App version is 1.0, please update the app to version 9.0 or later.\"", LogIn(device, "asha", "asha@123"));
+                Assert.Contains("error \"Your Android App version is 1.0, please update the app to version 9.0 or later.\"", device.LogIn("asha", "asha@123"));
                 Assert.StartsWith("LoginActivity", device.Run("screen"));
             }
         }
@@ -82,7 +75,7 @@ namespace AndroidTestApp.Tests
         {
             using (var device = Start())
             {
-                LogIn(device, "asha", "asha@123");
+                device.LogIn("asha", "asha@123");
                 string session = (string)User(device, "asha")["SessionID"];
 
                 Assert.StartsWith("MainActivity  fragment HomeFragment", device.Restart());
@@ -101,7 +94,7 @@ namespace AndroidTestApp.Tests
         {
             using (var device = Start())
             {
-                LogIn(device, "asha", "asha@123");
+                device.LogIn("asha", "asha@123");
                 device.Server.State.Data["MinimumAppVersion"] = "9.0";
                 string update = device.Restart();
                 Assert.Contains("dialog \"App Update\"", update);
@@ -116,7 +109,7 @@ namespace AndroidTestApp.Tests
                 Assert.StartsWith("LoginActivity", device.Run("press OK"));
 
                 User(device, "asha")["IsActive"] = true;
-                LogIn(device, "asha", "asha@123");
+                device.LogIn("asha", "asha@123");
                 User(device, "asha")["IsBlock"] = true;
                 Assert.Contains("splashLoading  TextView  \"User is blocked, please contact to administrator.\"", device.Restart());
                 Assert.StartsWith("LoginActivity", device.Run("press OK"));
@@ -144,8 +137,8 @@ namespace AndroidTestApp.Tests
                 Assert.Contains("LoginActivity", login);
                 Assert.Null(User(device, "asha")["OTP"]);
 
-                Assert.Contains("error \"Invalid Temp. Password.\"", LogIn(device, "asha", "asha@123"));
-                Assert.StartsWith("MainActivity  fragment HomeFragment", LogIn(device, "asha", Mailed(mail, "temporary password", "asha")));
+                Assert.Contains("error \"Invalid Temp. Password.\"", device.LogIn("asha", "asha@123"));
+                Assert.StartsWith("MainActivity  fragment HomeFragment", device.LogIn("asha", Mailed(mail, "temporary password", "asha")));
             }
         }
 
@@ -176,7 +169,7 @@ namespace AndroidTestApp.Tests
         {
             using (var device = Start())
             {
-                string form = LogIn(device, "ravi", "ravi@123");
+                string form = device.LogIn("ravi", "ravi@123");
                 Assert.StartsWith("BaseFragmentActivity  fragment SubmitFormFragment", form);
                 Assert.Contains("Name  EditText  \"Ravi Shah\"", form);
                 Assert.Contains("email  EditText  \"ravi@shah.example\"", form);
@@ -211,7 +204,7 @@ namespace AndroidTestApp.Tests
         {
             using (var device = Start())
             {
-                LogIn(device, "ravi", "ravi@123");
+                device.LogIn("ravi", "ravi@123");
                 Assert.Contains("til_jName  TextInputLayout  error \"Please enter jeweller name\"", device.Run("tap button_submit"));
                 device.Run("type til_jName Shah Gold");
                 device.Run("type til_mobile_no 12345");
@@ -233,7 +226,7 @@ namespace AndroidTestApp.Tests
         {
             using (var device = Start())
             {
-                LogIn(device, "asha", "asha@123");
+                device.LogIn("asha", "asha@123");
                 device.Run("up");
                 Assert.StartsWith("BaseFragmentActivity  fragment ChangePasswordFragment", device.Run("item ExListProfileView 3"));
                 device.Run("type tilOldPWD asha@123");
@@ -253,7 +246,7 @@ namespace AndroidTestApp.Tests
         {
             using (var device = Start())
             {
-                LogIn(device, "asha", "asha@123");
+                device.LogIn("asha", "asha@123");
                 device.Run("up");
                 device.Run("item ExListProfileView 3");
                 Assert.Contains("tilOldPWD  TextInputLayout  error \"Please enter your old password\"", device.Run("tap buttonChangePWD"));

@@ -1,9 +1,6 @@
 namespace AndroidTestApp.Tests
 {
-    using System.Collections.Generic;
     using System.Linq;
-    using AndroidTestApp.SharedData.Models;
-    using AndroidTestApp.Utils;
     using Device;
     using Newtonsoft.Json.Linq;
     using Xunit;
@@ -15,25 +12,10 @@ namespace AndroidTestApp.Tests
     [Collection("GlobalVariable")]
     public class CartJobTests
     {
-        /// <summary>
-        /// Starts the app on a fresh data folder with the sample data and logs asha in. The cart
-        /// lives in a static of the app, so it is emptied first, as a new process would have it.
-        /// </summary>
-        internal static DeviceSession LogIn(string data = null)
-        {
-            Utilities.gCartItem = new Dictionary<int, CartItem>();
-            var device = new DeviceSession(data ?? DeviceSession.SampleData);
-            device.Run("allow");
-            device.Run("type txt_email asha");
-            device.Run("type login_password asha@123");
-            Assert.StartsWith("MainActivity", device.Run("tap btn_login"));
-            return device;
-        }
-
         [Fact]
         public void J12_cards_go_in_and_out_of_the_cart_with_quantity_and_remark_and_the_cart_survives_a_restart()
         {
-            using (var device = LogIn())
+            using (var device = DeviceSession.LoggedIn())
             {
                 Assert.Contains("action_categories \"Cart\" (counter  \"1\")", device.Run("item my_recycler_view 0"));
                 Assert.Contains("(counter  \"2\")", device.Run("item my_recycler_view 2"));
@@ -47,7 +29,6 @@ namespace AndroidTestApp.Tests
 
                 // A new process starts with an empty cart in memory; home reads it back.
                 device.Run("quit");
-                Utilities.gCartItem = new Dictionary<int, CartItem>();
                 using (var again = new Shell(typeof(AndroidTestApp.MainApplication).Assembly, device.DataPath))
                 {
                     Assert.Contains("(counter  \"1\")", again.Start());
@@ -63,7 +44,7 @@ namespace AndroidTestApp.Tests
         [Fact]
         public void J13_the_cart_becomes_an_order_that_the_server_holds_with_its_party_and_image()
         {
-            using (var device = LogIn())
+            using (var device = DeviceSession.LoggedIn())
             {
                 device.Run("item my_recycler_view 0");
                 device.Run("item my_recycler_view 3");
@@ -94,7 +75,7 @@ namespace AndroidTestApp.Tests
         [Fact]
         public void J13_rules_empty_quantity_empty_party_code_remove_and_clear_cart_and_a_new_party_kept_for_reuse()
         {
-            using (var device = LogIn())
+            using (var device = DeviceSession.LoggedIn())
             {
                 device.Run("item my_recycler_view 0");
                 device.Run("item my_recycler_view 2");

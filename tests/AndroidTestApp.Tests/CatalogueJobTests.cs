@@ -67,9 +67,7 @@ namespace AndroidTestApp.Tests
         static string LogIn(DeviceSession device)
         {
             device.Run("allow");
-            device.Run("type txt_email asha");
-            device.Run("type login_password asha@123");
-            string home = device.Run("tap btn_login");
+            string home = device.LogIn();
             Assert.StartsWith("MainActivity  fragment HomeFragment", home);
             return home;
         }
@@ -172,47 +170,36 @@ namespace AndroidTestApp.Tests
         [Fact]
         public void J9_the_catalogue_searches_sorts_sets_columns_filters_and_pins()
         {
-            try
+            using (var device = new DeviceSession(DeviceSession.SampleData))
             {
-                using (var device = new DeviceSession(DeviceSession.SampleData))
-                {
-                    LogIn(device);
-                    device.Run("tap btnMore 2");
-                    device.Run("item groupRecyclerView 0");
-                    Assert.Contains("1. imgJewel  image DLR401", device.Run("item groupRecyclerView 1"));
+                LogIn(device);
+                device.Run("tap btnMore 2");
+                device.Run("item groupRecyclerView 0");
+                Assert.Contains("1. imgJewel  image DLR401", device.Run("item groupRecyclerView 1"));
 
-                    string found = device.Run("type action_search 402");
-                    Assert.Contains("listAllJewellery  RecyclerView  1 item", found);
-                    Assert.Contains("0. imgJewel  image DLR402", found);
-                    Assert.Contains("listAllJewellery  RecyclerView  2 items", device.Run("type action_search "));
+                string found = device.Run("type action_search 402");
+                Assert.Contains("listAllJewellery  RecyclerView  1 item", found);
+                Assert.Contains("0. imgJewel  image DLR402", found);
+                Assert.Contains("listAllJewellery  RecyclerView  2 items", device.Run("type action_search "));
 
-                    Assert.Contains("2. android:Text1  \"Weight (Low to High)\"", device.Run("tap btnSort"));
-                    Assert.Contains("0. imgJewel  image DLR401", device.Run("press Weight (Low to High)"));
-                    Assert.Contains("3. android:Text1  \"Four\"", device.Run("tap jewellery_view"));
-                    device.Run("press Two");
-                    Assert.Equal(2, Utilities.NoOfColumns);
-                    Assert.Equal("toast: Position Pinned\n", device.Run("menu action_pin").Replace("\r", ""));
-                    Assert.Equal("toast: Position Unpinned\n", device.Run("menu action_pin").Replace("\r", ""));
+                Assert.Contains("2. android:Text1  \"Weight (Low to High)\"", device.Run("tap btnSort"));
+                Assert.Contains("0. imgJewel  image DLR401", device.Run("press Weight (Low to High)"));
+                Assert.Contains("3. android:Text1  \"Four\"", device.Run("tap jewellery_view"));
+                device.Run("press Two");
+                Assert.Equal(2, Utilities.NoOfColumns);
+                Assert.Equal("toast: Position Pinned\n", device.Run("menu action_pin").Replace("\r", ""));
+                Assert.Equal("toast: Position Unpinned\n", device.Run("menu action_pin").Replace("\r", ""));
 
-                    Assert.Contains("filter_done  Button  \"Apply\"", device.Run("tap btnFilter"));
-                    Assert.Contains("1. checkBox  unchecked  txtName  \"22\"", device.Run("item filter_type_list 1"));
-                    device.Run("tap checkBox 1");
-                    Assert.Contains("listAllJewellery  RecyclerView  0 items", device.Run("tap filter_done"));
-                    device.Run("tap btnFilter");
-                    device.Run("tap filter_clear");
-                    device.Run("type rangeBarCart 3.8 4.1");
-                    string narrowed = device.Run("tap filter_done");
-                    Assert.Contains("jewellery_counter  TextView  \"Rings (RNG)  > Diamond Line (1)\"", narrowed);
-                    Assert.Contains("0. imgJewel  image DLR402", narrowed);
-
-                }
-            }
-            finally
-            {
-                Utilities.NoOfColumns = 3;
-                Utilities.SelectedSorting = 5;
-                Utilities.CategoryLastPosition = Utilities.positionNo = 0;
-                GlobalVariable.DesignNo = null;
+                Assert.Contains("filter_done  Button  \"Apply\"", device.Run("tap btnFilter"));
+                Assert.Contains("1. checkBox  unchecked  txtName  \"22\"", device.Run("item filter_type_list 1"));
+                device.Run("tap checkBox 1");
+                Assert.Contains("listAllJewellery  RecyclerView  0 items", device.Run("tap filter_done"));
+                device.Run("tap btnFilter");
+                device.Run("tap filter_clear");
+                device.Run("type rangeBarCart 3.8 4.1");
+                string narrowed = device.Run("tap filter_done");
+                Assert.Contains("jewellery_counter  TextView  \"Rings (RNG)  > Diamond Line (1)\"", narrowed);
+                Assert.Contains("0. imgJewel  image DLR402", narrowed);
             }
         }
 

@@ -3,6 +3,7 @@ namespace AndroidTestApp.Tests
     using System;
     using System.IO;
     using Device;
+    using Xunit;
 
     /// <summary>
     /// The app started on the device stand-in in-process, on a fresh data folder, as a person
@@ -40,6 +41,29 @@ namespace AndroidTestApp.Tests
         public string Run(string command)
         {
             return Shell.Run(command);
+        }
+
+        /// <summary>
+        /// Types a user name and password into the login screen and taps Login; returns what the
+        /// device printed.
+        /// </summary>
+        public string LogIn(string user = "asha", string password = "asha@123")
+        {
+            Run("type txt_email " + user);
+            Run("type login_password " + password);
+            return Run("tap btn_login");
+        }
+
+        /// <summary>
+        /// A session with the server replacement on the given data (the sample data when none),
+        /// the permissions allowed and the user logged in, which has to open the main screen.
+        /// </summary>
+        public static DeviceSession LoggedIn(string serverData = null, string user = "asha", string password = "asha@123")
+        {
+            var device = new DeviceSession(serverData ?? SampleData);
+            device.Run("allow");
+            Assert.StartsWith("MainActivity", device.LogIn(user, password));
+            return device;
         }
 
         /// <summary>

@@ -13,7 +13,6 @@ namespace AndroidTestApp.Tests
         [Fact]
         public void The_app_asks_for_its_permissions_then_shows_the_login_screen_and_the_forgot_password_screen()
         {
-            Utilities.IsAppOpened = false;
             using (var device = new DeviceSession())
             {
                 Assert.StartsWith("PermissionRequestActivity", device.FirstScreen);

@@ -46,16 +46,6 @@ namespace AndroidTestApp.Tests
             return data.ToString();
         }
 
-        static DeviceSession LogIn(string data, string user, string password)
-        {
-            var device = new DeviceSession(data);
-            device.Run("allow");
-            device.Run("type txt_email " + user);
-            device.Run("type login_password " + password);
-            Assert.StartsWith("MainActivity", device.Run("tap btn_login"));
-            return device;
-        }
-
         /// <summary>Opens a side-menu entry: LIST is the menu's list id, N the entry.</summary>
         static string SideMenu(DeviceSession device, string list, int n)
         {
@@ -66,7 +56,7 @@ namespace AndroidTestApp.Tests
         [Fact]
         public void The_order_news_alarm_notifies_rejected_and_deleted_special_orders_counts_them_and_caches_about_and_contact()
         {
-            using (var device = LogIn(NewsData(), "meena", "meena#9"))
+            using (var device = DeviceSession.LoggedIn(NewsData(), "meena", "meena#9"))
             {
                 // Offline the receiver fetches nothing.
                 device.Run("offline");
@@ -97,7 +87,7 @@ namespace AndroidTestApp.Tests
         [Fact]
         public void The_bell_shows_the_fetched_news_and_clears_the_badge_for_good()
         {
-            using (var device = LogIn(NewsData(), "meena", "meena#9"))
+            using (var device = DeviceSession.LoggedIn(NewsData(), "meena", "meena#9"))
             {
                 device.Run("alarm");
                 string news = device.Run("menu action_notification");
@@ -121,7 +111,7 @@ namespace AndroidTestApp.Tests
         [Fact]
         public void About_us_and_contact_us_show_the_servers_html_online_and_the_saved_copy_offline()
         {
-            using (var device = LogIn(DeviceSession.SampleData, "asha", "asha@123"))
+            using (var device = DeviceSession.LoggedIn())
             {
                 string about = SideMenu(device, "ExListCompanyView", 1);
                 Assert.Contains("title \"About Us\"", about);
@@ -141,7 +131,7 @@ namespace AndroidTestApp.Tests
         [Fact]
         public void Feedback_is_sent_to_the_server()
         {
-            using (var device = LogIn(DeviceSession.SampleData, "asha", "asha@123"))
+            using (var device = DeviceSession.LoggedIn())
             {
                 Assert.Contains("title \"Send Feedback\"", SideMenu(device, "ExListCompanyView", 3));
                 device.Run("type input_layout_Name Asha");
@@ -164,7 +154,7 @@ namespace AndroidTestApp.Tests
         [Fact]
         public void Feedback_checks_name_company_email_and_mobile_in_turn()
         {
-            using (var device = LogIn(DeviceSession.SampleData, "asha", "asha@123"))
+            using (var device = DeviceSession.LoggedIn())
             {
                 SideMenu(device, "ExListCompanyView", 3);
                 Assert.Contains("input_layout_Name  TextInputLayout  error \"Please enter your name\"", device.Run("tap btnSignUp"));
@@ -186,7 +176,7 @@ namespace AndroidTestApp.Tests
         [Fact]
         public void Manual_setup_downloads_the_missing_images_resets_data_and_products_and_keeps_party_names()
         {
-            using (var device = LogIn(DeviceSession.SampleData, "asha", "asha@123"))
+            using (var device = DeviceSession.LoggedIn())
             {
                 MainApplication.dataService.AddParchuranOrderPartyName(new ParchuranOrderPartyName { PartyName = "Sonal Traders", Type = 1 });
                 var log = new StringWriter();

@@ -3,7 +3,6 @@ namespace AndroidTestApp.Tests
     using System;
     using System.Linq;
     using AndroidTestApp.SharedData.Models;
-    using AndroidTestApp.Utils;
     using Newtonsoft.Json.Linq;
     using Xunit;
 
@@ -17,11 +16,8 @@ namespace AndroidTestApp.Tests
     {
         internal static string LogIn(DeviceSession device)
         {
-            Utilities.gCartItem.Clear();
             device.Run("allow");
-            device.Run("type txt_email asha");
-            device.Run("type login_password asha@123");
-            return device.Run("tap btn_login");
+            return device.LogIn();
         }
 
         [Fact]

@@ -2,8 +2,6 @@ namespace AndroidTestApp.Tests
 {
     using System;
     using System.Linq;
-    using AndroidTestApp.SharedData.Models.Request;
-    using AndroidTestApp.Utils;
     using Newtonsoft.Json.Linq;
     using Xunit;
 
@@ -17,7 +15,7 @@ namespace AndroidTestApp.Tests
         [Fact]
         public void J19_an_order_made_offline_is_listed_until_the_next_alarm_sends_it()
         {
-            using (var device = CartJobTests.LogIn())
+            using (var device = DeviceSession.LoggedIn())
             {
                 device.Run("offline");
                 device.Run("item my_recycler_view 0");
@@ -49,8 +47,7 @@ namespace AndroidTestApp.Tests
             {
                 new { UserID = 1, IsAppDataReset = true, IsProductReset = true, IsStockOrderDataReset = true, SendProductData = true, CloseAppAuto = false, SendAppLogFile = today, DeletedOfflineOrder = "9d3c1f0a-6b2e-4a71-8f45-c2e8d0b7a193" }
             });
-            Utilities.syncAppDataAdminComplete = new SyncAppDataAdminComplete();
-            using (var device = CartJobTests.LogIn(data.ToString()))
+            using (var device = DeviceSession.LoggedIn(data.ToString()))
             {
                 device.Run("tap tvFavorite 0");
                 Assert.Contains("orderNo  \"1000\"", device.Run("menu action_sent"));

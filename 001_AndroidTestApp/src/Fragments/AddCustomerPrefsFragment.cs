@@ -9,7 +9,6 @@ using Android.Support.Design.Widget;
 using Android.Views;
 using Android.Widget;
 using AndroidTestApp.Adapters;
-using AndroidTestApp.Helper;
 using AndroidTestApp.SharedData;
 using AndroidTestApp.SharedData.Models;
 using AndroidTestApp.SharedData.Service;
@@ -654,21 +653,7 @@ namespace AndroidTestApp.Fragments
                     Utilities.mainActivity.SetMenuItem();
                 }
 
-                // Online, the order goes at once to AlarmReceiver, the app's sender of pending
-                // orders; offline it waits there for the next alarm.
-                string message;
-                if (Utilities.IsInternetConnection(Context))
-                {
-                    var sendIntent = new Intent(Activity, typeof(AlarmReceiver));
-                    sendIntent.SetAction(AlarmReceiver.ACTION);
-                    Activity.SendBroadcast(sendIntent);
-                    message = isDraft ? "Draft saved, it is being sent now." : "Order saved, it is being sent now.";
-                }
-                else
-                {
-                    message = "No internet connection. Order saved offline, it will be sent automatically.";
-                }
-                Toast.MakeText(Context, message, ToastLength.Long).Show();
+                Toast.MakeText(Context, SendSavedOrder(isDraft), ToastLength.Long).Show();
 
                 var intent = new Intent(Activity, typeof(MainActivity));
                 StartActivity(intent);

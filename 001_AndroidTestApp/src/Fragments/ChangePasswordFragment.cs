@@ -1,4 +1,3 @@
-using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Support.Design.Widget;
@@ -24,16 +23,9 @@ namespace AndroidTestApp.Fragments
     {
         #region Variable
         private TextInputLayout tilOldPWD, tilNewPWD, tilConfirmNewPWD;
-        private ProgressDialog progress;
         #endregion
 
         #region Override Method
-        public override void OnDestroy()
-        {
-            HideLoader();
-            base.OnDestroy();
-        }
-
         public override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
@@ -140,31 +132,6 @@ namespace AndroidTestApp.Fragments
             {
                 HideLoader();
                 Crashes.TrackError(ex);
-            }
-        }
-
-        private void ShowLoader()
-        {
-            if (progress == null)
-            {
-                progress = new ProgressDialog(Activity);
-                progress.SetMessage(GetString(Resource.String.please_wait));
-                progress.SetProgressStyle(ProgressDialogStyle.Spinner);
-                progress.Indeterminate = true;
-                progress.SetCancelable(false);
-                progress.Show();
-            }
-            else if (!progress.IsShowing)
-            {
-                progress.Show();
-            }
-        }
-
-        private void HideLoader()
-        {
-            if (progress != null)
-            {
-                progress.Dismiss();
             }
         }
         #endregion

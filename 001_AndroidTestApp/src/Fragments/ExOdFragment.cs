@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Support.Design.Widget;
@@ -11,7 +10,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidTestApp.Adapters;
 using AndroidTestApp.FastScroll;
-using AndroidTestApp.Helper;
 using AndroidTestApp.SharedData;
 using AndroidTestApp.SharedData.Models;
 using AndroidTestApp.Utils;
@@ -52,7 +50,6 @@ namespace AndroidTestApp.Fragments
         AutoCompleteTextView actvPartyCode, actvSubPartyCode;
         TextView etDeliveryDate;
         View rootView;
-        ProgressDialog progress;
         #endregion
 
         public override void OnCreate(Bundle bundle)
@@ -66,12 +63,6 @@ namespace AndroidTestApp.Fragments
             base.OnResume();
             BaseFragmentActivity.fragmentName = "ExOdFragment";
             Activity.InvalidateOptionsMenu();
-        }
-
-        public override void OnDestroy()
-        {
-            HideLoader();
-            base.OnDestroy();
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -476,19 +467,7 @@ namespace AndroidTestApp.Fragments
                 MainApplication.dataService.ClearOExhImages();
                 Utilities.OrderPlaced = true;
 
-                string message;
-                if (Utilities.IsInternetConnection(Context))
-                {
-                    // AlarmReceiver, the app's sender of pending orders, sends it at once.
-                    var sendIntent = new Intent(Activity, typeof(AlarmReceiver));
-                    sendIntent.SetAction(AlarmReceiver.ACTION);
-                    Activity.SendBroadcast(sendIntent);
-                    message = isDraft ? "Draft saved, it is being sent now." : "Order saved, it is being sent now.";
-                }
-                else
-                {
-                    message = "No internet connection. Order saved offline, it will be sent automatically.";
-                }
+                string message = SendSavedOrder(isDraft);
                 HideLoader();
                 Toast.MakeText(Context, message, ToastLength.Long).Show();
                 Activity.Finish();
@@ -497,31 +476,6 @@ namespace AndroidTestApp.Fragments
             {
                 HideLoader();
                 Crashes.TrackError(ex);
-            }
-        }
-
-        void ShowLoader()
-        {
-            if (progress == null)
-            {
-                progress = new ProgressDialog(Activity);
-                progress.SetMessage(GetString(Resource.String.please_wait));
-                progress.SetProgressStyle(ProgressDialogStyle.Spinner);
-                progress.Indeterminate = true;
-                progress.SetCancelable(false);
-                progress.Show();
-            }
-            else if (!progress.IsShowing)
-            {
-                progress.Show();
-            }
-        }
-
-        void HideLoader()
-        {
-            if (progress != null)
-            {
-                progress.Dismiss();
             }
         }
     }

@@ -1,4 +1,3 @@
-using Android.App;
 using Android.OS;
 using Android.Support.Design.Widget;
 using Android.Views;
@@ -26,20 +25,9 @@ namespace AndroidTestApp.Fragments
         private string email;
         private bool isForgot;
         private int userID;
-        private ProgressDialog progress;
         #endregion
 
         #region Override Method
-        /// <summary>
-        /// Dismissing the dialog here avoids a window leak when the fragment is destroyed while a
-        /// request is still running.
-        /// </summary>
-        public override void OnDestroy()
-        {
-            HideLoader();
-            base.OnDestroy();
-        }
-
         /// <summary>
         /// The e-mail, the reset flag and the user ID come from ForgotPasswordFragment's bundle.
         /// </summary>
@@ -165,35 +153,6 @@ namespace AndroidTestApp.Fragments
             }
             til_otp.ErrorEnabled = false;
             return true;
-        }
-
-        /// <summary>
-        /// The dialog is created once and reused; it cannot be cancelled, which blocks repeat taps
-        /// while a request is pending.
-        /// </summary>
-        private void ShowLoader()
-        {
-            if (progress == null)
-            {
-                progress = new ProgressDialog(Activity);
-                progress.SetMessage(GetString(Resource.String.please_wait));
-                progress.SetProgressStyle(ProgressDialogStyle.Spinner);
-                progress.Indeterminate = true;
-                progress.SetCancelable(false);
-                progress.Show();
-            }
-            else if (!progress.IsShowing)
-            {
-                progress.Show();
-            }
-        }
-
-        private void HideLoader()
-        {
-            if (progress != null)
-            {
-                progress.Dismiss();
-            }
         }
         #endregion
     }

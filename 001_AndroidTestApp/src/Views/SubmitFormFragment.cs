@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Support.Design.Widget;
@@ -32,7 +31,6 @@ namespace AndroidTestApp.Views
         TextInputLayout til_Name, til_jName, til_email, til_mobile_no, til_office_no, til_address_line_1, til_city, til_state;
         AutoCompleteTextView actvCity, actvState;
         ScrollView formScroll;
-        ProgressDialog progress;
         List<OMasterDataList> cityList = new List<OMasterDataList>();
         List<OMasterDataList> stateList = new List<OMasterDataList>();
         /// <summary>
@@ -57,12 +55,6 @@ namespace AndroidTestApp.Views
             base.OnResume();
             BaseFragmentActivity.fragmentName = "SubmitFormFragment";
             Activity.InvalidateOptionsMenu();
-        }
-
-        public override void OnDestroy()
-        {
-            HideLoader();
-            base.OnDestroy();
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -320,31 +312,6 @@ namespace AndroidTestApp.Views
             {
                 HideLoader();
                 Crashes.TrackError(ex);
-            }
-        }
-
-        void ShowLoader()
-        {
-            if (progress == null)
-            {
-                progress = new ProgressDialog(Activity);
-                progress.SetMessage(GetString(Resource.String.please_wait));
-                progress.SetProgressStyle(ProgressDialogStyle.Spinner);
-                progress.Indeterminate = true;
-                progress.SetCancelable(false);
-                progress.Show();
-            }
-            else if (!progress.IsShowing)
-            {
-                progress.Show();
-            }
-        }
-
-        void HideLoader()
-        {
-            if (progress != null)
-            {
-                progress.Dismiss();
             }
         }
     }

@@ -238,18 +238,24 @@ namespace Android.App
         {
         }
 
-        protected virtual void OnCreate(Bundle savedInstanceState)
+        /// <summary>
+        /// Tells the application's lifecycle callbacks of a step of this activity.
+        /// </summary>
+        void DispatchToApplication(Action<Application.IActivityLifecycleCallbacks> call)
         {
             Application app = Host.Application;
             if (app != null)
-                app.Dispatch(c => c.OnActivityCreated(this, savedInstanceState));
+                app.Dispatch(call);
+        }
+
+        protected virtual void OnCreate(Bundle savedInstanceState)
+        {
+            DispatchToApplication(c => c.OnActivityCreated(this, savedInstanceState));
         }
 
         protected virtual void OnStart()
         {
-            Application app = Host.Application;
-            if (app != null)
-                app.Dispatch(c => c.OnActivityStarted(this));
+            DispatchToApplication(c => c.OnActivityStarted(this));
         }
 
         protected virtual void OnRestart()
@@ -258,37 +264,27 @@ namespace Android.App
 
         protected virtual void OnResume()
         {
-            Application app = Host.Application;
-            if (app != null)
-                app.Dispatch(c => c.OnActivityResumed(this));
+            DispatchToApplication(c => c.OnActivityResumed(this));
         }
 
         protected virtual void OnPause()
         {
-            Application app = Host.Application;
-            if (app != null)
-                app.Dispatch(c => c.OnActivityPaused(this));
+            DispatchToApplication(c => c.OnActivityPaused(this));
         }
 
         protected virtual void OnStop()
         {
-            Application app = Host.Application;
-            if (app != null)
-                app.Dispatch(c => c.OnActivityStopped(this));
+            DispatchToApplication(c => c.OnActivityStopped(this));
         }
 
         protected virtual void OnDestroy()
         {
-            Application app = Host.Application;
-            if (app != null)
-                app.Dispatch(c => c.OnActivityDestroyed(this));
+            DispatchToApplication(c => c.OnActivityDestroyed(this));
         }
 
         protected virtual void OnSaveInstanceState(Bundle outState)
         {
-            Application app = Host.Application;
-            if (app != null)
-                app.Dispatch(c => c.OnActivitySaveInstanceState(this, outState));
+            DispatchToApplication(c => c.OnActivitySaveInstanceState(this, outState));
         }
 
         protected virtual void OnNewIntent(Intent intent)

@@ -11,12 +11,49 @@ using Android.Views;
 
 namespace Android.Widget
 {
+    /// <summary>
+    /// A list's item build (adapter views and RecyclerView): a change that comes while the items
+    /// are being built does not build inside the build, it has the build run again after it.
+    /// </summary>
+    internal sealed class RebuildGuard
+    {
+        bool building;
+        bool dirty;
+
+        /// <summary>
+        /// Runs build until no change came during it; false when a build was already running
+        /// (it is then only told to run again).
+        /// </summary>
+        public bool Run(Action build)
+        {
+            if (building)
+            {
+                dirty = true;
+                return false;
+            }
+            building = true;
+            try
+            {
+                do
+                {
+                    dirty = false;
+                    build();
+                }
+                while (dirty);
+            }
+            finally
+            {
+                building = false;
+            }
+            return true;
+        }
+    }
+
     public abstract class AdapterView : ViewGroup
     {
         DataSetObserver observer;
         IAdapter observed;
-        bool building;
-        bool dirty;
+        readonly RebuildGuard rebuilding = new RebuildGuard();
 
         protected AdapterView(Context context) : base(context)
         {
@@ -171,27 +208,8 @@ namespace Android.Widget
         /// </summary>
         internal void Rebuild()
         {
-            if (building)
-            {
-                dirty = true;
-                return;
-            }
-            building = true;
-            try
-            {
-                do
-                {
-                    dirty = false;
-                    RemoveAllViews();
-                    BuildItems();
-                }
-                while (dirty);
-            }
-            finally
-            {
-                building = false;
-            }
-            AfterRebuild();
+            if (rebuilding.Run(delegate { RemoveAllViews(); BuildItems(); }))
+                AfterRebuild();
         }
 
         internal virtual void BuildItems()

@@ -1,12 +1,10 @@
 // Stand-in for the Android Support library's Android.Support.V4.App.Fragment, DialogFragment,
 // FragmentManager and FragmentTransaction, over the stand-in's fragment engine (the same as
-// Android.App fragments, with the support types).
+// Android.App fragments, with the support types; what both kinds have alike is in HostedFragment).
 using System;
 using System.Collections.Generic;
 using Android.App;
 using Android.Content;
-using Android.Content.PM;
-using Android.Content.Res;
 using Android.OS;
 using Android.Views;
 
@@ -14,10 +12,8 @@ namespace Android.Support.V4.App
 {
     using View = Android.Views.View;
 
-    public class Fragment : Java.Lang.Object, IHostedFragment
+    public class Fragment : HostedFragment
     {
-        readonly FragmentRecord record = new FragmentRecord();
-
         public Fragment()
         {
         }
@@ -26,61 +22,14 @@ namespace Android.Support.V4.App
         {
         }
 
-        FragmentRecord IHostedFragment.Record
-        {
-            get { return record; }
-        }
-
         public FragmentActivity Activity
         {
-            get { return record.Activity as FragmentActivity; }
-        }
-
-        public Context Context
-        {
-            get { return record.Activity; }
-        }
-
-        public Resources Resources
-        {
-            get { return Host.AppResources; }
-        }
-
-        public Bundle Arguments
-        {
-            get { return record.Arguments; }
-            set { record.Arguments = value; }
-        }
-
-        public View View
-        {
-            get { return record.View; }
-        }
-
-        public string Tag
-        {
-            get { return record.Tag; }
-        }
-
-        public int Id
-        {
-            get { return record.ContainerId; }
-        }
-
-        public bool IsAdded
-        {
-            get { return record.Added && record.Activity != null; }
+            get { return Record.Activity as FragmentActivity; }
         }
 
         public Android.Views.LayoutInflater LayoutInflater
         {
-            get { return Android.Views.LayoutInflater.From(record.Activity); }
-        }
-
-        public bool RetainInstance
-        {
-            get { return record.RetainInstance; }
-            set { record.RetainInstance = value; }
+            get { return Android.Views.LayoutInflater.From(Record.Activity); }
         }
 
         public FragmentManager FragmentManager
@@ -90,161 +39,23 @@ namespace Android.Support.V4.App
 
         public Fragment TargetFragment
         {
-            get { return record.TargetFragment as Fragment; }
+            get { return Record.TargetFragment as Fragment; }
         }
 
         public void SetTargetFragment(Fragment fragment, int requestCode)
         {
-            record.TargetFragment = fragment;
-            record.TargetRequestCode = requestCode;
-        }
-
-        public void SetHasOptionsMenu(bool hasMenu)
-        {
-            record.HasOptionsMenu = hasMenu;
-        }
-
-        public string GetString(int resId)
-        {
-            return Resources.GetString(resId);
-        }
-
-        public string GetString(int resId, params Java.Lang.Object[] formatArgs)
-        {
-            return Resources.GetString(resId, formatArgs);
-        }
-
-        public void StartActivity(Intent intent)
-        {
-            Activity.StartActivity(intent);
-        }
-
-        public void StartActivityForResult(Intent intent, int requestCode)
-        {
-            record.Engine.RegisterResultTarget(requestCode, this);
-            Activity.StartActivityForResult(intent, requestCode);
-        }
-
-        public void RequestPermissions(string[] permissions, int requestCode)
-        {
-            Host.RequestPermissions(Activity, permissions, requestCode, this);
-        }
-
-        public virtual void OnAttach(Android.App.Activity activity)
-        {
-        }
-
-        public virtual void OnAttach(Context context)
-        {
-        }
-
-        public virtual void OnCreate(Bundle savedInstanceState)
-        {
-        }
-
-        public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
-        {
-            return null;
-        }
-
-        public virtual void OnViewCreated(View view, Bundle savedInstanceState)
-        {
-        }
-
-        public virtual void OnActivityCreated(Bundle savedInstanceState)
-        {
-        }
-
-        public virtual void OnStart()
-        {
-        }
-
-        public virtual void OnResume()
-        {
-        }
-
-        public virtual void OnPause()
-        {
-        }
-
-        public virtual void OnStop()
-        {
-        }
-
-        public virtual void OnDestroyView()
-        {
-        }
-
-        public virtual void OnDestroy()
-        {
-        }
-
-        public virtual void OnDetach()
-        {
-        }
-
-        public virtual void OnSaveInstanceState(Bundle outState)
-        {
-        }
-
-        public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater)
-        {
-        }
-
-        public virtual bool OnOptionsItemSelected(IMenuItem item)
-        {
-            return false;
+            Record.TargetFragment = fragment;
+            Record.TargetRequestCode = requestCode;
         }
 
         public virtual void OnActivityResult(int requestCode, int resultCode, Intent data)
         {
         }
 
-        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
+        internal override void ActivityResult(int requestCode, Result resultCode, Intent data)
         {
+            OnActivityResult(requestCode, (int)resultCode, data);
         }
-
-        internal virtual View CreateView(LayoutInflater inflater, ViewGroup container, Bundle state)
-        {
-            return OnCreateView(inflater, container, state);
-        }
-
-        internal virtual void Started()
-        {
-            OnStart();
-        }
-
-        internal virtual void Stopped()
-        {
-            OnStop();
-        }
-
-        internal virtual void ViewDestroyed()
-        {
-            OnDestroyView();
-        }
-
-        void IHostedFragment.PerformAttach(Android.App.Activity activity)
-        {
-            OnAttach(activity);
-            OnAttach((Context)activity);
-        }
-
-        void IHostedFragment.PerformCreate(Bundle state) { OnCreate(state); }
-        View IHostedFragment.PerformCreateView(LayoutInflater inflater, ViewGroup container, Bundle state) { return CreateView(inflater, container, state); }
-        void IHostedFragment.PerformViewCreated(View view, Bundle state) { OnViewCreated(view, state); }
-        void IHostedFragment.PerformActivityCreated(Bundle state) { OnActivityCreated(state); }
-        void IHostedFragment.PerformStart() { Started(); }
-        void IHostedFragment.PerformResume() { OnResume(); }
-        void IHostedFragment.PerformPause() { OnPause(); }
-        void IHostedFragment.PerformStop() { Stopped(); }
-        void IHostedFragment.PerformDestroyView() { ViewDestroyed(); }
-        void IHostedFragment.PerformDestroy() { OnDestroy(); }
-        void IHostedFragment.PerformDetach() { OnDetach(); }
-        void IHostedFragment.PerformCreateOptionsMenu(IMenu menu, MenuInflater inflater) { OnCreateOptionsMenu(menu, inflater); }
-        bool IHostedFragment.PerformOptionsItemSelected(IMenuItem item) { return OnOptionsItemSelected(item); }
-        void IHostedFragment.PerformActivityResult(int requestCode, Result resultCode, Intent data) { OnActivityResult(requestCode, (int)resultCode, data); }
-        void IHostedFragment.PerformRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { OnRequestPermissionsResult(requestCode, permissions, grantResults); }
     }
 
     /// <summary>
@@ -253,8 +64,7 @@ namespace Android.Support.V4.App
     /// </summary>
     public class DialogFragment : Fragment, IDialogInterfaceOnDismissListener, IDialogInterfaceOnCancelListener
     {
-        Dialog dialog;
-        bool dismissing;
+        readonly FragmentDialog shown = new FragmentDialog();
 
         public DialogFragment()
         {
@@ -264,7 +74,7 @@ namespace Android.Support.V4.App
 
         public Dialog Dialog
         {
-            get { return dialog; }
+            get { return shown.Dialog; }
         }
 
         public bool Cancelable { get; set; }
@@ -284,7 +94,7 @@ namespace Android.Support.V4.App
 
         public virtual void OnDismiss(IDialogInterface dialog)
         {
-            if (!dismissing)
+            if (!shown.Dismissing)
                 Dismiss();
         }
 
@@ -304,12 +114,7 @@ namespace Android.Support.V4.App
 
         public virtual void Dismiss()
         {
-            if (dismissing)
-                return;
-            dismissing = true;
-            if (dialog != null)
-                dialog.Dismiss();
-            if (IsAdded)
+            if (shown.Dismiss() && IsAdded)
                 FragmentManager.BeginTransaction().Remove(this).Commit();
         }
 
@@ -318,31 +123,20 @@ namespace Android.Support.V4.App
             View view = base.CreateView(inflater, null, state);
             if (!ShowsDialog)
                 return view;
-            dialog = OnCreateDialog(state);
-            if (view != null)
-                dialog.SetContentView(view);
-            dialog.SetCancelable(Cancelable);
-            dialog.SetOnDismissListener(this);
-            dialog.SetOnCancelListener(this);
+            shown.Create(OnCreateDialog(state), view, Cancelable, this, this);
             return null;
         }
 
         internal override void Started()
         {
             base.Started();
-            if (dialog != null && !dismissing)
-                dialog.Show();
+            shown.Started();
         }
 
         internal override void ViewDestroyed()
         {
             base.ViewDestroyed();
-            if (dialog != null)
-            {
-                dismissing = true;
-                dialog.Dismiss();
-                dialog = null;
-            }
+            shown.ViewDestroyed();
         }
     }
 

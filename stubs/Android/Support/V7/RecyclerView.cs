@@ -25,8 +25,7 @@ namespace Android.Support.V7.Widget
         readonly List<ViewHolder> holders = new List<ViewHolder>();
         readonly List<OnScrollListener> scrollListeners = new List<OnScrollListener>();
         readonly List<ItemDecoration> decorations = new List<ItemDecoration>();
-        bool building;
-        bool dirty;
+        readonly Android.Widget.RebuildGuard rebuilding = new Android.Widget.RebuildGuard();
         bool scrollPosted;
 
         public RecyclerView(Context context) : base(context)
@@ -159,26 +158,8 @@ namespace Android.Support.V7.Widget
         /// </summary>
         internal void Rebuild()
         {
-            if (building)
-            {
-                dirty = true;
-                return;
-            }
-            building = true;
-            try
-            {
-                do
-                {
-                    dirty = false;
-                    Layout();
-                }
-                while (dirty);
-            }
-            finally
-            {
-                building = false;
-            }
-            PostScrolled();
+            if (rebuilding.Run(Layout))
+                PostScrolled();
         }
 
         void Layout()
