@@ -67,6 +67,11 @@ namespace AndroidTestApp.Tests
                 device.Server.State.Data["MinimumAppVersion"] = "9.0";
                 Assert.Contains("error \"Your Android App version is 1.0, please update the app to version 9.0 or later.\"", device.LogIn("asha", "asha@123"));
                 Assert.StartsWith("LoginActivity", device.Run("screen"));
+
+                // The blocked log-in emptied the app's own database, which the next log-in fills.
+                device.Server.State.Data["MinimumAppVersion"] = "1.0";
+                device.LogIn("asha", "asha@123");
+                Assert.Contains("tvDesignCode  \"D.No: HG-R-101\"", device.Restart());
             }
         }
 
@@ -110,11 +115,15 @@ namespace AndroidTestApp.Tests
 
                 User(device, "asha")["IsActive"] = true;
                 device.LogIn("asha", "asha@123");
+                device.Run("item my_recycler_view 0");
                 User(device, "asha")["IsBlock"] = true;
                 Assert.Contains("splashLoading  TextView  \"User is blocked, please contact to administrator.\"", device.Restart());
                 Assert.StartsWith("LoginActivity", device.Run("press OK"));
                 // The saved account is gone: the next start opens the login screen.
                 Assert.StartsWith("LoginActivity", device.Restart());
+                // The blocked start emptied the app's own database, the cart with it.
+                User(device, "asha")["IsBlock"] = false;
+                Assert.DoesNotContain("action_categories", device.LogIn("asha", "asha@123"));
             }
         }
 

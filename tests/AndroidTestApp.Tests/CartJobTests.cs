@@ -1,5 +1,7 @@
 namespace AndroidTestApp.Tests
 {
+    using System;
+    using System.IO;
     using System.Linq;
     using Device;
     using Newtonsoft.Json.Linq;
@@ -86,7 +88,13 @@ namespace AndroidTestApp.Tests
                 device.Run("type cdTypeQuantity 2");
 
                 Assert.Contains("\"Are you sure want to remove HG-N-201?\"", device.Run("tap removeFromOrder 1"));
+                // The app reports a handled error on standard error (Crashes.TrackError).
+                var log = new StringWriter();
+                TextWriter error = Console.Error;
+                Console.SetError(log);
                 Assert.Contains("listAllOrder  RecyclerView  2 items", device.Run("press Remove"));
+                Console.SetError(error);
+                Assert.DoesNotContain("Crashes.TrackError", log.ToString());
 
                 device.Run("tap buttonNext");
                 device.Run("tap buttonSubmit");

@@ -180,7 +180,8 @@ namespace AndroidTestApp.Tests
                 string found = device.Run("type action_search 402");
                 Assert.Contains("listAllJewellery  RecyclerView  1 item", found);
                 Assert.Contains("0. imgJewel  image DLR402", found);
-                Assert.Contains("listAllJewellery  RecyclerView  2 items", device.Run("type action_search "));
+                // Back collapses the search box, whose cleared query lists every item again.
+                Assert.Contains("listAllJewellery  RecyclerView  2 items", device.Run("back"));
 
                 Assert.Contains("2. android:Text1  \"Weight (Low to High)\"", device.Run("tap btnSort"));
                 Assert.Contains("0. imgJewel  image DLR401", device.Run("press Weight (Low to High)"));
@@ -210,6 +211,8 @@ namespace AndroidTestApp.Tests
             {
                 string home = LogIn(device);
                 Assert.Contains("0. ivVolumn  image vol-fest-cover.png  tvTitle  \"Festive 2025\"", home);
+                Assert.Contains("listVolume  RecyclerView  3 items", device.Run("item my_recycler_view 4.0"));
+                device.Run("back");
                 Assert.Contains("0. ivVolumn  image vol-fest-cover.png  tvTitle  \"Festive 2025\"", device.Run("tap btnMore 4"));
                 string images = device.Run("item listAllVolume 0");
                 Assert.Contains("volume_counter  TextView  \"Festive 2025\"", images);

@@ -139,7 +139,7 @@ namespace AndroidTestApp.Tests
                 Assert.Contains("1. srNo  \"1\"  orderImg  image HGN201  tvDesignCode  \"HG-N-201\"  tvCustomerCode  \"Customer: C001\"  tvKT  \"KT: 22\"", pieces);
                 Assert.Contains("statusView  \"Approved\"", pieces);
                 Assert.Contains("listView  ExpandableListView  0 items", device.Run("type action_search zz"));
-                device.Run("type action_search ");
+                device.Run("back");
 
                 Assert.Contains("webView  WebView  url http://docs.google.com/gview?embedded=true&url=http://orders.example/Repo/temp/Order_PC-501.pdf", device.Run("tap viewPrint 0"));
                 Assert.True(device.Server.State.Files.ContainsKey("Order_PC-501.pdf"));

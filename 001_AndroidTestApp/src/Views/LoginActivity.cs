@@ -110,7 +110,7 @@ namespace AndroidTestApp.Views {
                             editor1.Remove (GlobalVariable.prefSyncDate);
                             editor1.Remove (GlobalVariable.prefSyncDateAppUser);
                             editor1.Commit ();
-                            var pathToDatabase = System.IO.Path.Combine (System.Environment.GetFolderPath (System.Environment.SpecialFolder.Personal), "catalogue.db3");
+                            var pathToDatabase = System.IO.Path.Combine (System.Environment.GetFolderPath (System.Environment.SpecialFolder.Personal), "samplecatalog.db3");
                             MainApplication.dataService.TruncateTables (pathToDatabase);
                             var cacheDir = StorageUtils.GetCacheDirectory (ApplicationContext);
                             var fileList = cacheDir.List ();

@@ -194,7 +194,7 @@ namespace AndroidTestApp.Views
                                     editor1.Remove(GlobalVariable.prefSyncDate);
                                     editor1.Remove(GlobalVariable.prefSyncDateAppUser);
                                     editor1.Commit();
-                                    string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "parthdesigncollection.db3");
+                                    string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "samplecatalog.db3");
                                     MainApplication.dataService.TruncateTables(dbPath);
                                     File cachedDir = StorageUtils.GetCacheDirectory(ApplicationContext);
                                     string[] children = cachedDir.List();

@@ -565,7 +565,7 @@ namespace Android.App
 
         /// <summary>
         /// The back key: answers an open permission prompt with deny, cancels an open dialog,
-        /// else goes to the activity.
+        /// collapses an expanded action view, else goes to the activity.
         /// </summary>
         public static void Back()
         {
@@ -579,18 +579,35 @@ namespace Android.App
                 Dialog dialog = CurrentDialog;
                 if (dialog != null)
                     dialog.OnBackPressed();
-                else if (CurrentActivity != null)
+                else if (CurrentActivity != null && !CollapseActionView(CurrentActivity))
                     CurrentActivity.OnBackPressed();
             });
         }
 
-        /// <summary>The toolbar's up (navigation) button.</summary>
+        /// <summary>The toolbar's up (navigation) button: it collapses an expanded action view first.</summary>
         public static void Up()
         {
             Activity activity = CurrentActivity;
             if (activity == null)
                 throw new InvalidOperationException("no activity");
-            RunOnUi(activity.NavigateUp);
+            RunOnUi(delegate
+            {
+                if (!CollapseActionView(activity))
+                    activity.NavigateUp();
+            });
+        }
+
+        static bool CollapseActionView(Activity activity)
+        {
+            if (activity.OptionsMenu == null)
+                return false;
+            for (int i = 0; i < activity.OptionsMenu.Size(); i++)
+            {
+                Android.Support.V7.Widget.SearchView search = activity.OptionsMenu.GetItem(i).ActionView as Android.Support.V7.Widget.SearchView;
+                if (search != null && search.Collapse())
+                    return true;
+            }
+            return false;
         }
     }
 }

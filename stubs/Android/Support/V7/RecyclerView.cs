@@ -27,6 +27,7 @@ namespace Android.Support.V7.Widget
         readonly List<ItemDecoration> decorations = new List<ItemDecoration>();
         readonly Android.Widget.RebuildGuard rebuilding = new Android.Widget.RebuildGuard();
         bool scrollPosted;
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<View, ViewHolder> carried = new System.Runtime.CompilerServices.ConditionalWeakTable<View, ViewHolder>();
 
         public RecyclerView(Context context) : base(context)
         {
@@ -125,26 +126,13 @@ namespace Android.Support.V7.Widget
         }
 
         /// <summary>
-        /// The adapter position of the item whose view child is (a direct child of the list).
+        /// The adapter position of the item whose view child is, read from the holder the item
+        /// view carries (as Android's layout params do), whichever list the view is in.
         /// </summary>
         public int GetChildPosition(View child)
         {
-            return GetChildViewHolder(child).AdapterPosition;
-        }
-
-        public int GetChildLayoutPosition(View child)
-        {
-            return GetChildViewHolder(child).LayoutPosition;
-        }
-
-        public ViewHolder GetChildViewHolder(View child)
-        {
-            if (child == null || child.Parent != this)
-                throw new Java.Lang.IllegalArgumentException("View " + child + " is not a direct child of " + this);
-            ViewHolder holder = holders.FirstOrDefault(h => h.ItemView == child);
-            if (holder == null)
-                throw new Java.Lang.IllegalArgumentException("View " + child + " is not an item of " + this);
-            return holder;
+            ViewHolder holder;
+            return carried.TryGetValue(child, out holder) ? holder.AdapterPosition : NoPosition;
         }
 
         internal int ItemCount
@@ -194,6 +182,7 @@ namespace Android.Support.V7.Widget
                 holder.AdapterPosition = position;
                 holder.LayoutPosition = position;
                 holder.ItemId = adapter.GetItemId(position);
+                carried.AddOrUpdate(holder.ItemView, holder);
                 adapter.OnBindViewHolder(holder, position);
                 ViewGroup oldParent = holder.ItemView.Parent as ViewGroup;
                 if (oldParent != null)
@@ -347,11 +336,6 @@ namespace Android.Support.V7.Widget
             public View GetChildAt(int index)
             {
                 return Recycler == null ? null : Recycler.GetChildAt(index);
-            }
-
-            public int GetPosition(View view)
-            {
-                return Recycler.GetChildLayoutPosition(view);
             }
 
             public virtual void ScrollToPosition(int position)

@@ -60,12 +60,13 @@ namespace Android.Support.V7.Widget
 
     /// <summary>
     /// A search box: what the device types becomes the query (OnQueryTextChange) and is
-    /// submitted (OnQueryTextSubmit).
+    /// submitted (OnQueryTextSubmit). Typing expands it; back or up collapses it again.
     /// </summary>
     public class SearchView : LinearLayout
     {
         IOnQueryTextListener listener;
         string query = "";
+        bool expanded;
 
         public SearchView(Context context) : base(context)
         {
@@ -81,8 +82,6 @@ namespace Android.Support.V7.Widget
         }
 
         public bool SubmitButtonEnabled { get; set; }
-
-        public bool Iconified { get; set; }
 
         public void SetSearchableInfo(Android.App.SearchableInfo searchable)
         {
@@ -108,8 +107,22 @@ namespace Android.Support.V7.Widget
         /// </summary>
         internal override bool TypeText(string text)
         {
-            Iconified = false;
+            expanded = true;
             SetQuery(text, true);
+            return true;
+        }
+
+        /// <summary>
+        /// Collapses an expanded search box as Android does, clearing its query through the
+        /// listener; false when it was not expanded.
+        /// </summary>
+        internal bool Collapse()
+        {
+            if (!expanded)
+                return false;
+            expanded = false;
+            if (query.Length > 0)
+                SetQuery("", false);
             return true;
         }
 
