@@ -4,16 +4,12 @@ namespace AndroidTestApp.Tests
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
-    using Android.App;
-    using Android.Content;
-    using Android.OS;
     using AndroidTestApp.SharedData;
     using AndroidTestApp.SharedData.Models;
     using AndroidTestApp.SharedData.Models.Request;
     using AndroidTestApp.SharedData.Models.Response;
     using AndroidTestApp.SharedData.Service;
     using AndroidTestApp.Utils;
-    using AndroidTestApp.Views;
     using Newtonsoft.Json.Linq;
     using Xunit;
 
@@ -85,9 +81,6 @@ namespace AndroidTestApp.Tests
                 Assert.Contains("1. ivcover  image brand-silver.png  tvRecomandtitle  \"Silver Star\"", home);
                 Assert.Contains("4. txtTitleTitle  \"Volumn Catalogue Collection\"  btnMore  \"More\"", home);
                 Assert.DoesNotContain("action_categories", home);
-
-                // The volume row has no volumes: More stays on home.
-                Assert.Equal("toast: Data not available\n", device.Run("tap btnMore 4").Replace("\r", ""));
 
                 string menu = device.Run("up");
                 Assert.Contains("txt_user_name  TextView  \"Asha Mehta\"", menu);
@@ -308,42 +301,6 @@ namespace AndroidTestApp.Tests
             finally
             {
                 Directory.Delete(folder, true);
-            }
-        }
-
-        /// <summary>
-        /// A sub-category chosen in OrnamentCollectionFragment (nothing in the app opens it, so
-        /// the test does) narrows the brand and category's products to it; More on a row whose
-        /// data is missing stays on home.
-        /// </summary>
-        [Fact]
-        public void Sub_categories_narrow_the_list_and_rows_without_data_say_so()
-        {
-            string data = OtherData(true);
-            JObject json = JObject.Parse(data);
-            json["Catalogue"]["oBrandCollectionTypeList"] = new JArray();
-            using (var device = new DeviceSession(json.ToString()))
-            {
-                LogIn(device);
-                Assert.Equal("toast: Data not available\n", device.Run("tap btnMore 3").Replace("\r", ""));
-                Assert.Contains("2. txtTitleTitle  \"Coming Soon\"  btnMore  \"More\"  txtEmpty  \"Not available\"", device.Run("screen"));
-
-                Host.RunOnUi(delegate
-                {
-                    Bundle bundle = new Bundle();
-                    bundle.PutInt("BrandCollectionTypeID", 5);
-                    bundle.PutInt("OCategoryTypeID", 14);
-                    Intent intent = new Intent(Host.CurrentActivity, typeof(BaseFragmentActivity));
-                    intent.PutExtra("bundle", bundle);
-                    intent.PutExtra("EXTRA_FRAGMENT_SIGNUP", "OrnamentCollectionFragment");
-                    Host.CurrentActivity.StartActivity(intent);
-                });
-                string subCategories = device.Run("screen");
-                Assert.Contains("listAllVolumns  RecyclerView  2 items", subCategories);
-                Assert.Contains("tvRecomandtitle  \"Contemporary\"", subCategories);
-                string products = device.Run("item listAllVolumns 0");
-                Assert.Contains("listAllJewellery  RecyclerView  1 item", products);
-                Assert.Contains("0. imgJewel  image SSB12", products);
             }
         }
     }

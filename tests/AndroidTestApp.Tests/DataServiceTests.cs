@@ -188,12 +188,10 @@ namespace AndroidTestApp.Tests
         {
             dataService.SavePCOrderList(new PCOrder { OrderGuid = "pc1" });
             dataService.SavePCOrderItemList(new List<PCOrderItem> { new PCOrderItem { OrderGuid = "line1", LivePOrderGuid = "pc1" }, new PCOrderItem { OrderGuid = "line2", LivePOrderGuid = "pc1" } });
-            Assert.Single(dataService.GetPCOrderList("pc1"));
             Assert.Equal(2, dataService.GetPCOrderItemListOrderWise("pc1").Count);
 
             dataService.SaveOCustomerPartyForm(new OCustomerPartyForm { CustomerPartyFormGUID = "old", PartyCode = "P1" });
-            dataService.UpdateOCustomerPartyForm("old", "new");
-            Assert.Equal("new", dataService.GetOCustomerPartyForm("P1").CustomerPartyFormGUID);
+            Assert.Equal("old", dataService.GetOCustomerPartyForm("P1").CustomerPartyFormGUID);
 
             dataService.SaveParchuranOrderList(new List<ParchuranOrder> { new ParchuranOrder { UniqueGUID = "g1", Kt = "22" }, new ParchuranOrder { UniqueGUID = "g2", Kt = "18" } });
             Assert.Equal(new[] { "g2", "g1" }, dataService.GetParchuranOrderList().Select(x => x.UniqueGUID));

@@ -19,7 +19,6 @@ using Com.Nostra13.Universalimageloader.Core.Assist;
 using Com.Nostra13.Universalimageloader.Cache.Memory;
 using Com.Nostra13.Universalimageloader.Utils;
 using Com.Nostra13.Universalimageloader.Core.Listener;
-using AndroidTestApp.Helpers;
 using Android.Util;
 using AndroidTestApp.FastScroll;
 using Microsoft.AppCenter.Crashes;

@@ -135,10 +135,10 @@ namespace AndroidTestApp.Adapters
                         intent.PutExtra("EXTRA_FRAGMENT_SIGNUP", "CatalogDetailFragment");
                     }
                 }
-                // The activity is started only when a screen was chosen: with no data, or a
-                // non-numeric ProductField, the home screen stays.
-                if (intent.GetStringExtra("EXTRA_FRAGMENT_SIGNUP") != null)
-                    context.StartActivity(intent);
+                // The activity is started even when no fragment extra was set (no data, or a
+                // non-numeric ProductField), so BaseFragmentActivity has to cope with a missing
+                // EXTRA_FRAGMENT_SIGNUP.
+                context.StartActivity(intent);
             }
             catch (Exception ex)
             {
@@ -237,22 +237,21 @@ namespace AndroidTestApp.Adapters
                         }
                         else
                             ShowHideCotnrol(objItemRow, true);
+                        // Only the first bind of a recycled holder subscribes to Click, so the
+                        // button never gets a second handler that would open the listing twice.
+                        // The handler captures only the holder and reads its position when tapped,
+                        // so it stays correct after the holder is rebound to another section.
+                        if (!objItemRow.btnMore.HasOnClickListeners)
+                        {
+                            objItemRow.btnMore.Click += delegate {
+                                // The position comes from the outer list at click time rather than
+                                // the bound position, because the holder may now show a different
+                                // section than when the handler was attached.
+                                int ptest = recyclerControl.GetChildPosition(objItemRow.mainView);
+                                ShowAll(ptest);
+                            };
+                        }
 
-                    }
-                    // Only the first bind of a recycled holder subscribes to Click, so the
-                    // button never gets a second handler that would open the listing twice.
-                    // The handler captures only the holder and reads its position when tapped,
-                    // so it stays correct after the holder is rebound to another section. A row
-                    // without data gets it too, so ShowAll can say "Data not available".
-                    if (!objItemRow.btnMore.HasOnClickListeners)
-                    {
-                        objItemRow.btnMore.Click += delegate {
-                            // The position comes from the outer list at click time rather than
-                            // the bound position, because the holder may now show a different
-                            // section than when the handler was attached.
-                            int ptest = recyclerControl.GetChildPosition(objItemRow.mainView);
-                            ShowAll(ptest);
-                        };
                     }
 				}
 

@@ -15,7 +15,7 @@ namespace AndroidTestApp.Adapters
     /// Grid of the ornament sub-categories (collection types) of one brand collection and
     /// category. A tap records the sub-category in Utilities.SelectedSubCategoryTypeID, which the
     /// catalogue reads before restoring a pinned position, and opens the product list of that
-    /// brand and category narrowed to the sub-category ("OrnamentCollectionTypeID").
+    /// brand and category.
     /// </summary>
     public class OrnamentCollectionAdapter : RecyclerView.Adapter
     {
@@ -92,7 +92,6 @@ namespace AndroidTestApp.Adapters
                             Android.OS.Bundle bundle = new Android.OS.Bundle();
                             bundle.PutInt("OCategoryTypeID", categoryTypeID);
                             bundle.PutInt("BrandCollectionTypeID", brandCollectionTypeID);
-                            bundle.PutInt("OrnamentCollectionTypeID", selected.ID);
                             intent.PutExtra("bundle", bundle);
                             intent.PutExtra("EXTRA_FRAGMENT_SIGNUP", "CatalogDetailFragment");
                             context.StartActivity(intent);

@@ -45,7 +45,6 @@ namespace AndroidTestApp.Fragments
         int BrandCollectionTypeID;
         int CategoryTypeID;
         int ProductField;
-        int SubCategoryTypeID;
         bool Favorites;
         bool Recent;
 
@@ -69,9 +68,6 @@ namespace AndroidTestApp.Fragments
                     ProductField = mBundle.GetInt("ProductField", -1);
                     Favorites = mBundle.GetBoolean("Favorites", false);
                     Recent = mBundle.GetBoolean("Recent", false);
-                    // Set when a sub-category (ornament collection type) was chosen in
-                    // OrnamentCollectionFragment.
-                    SubCategoryTypeID = mBundle.GetInt("OrnamentCollectionTypeID", -1);
 
                     if (ProductField > 0)
                     {
@@ -344,8 +340,6 @@ namespace AndroidTestApp.Fragments
                 // The trailing true separates this first list for the grid from the full list that
                 // GetAllProductData fetches without it.
                 ProductList = MainApplication.dataService.GetOProductGPListBrandCategoryTypeWise(CategoryTypeID, BrandCollectionTypeID, ProductField, Favorites, Recent, Utilities.SelectedSorting, true);
-                if (SubCategoryTypeID > 0)
-                    ProductList = ProductList.Where(x => x.OrnamentCollectionTypeID == SubCategoryTypeID).ToList();
                 // A new adapter is created on every load, so AllProductList has to be assigned
                 // again by GetAllProductData afterwards.
                 productAdapter = new ProductListAdapter(this, Activity, ProductList, listAllJewellery);
@@ -387,8 +381,6 @@ namespace AndroidTestApp.Fragments
                 // trailing true argument that LoadData passes, and the result becomes the
                 // adapter's full list that filtering and sorting work from.
                 productAdapter.AllProductList = MainApplication.dataService.GetOProductGPListBrandCategoryTypeWise(CategoryTypeID, BrandCollectionTypeID, ProductField, Favorites, Recent, Utilities.SelectedSorting);
-                if (SubCategoryTypeID > 0)
-                    productAdapter.AllProductList = productAdapter.AllProductList.Where(x => x.OrnamentCollectionTypeID == SubCategoryTypeID).ToList();
                 // Both properties point at the same list instance, not a copy.
                 productAdapter.ActualCopyAllProductList = productAdapter.AllProductList;
 

@@ -11,11 +11,9 @@ using Android.Support.V4.Widget;
 
 using Android.Support.V4.App;
 using Android.Support.V4.Content;
-using StaticHelper = AndroidTestApp.Helpers.StaticHelper;
 using System;
 using Dialog = Android.App.Dialog;
 using DialogFragment = Android.Support.V4.App.DialogFragment;
-using AndroidTestApp.Helpers;
 using Android.Content;
 namespace AndroidTestApp.Fragments
 {

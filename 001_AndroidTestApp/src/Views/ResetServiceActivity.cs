@@ -134,9 +134,6 @@ namespace AndroidTestApp.Views {
                             editor.Commit();
                             RunOnUiThread(async () => {
                                 Toast.MakeText(this, "Application data has been reset!", ToastLength.Long).Show();
-                                if (Utilities.homeFragment != null) {
-                                    Utilities.homeFragment.UpdateDataset();
-                                }
                             });
 
                             // The completion flag is set only on the success path.
@@ -337,9 +334,6 @@ namespace AndroidTestApp.Views {
 
                         RunOnUiThread(async () => {
                             Toast.MakeText(this, "Application data has been reset!", ToastLength.Long).Show();
-                            if (Utilities.homeFragment != null) {
-                                Utilities.homeFragment.UpdateDataset();
-                            }
                         });
                     }
                     catch (Exception ssex) {

@@ -989,9 +989,9 @@ namespace AndroidTestApp.SharedData.Service
                     {
                         if (!cnn.IsInTransaction)
                             cnn.BeginTransaction();
-                        // PCOrder rows are matched on their OrderGuid column, using the guid
-                        // string passed in.
-                        response = cnn.Query<PCOrder>("Select * From [PCOrder] Where OrderGuid = ? And IsDeleted = -1", OrderGuid).ToList();
+                        // PCOrder rows are matched on their OrderID column, using the guid string
+                        // passed in.
+                        response = cnn.Query<PCOrder>("Select * From [PCOrder] Where OrderID = ? And IsDeleted = -1", OrderGuid).ToList();
                         cnn.Commit();
                     }
                 }

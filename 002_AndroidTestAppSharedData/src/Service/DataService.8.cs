@@ -36,9 +36,9 @@ namespace AndroidTestApp.SharedData.Service
                             db.BeginTransaction();
                         }
 
-                        // Only rows whose CustomerPartyFormGUID matches OldFormID are changed. If
-                        // nothing matches, nothing is updated and no error is raised.
-                        db.Execute("UPDATE OCustomerPartyForm SET CustomerPartyFormGUID = ? Where CustomerPartyFormGUID = ?", NewFormID, OldFormID);
+                        // Only rows whose UniqueGuid matches OldFormID are changed. If nothing
+                        // matches, nothing is updated and no error is raised.
+                        db.Execute("UPDATE OCustomerPartyForm SET UniqueGuid = ? Where UniqueGuid = ?", NewFormID, OldFormID);
 
                         db.Commit();
                     }
