@@ -47,11 +47,6 @@ namespace Com.Facebook.Android.Crypto.Keychain
             return CreateCrypto256Bits(keyChain);
         }
 
-        public override global::Com.Facebook.Crypto.Keygen.PasswordBasedKeyDerivation CreatePasswordBasedKeyDerivation()
-        {
-            return new global::Com.Facebook.Crypto.Keygen.PasswordBasedKeyDerivation(global::Com.Facebook.Crypto.CryptoConfig.Key256);
-        }
-
         static global::Com.Facebook.Crypto.Crypto CreateCrypto(IKeyChain keyChain, global::Com.Facebook.Crypto.CryptoConfig config)
         {
             return new global::Com.Facebook.Crypto.Crypto(keyChain.GetCipherKey, keyChain.GetNewIV, config);

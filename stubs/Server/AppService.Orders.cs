@@ -281,32 +281,5 @@ namespace Server
         }
 
         #endregion
-
-        /// <summary>
-        /// Adds or replaces (by CustomerPartyFormGUID) one of the caller's party forms.
-        /// </summary>
-        private object SaveOrUpdateCustomerOrderPartyForm(JObject req)
-        {
-            JObject user = Caller(req);
-            if (user == null)
-            {
-                return InvalidUser();
-            }
-            var form = (JObject)req.DeepClone();
-            if (string.IsNullOrEmpty((string)form["CustomerPartyFormGUID"]))
-            {
-                form["CustomerPartyFormGUID"] = Guid.NewGuid().ToString();
-            }
-            form["CustomerID"] = user["CustomerID"];
-            form["UpdatedDate"] = DateTime.Now;
-            JArray forms = state.List("CustomerPartyForms");
-            JObject old = state.Rows("CustomerPartyForms").FirstOrDefault(x => (string)x["CustomerPartyFormGUID"] == (string)form["CustomerPartyFormGUID"]);
-            if (old != null)
-            {
-                forms.Remove(old);
-            }
-            forms.Add(form);
-            return WithResult(Reply(true, "Success"), form);
-        }
     }
 }

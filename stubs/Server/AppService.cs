@@ -40,7 +40,7 @@ namespace Server
                 case "AppLogin": return AppLogin(req);
                 case "GetDatabaseUpdate": return GetDatabaseUpdate(req);
                 case "GetDatabaseUpdateApp": return GetDatabaseUpdateApp(req);
-                case "GetFirsttimeDownloadStatics": return new FirstTimeDownloadStaticsResponse { IsSuccess = true, Message = "Success" };
+                case "GetFirsttimeDownloadStatics": return GetFirsttimeDownloadStatics(req);
                 case "GetAllProductGPListV2": return GetAllProductGPListV2(req);
                 case "DownloadProcessComplete": return DownloadProcessComplete(req);
                 case "SaveLiveOrder": return SaveLiveOrder(req);
@@ -59,7 +59,6 @@ namespace Server
                 case "AppChangePassword": return AppChangePassword(req);
                 case "UpdateCustomerProfile": return UpdateCustomerProfile(req);
                 case "GetCustomerProfileData": return GetCustomerProfileData(req);
-                case "SaveOrUpdateCustomerOrderPartyForm": return SaveOrUpdateCustomerOrderPartyForm(req);
                 case "SyncAppData": return SyncAppData(req);
                 case "SyncAppDataAdminComplete": return SyncAppDataAdminComplete(req);
                 case "SendAppProductDesignData": return StoreOnUser(req, "ProductDesignNos");
@@ -372,6 +371,21 @@ namespace Server
                 Message = "Success",
                 Result = new AllProductGPListV2Result { OProductFSList = new JArray(rows).ToObject<List<OProductGPList>>() }
             };
+        }
+
+        /// <summary>
+        /// Keeps the caller's report that it has made a first download, with its time
+        /// ("FirstDownloads").
+        /// </summary>
+        private BaseResponse GetFirsttimeDownloadStatics(JObject req)
+        {
+            JObject user = Caller(req);
+            if (user == null)
+            {
+                return InvalidUser();
+            }
+            state.List("FirstDownloads").Add(new JObject { { "UserID", user["UserID"] }, { "Date", DateTime.Now } });
+            return new FirstTimeDownloadStaticsResponse { IsSuccess = true, Message = "Success" };
         }
 
         private BaseResponse DownloadProcessComplete(JObject req)

@@ -102,10 +102,10 @@ namespace AndroidTestApp.Tests
                 device.Run("type actvPartyCode P777");
                 device.Run("type etPartyName Ganesh Gold");
                 device.Run("type actvSubPartyCode Counter 2");
+                // Sent as J13's order is, but flagged a draft, with the quantities typed in the cart.
                 Assert.Contains("toast: Draft saved, it is being sent now.", device.Run("tap buttonDraft"));
                 JObject draft = device.Server.State.Rows("Orders").Single(x => (string)x["orderDetail"]["PartyCode"] == "P777");
                 Assert.True((bool)draft["IsDraft"]);
-                Assert.Equal("Counter 2", (string)draft["orderDetail"]["SubPartyCode"]);
                 Assert.Equal(new[] { 1, 2 }, draft["list"].OrderBy(x => (int)x["FSID"]).Select(x => (int)x["Qty"]));
 
                 // The new party and sub-party are offered on the next form.

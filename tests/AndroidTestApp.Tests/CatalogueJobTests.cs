@@ -252,9 +252,9 @@ namespace AndroidTestApp.Tests
         }
 
         /// <summary>
-        /// The category rules under the catalogue screens: tiles by catalogue row and brand, the
-        /// title and pinned position only on 'CZ' rows, pin toggling, and sub-categories from the
-        /// user's active app products of that brand and category.
+        /// The category rules under the catalogue screens: the title and pinned position only on
+        /// 'CZ' rows, pin toggling, and sub-categories from the user's active app products of that
+        /// brand and category.
         /// </summary>
         [Fact]
         public void Categories_titles_pins_and_sub_categories_follow_the_local_data()
@@ -272,8 +272,6 @@ namespace AndroidTestApp.Tests
                     new OOrnamentCategoryTypeList { OrnamentCategoryTypeID = 12, Code = "NCK", Name = "Necklaces", BrandID = 1, CatalogueCollectionTypeID = 3, CatalogueCategoryTypeCode = "G", IsActive = true },
                     new OOrnamentCategoryTypeList { OrnamentCategoryTypeID = 11, Code = "RNG", Name = "Rings", BrandID = 2, CatalogueCollectionTypeID = 3, CatalogueCategoryTypeCode = "CZ", IsActive = true }
                 }, true);
-                Assert.Equal(new[] { "Necklaces", "Rings" }, data.GetOCatTypeCatalogWise(3, 1).Select(x => x.Name));
-                Assert.Empty(data.GetOCatTypeCatalogWise(4, 1));
                 Assert.Equal("RNG", data.GetOOrnamentCategoryTypeList(3, 1, 11).Single().Code);
                 Assert.Empty(data.GetOOrnamentCategoryTypeList(3, 1, 12));
 

@@ -47,7 +47,8 @@ namespace AndroidTestApp.Tests
         }
 
         /// <summary>
-        /// Products 1-3 are brand 1, category 10; the others each miss one condition of the list.
+        /// Products 1-3 are brand 1, category 10, in another order by date (1, 2, 3), weight (2, 3, 1)
+        /// and design number (3, 1, 2); the others each miss one condition of the list.
         /// </summary>
         void SaveProducts()
         {
@@ -59,7 +60,7 @@ namespace AndroidTestApp.Tests
             inactive.IsActive = false;
             var otherCategoryFlag = Product(8, 1, 10, "D8", 8, 8);
             otherCategoryFlag.A = false;
-            dataService.SaveOProductGPList(new List<OProductGPList> { Product(1, 1, 10, "D3", 3, 1), Product(2, 1, 10, "D1", 1, 3), Product(3, 1, 10, "D2", 2, 2), other, otherBrand, notForApp, inactive, otherCategoryFlag });
+            dataService.SaveOProductGPList(new List<OProductGPList> { Product(1, 1, 10, "D2", 3, 1), Product(2, 1, 10, "D3", 1, 2), Product(3, 1, 10, "D1", 2, 3), other, otherBrand, notForApp, inactive, otherCategoryFlag });
         }
 
         [Fact]
@@ -202,12 +203,12 @@ namespace AndroidTestApp.Tests
         }
 
         [Theory]
-        [InlineData(0, new[] { 1, 3, 2 })]
-        [InlineData(1, new[] { 2, 3, 1 })]
+        [InlineData(0, new[] { 1, 2, 3 })]
+        [InlineData(1, new[] { 3, 2, 1 })]
         [InlineData(2, new[] { 2, 3, 1 })]
         [InlineData(3, new[] { 1, 3, 2 })]
-        [InlineData(4, new[] { 2, 3, 1 })]
-        [InlineData(5, new[] { 1, 3, 2 })]
+        [InlineData(4, new[] { 3, 1, 2 })]
+        [InlineData(5, new[] { 2, 1, 3 })]
         public void Brand_category_products_are_filtered_and_sorted(int sortOrder, int[] expected)
         {
             SaveProducts();
@@ -242,7 +243,7 @@ namespace AndroidTestApp.Tests
             dataService.SaveAppUser(new AppUser { UserID = 7, Extra3 = " 2, x,12" });
             Assert.Equal(new[] { 30 }, Ids(dataService.GetProductFieldWiseGPList(78, 0)));
             Assert.Equal(new[] { 30 }, Ids(dataService.GetOProductGPListCatalogueCollectionID(9, 0)));
-            Assert.Equal(new[] { "D3", "D2" }, dataService.GetOProductGPDesignCodeList("1, x, 3").OrderByDescending(x => x));
+            Assert.Equal(new[] { "D2", "D1" }, dataService.GetOProductGPDesignCodeList("1, x, 3").OrderByDescending(x => x));
             Assert.Empty(dataService.GetOProductGPDesignCodeList("1) OR (1=1"));
 
             dataService.SaveAppUser(new AppUser { UserID = 7, Extra3 = "12) OR (1=1" });
@@ -260,7 +261,7 @@ namespace AndroidTestApp.Tests
             Assert.Equal(new[] { 2 }, dataService.GetFavouriteData().Select(x => x.ProductID));
             Assert.Equal(new[] { 2 }, Ids(dataService.GetOProductGPListBrandCategoryTypeWise(10, 1, 0, true, false, 4)));
             Assert.Equal(new[] { 2 }, Ids(dataService.GetOProductGPListBrandCategoryTypeWise(10, 1, 0, false, true, 4)));
-            Assert.Equal(new[] { true, false, false }, dataService.GetProductFieldWiseGPList(0, 4).Where(x => x.ID <= 3).Select(x => x.IsFavorite));
+            Assert.Equal(new[] { false, false, true }, dataService.GetProductFieldWiseGPList(0, 4).Where(x => x.ID <= 3).Select(x => x.IsFavorite));
             Assert.True(dataService.GetOProductGP(2).IsFavorite);
 
             product.IsFavorite = false;

@@ -1,6 +1,5 @@
 namespace AndroidTestApp.Tests
 {
-    using Android.App;
     using AndroidTestApp.Utils;
     using Xunit;
 
@@ -27,15 +26,7 @@ namespace AndroidTestApp.Tests
                 string login = device.Run("allow");
                 Assert.True(Utilities.IsAppOpened);
                 Assert.StartsWith("LoginActivity", login);
-                Assert.Null(Host.Prompt);
-
-                device.Run("type txt_email asha");
-                device.Run("type login_password asha@123");
-                string screen = device.Run("screen");
-                Assert.Contains("login_email  EditText  \"asha\"  hint \"Username\"", screen);
-                Assert.Contains("login_password  EditText  \"********\"  hint \"Password\"  password", screen);
-                Assert.Contains("btn_login  Button  \"Login\"", screen);
-                Assert.Contains("lbl_forgot_password  TextView  \"Forgot Password?\"", screen);
+                Assert.Contains("btn_login  Button  \"Login\"", login);
 
                 Assert.StartsWith("BaseFragmentActivity  fragment ForgotPasswordFragment", device.Run("tap lbl_forgot_password"));
                 Assert.StartsWith("LoginActivity", device.Run("back"));

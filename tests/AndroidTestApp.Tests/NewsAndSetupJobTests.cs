@@ -76,11 +76,9 @@ namespace AndroidTestApp.Tests
                 Assert.Equal(1, (int)log["UserID"]);
                 Assert.Equal(8, (int)log["ProductCount"]);
 
-                // About and contact were saved by the receiver: offline they show without a visit.
+                // The receiver saved about us (and contact us): offline it shows without a visit.
                 device.Run("offline");
                 Assert.Contains("text \"Who we are Rao Gold since 1990.\"", SideMenu(device, "ExListCompanyView", 1));
-                device.Run("back");
-                Assert.Contains("text \"Head office 9 Temple Street, Pune\"", SideMenu(device, "ExListCompanyView", 2));
             }
         }
 

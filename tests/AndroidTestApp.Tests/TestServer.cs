@@ -4,15 +4,13 @@ namespace AndroidTestApp.Tests
     using System.IO;
     using System.Net;
     using System.Net.Http;
-    using AndroidTestApp.SharedData;
-    using AndroidTestApp.SharedData.Models.Request;
     using Server;
 
     /// <summary>
     /// The server replacement started in-process on a free loopback port, from a data file the
-    /// test writes, with HttpClient.DefaultProxy pointed at it. Tests that use it change process
-    /// globals (the proxy, GlobalVariable.commanRequest), so they belong to the "GlobalVariable"
-    /// collection, which runs its tests one at a time.
+    /// test writes, with HttpClient.DefaultProxy pointed at it. Tests that use it change a process
+    /// global (the proxy), so they belong to the "GlobalVariable" collection, which runs its tests
+    /// one at a time.
     /// </summary>
     public sealed class TestServer : IDisposable
     {
@@ -33,14 +31,6 @@ namespace AndroidTestApp.Tests
             Server = new HttpServer(ServiceState.Load(dataFile), 0);
             previousProxy = HttpClient.DefaultProxy;
             HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + Server.Port);
-        }
-
-        /// <summary>
-        /// Makes the following calls come from this user, as the app does after logging in.
-        /// </summary>
-        public static void ActAs(int userID, string appUsername)
-        {
-            GlobalVariable.commanRequest = new CommanRequest { UserID = userID, AppUsername = appUsername, SessionID = Guid.NewGuid().ToString(), Version = "2.0" };
         }
 
         public void Dispose()

@@ -217,16 +217,8 @@ namespace Android.App
             return true;
         }
 
-        /// <summary>
-        /// Not handled by the activity itself: offered to its fragments.
-        /// </summary>
         public virtual bool OnOptionsItemSelected(IMenuItem item)
         {
-            foreach (FragmentEngine engine in FragmentEngines)
-            {
-                if (engine.DispatchOptionsItemSelected(item))
-                    return true;
-            }
             return false;
         }
 
@@ -382,7 +374,7 @@ namespace Android.App
         }
 
         /// <summary>
-        /// Builds the options menu afresh: the activity's, then its fragments'.
+        /// Builds the options menu afresh.
         /// </summary>
         internal void BuildOptionsMenu()
         {
@@ -396,8 +388,6 @@ namespace Android.App
                     OptionsMenu = null;
                     return;
                 }
-                foreach (FragmentEngine engine in FragmentEngines)
-                    engine.DispatchCreateOptionsMenu(menu, MenuInflater);
                 OnPrepareOptionsMenu(menu);
                 OptionsMenu = menu;
             }

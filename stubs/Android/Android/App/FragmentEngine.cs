@@ -29,8 +29,6 @@ namespace Android.App
         void PerformDestroyView();
         void PerformDestroy();
         void PerformDetach();
-        void PerformCreateOptionsMenu(IMenu menu, MenuInflater inflater);
-        bool PerformOptionsItemSelected(IMenuItem item);
         void PerformActivityResult(int requestCode, Result resultCode, Intent data);
         void PerformRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults);
     }
@@ -48,8 +46,6 @@ namespace Android.App
         public View View;
         public bool Added;
         public bool Removing;
-        public bool HasOptionsMenu;
-        public bool MenuVisible = true;
         public Bundle Arguments;
         public object TargetFragment;
         public int TargetRequestCode;
@@ -104,16 +100,6 @@ namespace Android.App
             for (int i = added.Count - 1; i >= 0; i--)
             {
                 if (added[i].Record.Tag == tag)
-                    return added[i];
-            }
-            return null;
-        }
-
-        public IHostedFragment FindById(int id)
-        {
-            for (int i = added.Count - 1; i >= 0; i--)
-            {
-                if (added[i].Record.ContainerId == id)
                     return added[i];
             }
             return null;
@@ -253,27 +239,6 @@ namespace Android.App
                 fragment.PerformDetach();
                 r.State = Gone;
             }
-        }
-
-        public void DispatchCreateOptionsMenu(IMenu menu, MenuInflater inflater)
-        {
-            foreach (IHostedFragment fragment in added.ToArray())
-            {
-                FragmentRecord r = fragment.Record;
-                if (r.HasOptionsMenu && r.MenuVisible && r.State >= Created)
-                    fragment.PerformCreateOptionsMenu(menu, inflater);
-            }
-        }
-
-        public bool DispatchOptionsItemSelected(IMenuItem item)
-        {
-            foreach (IHostedFragment fragment in added.ToArray())
-            {
-                FragmentRecord r = fragment.Record;
-                if (r.HasOptionsMenu && r.MenuVisible && fragment.PerformOptionsItemSelected(item))
-                    return true;
-            }
-            return false;
         }
 
         public void RegisterResultTarget(int requestCode, IHostedFragment fragment)

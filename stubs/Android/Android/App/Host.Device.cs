@@ -1,4 +1,4 @@
-// The stand-in's own host side: what the device changes or does (network, location, alarms,
+// The stand-in's own host side: what the device changes or does (network, alarms,
 // the permission prompt, taps, typing, list items, menus, dialog buttons, back and up) and the
 // manifest it reads. Every action runs on the UI thread; the device pumps the queue afterwards.
 using System;
@@ -86,11 +86,8 @@ namespace Android.App
         /// <summary>Whether the device has a network connection.</summary>
         public static bool Online { get; private set; }
 
-        /// <summary>The device's location, once set.</summary>
+        /// <summary>The device's last known location: none, as no command sets one.</summary>
         public static Android.Locations.Location Location { get; private set; }
-
-        /// <summary>Raised when the device's location is set (location providers listen).</summary>
-        public static event Action<Android.Locations.Location> LocationChanged;
 
         /// <summary>The alarms set and not yet delivered (or repeating).</summary>
         public static IList<Alarm> Alarms
@@ -201,20 +198,6 @@ namespace Android.App
         public static void SetOnline(bool online)
         {
             Online = online;
-        }
-
-        public static void SetLocation(double latitude, double longitude)
-        {
-            RunOnUi(delegate
-            {
-                Android.Locations.Location location = new Android.Locations.Location("gps");
-                location.Latitude = latitude;
-                location.Longitude = longitude;
-                Location = location;
-                Action<Android.Locations.Location> handler = LocationChanged;
-                if (handler != null)
-                    handler(location);
-            });
         }
 
         internal static void SetAlarm(AlarmType type, long triggerAtMillis, long intervalMillis, PendingIntent operation)

@@ -69,11 +69,6 @@ namespace Android.App
             set { Record.RetainInstance = value; }
         }
 
-        public void SetHasOptionsMenu(bool hasMenu)
-        {
-            Record.HasOptionsMenu = hasMenu;
-        }
-
         public string GetString(int resId)
         {
             return Resources.GetString(resId);
@@ -157,15 +152,6 @@ namespace Android.App
         {
         }
 
-        public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater)
-        {
-        }
-
-        public virtual bool OnOptionsItemSelected(IMenuItem item)
-        {
-            return false;
-        }
-
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
         {
         }
@@ -212,8 +198,6 @@ namespace Android.App
         void IHostedFragment.PerformDestroyView() { ViewDestroyed(); }
         void IHostedFragment.PerformDestroy() { OnDestroy(); }
         void IHostedFragment.PerformDetach() { OnDetach(); }
-        void IHostedFragment.PerformCreateOptionsMenu(IMenu menu, MenuInflater inflater) { OnCreateOptionsMenu(menu, inflater); }
-        bool IHostedFragment.PerformOptionsItemSelected(IMenuItem item) { return OnOptionsItemSelected(item); }
         void IHostedFragment.PerformActivityResult(int requestCode, Result resultCode, Intent data) { ActivityResult(requestCode, resultCode, data); }
         void IHostedFragment.PerformRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { OnRequestPermissionsResult(requestCode, permissions, grantResults); }
     }

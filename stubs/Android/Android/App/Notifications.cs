@@ -280,11 +280,6 @@ namespace Android.App
             Host.SetAlarm(type, triggerAtMillis, intervalMillis, operation);
         }
 
-        public void SetInexactRepeating(AlarmType type, long triggerAtMillis, long intervalMillis, PendingIntent operation)
-        {
-            Host.SetAlarm(type, triggerAtMillis, intervalMillis, operation);
-        }
-
         public void Cancel(PendingIntent operation)
         {
             Host.CancelAlarms(operation);

@@ -72,7 +72,6 @@ namespace Android.Graphics
         public static Color Green { get { return new Color(unchecked((int)0xff00ff00)); } }
         public static Color Blue { get { return new Color(unchecked((int)0xff0000ff)); } }
         public static Color Gray { get { return new Color(unchecked((int)0xff888888)); } }
-        public static Color Yellow { get { return new Color(unchecked((int)0xffffff00)); } }
         public static Color Transparent { get { return new Color(0); } }
 
         public static implicit operator int(Color color)

@@ -124,7 +124,6 @@ namespace Android.Views
         public virtual ViewGroup.LayoutParams LayoutParameters { get; set; }
         public bool Focusable { get; set; }
         public virtual bool Selected { get; set; }
-        public float Alpha { get; set; }
         public TextAlignment TextAlignment { get; set; }
         public int Left { get; private set; }
         public int Top { get; private set; }

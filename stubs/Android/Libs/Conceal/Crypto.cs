@@ -158,39 +158,10 @@ namespace Com.Facebook.Crypto
 namespace Com.Facebook.Crypto.Keygen
 {
     /// <summary>
-    /// Derives a key of the configuration's length from a password and salt with PBKDF2
-    /// (HMAC-SHA256).
+    /// Conceal's password-based key derivation: the binding names it as a return type; nothing in
+    /// the app derives a key with it.
     /// </summary>
     public class PasswordBasedKeyDerivation : Java.Lang.Object
     {
-        const int Iterations = 4096;
-
-        readonly int keyLength;
-        string password;
-        byte[] salt;
-
-        public PasswordBasedKeyDerivation(CryptoConfig config)
-        {
-            keyLength = config.KeyLength;
-        }
-
-        public PasswordBasedKeyDerivation SetPassword(string password)
-        {
-            this.password = password;
-            return this;
-        }
-
-        public PasswordBasedKeyDerivation SetSalt(byte[] salt)
-        {
-            this.salt = salt;
-            return this;
-        }
-
-        public byte[] Generate()
-        {
-            if (password == null || salt == null)
-                throw new InvalidOperationException("Password and salt must be set");
-            return Rfc2898DeriveBytes.Pbkdf2(password, salt, Iterations, HashAlgorithmName.SHA256, keyLength);
-        }
     }
 }

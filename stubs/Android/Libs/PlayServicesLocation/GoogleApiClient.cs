@@ -188,8 +188,7 @@ namespace Android.Gms.Location
     }
 
     /// <summary>
-    /// Hands the listener the device's location: the last known one at once, if the device has
-    /// one, and each new one the device is given while the client stays connected.
+    /// Hands the listener the device's last known location at once, if the device has one.
     /// </summary>
     internal sealed class FusedLocationProvider : IFusedLocationProviderApi
     {
@@ -197,15 +196,6 @@ namespace Android.Gms.Location
         {
             if (!client.IsConnected)
                 throw new InvalidOperationException("GoogleApiClient is not connected yet.");
-            Action<Android.Locations.Location> update = null;
-            update = delegate (Android.Locations.Location changed)
-            {
-                if (client.IsConnected)
-                    listener.OnLocationChanged(changed);
-                else
-                    Android.App.Host.LocationChanged -= update;
-            };
-            Android.App.Host.LocationChanged += update;
             LocationManager manager = (LocationManager)client.Context.GetSystemService(Context.LocationService);
             Android.Locations.Location location = manager.GetLastKnownLocation(LocationManager.GpsProvider);
             if (location != null)
