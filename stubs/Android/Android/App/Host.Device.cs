@@ -86,9 +86,6 @@ namespace Android.App
         /// <summary>Whether the device has a network connection.</summary>
         public static bool Online { get; private set; }
 
-        /// <summary>The device's last known location: none, as no command sets one.</summary>
-        public static Android.Locations.Location Location { get; private set; }
-
         /// <summary>The alarms set and not yet delivered (or repeating).</summary>
         public static IList<Alarm> Alarms
         {
@@ -99,7 +96,6 @@ namespace Android.App
         {
             Prompt = null;
             Online = true;
-            Location = null;
             alarms.Clear();
             granted.Clear();
             outwardIntents.Clear();

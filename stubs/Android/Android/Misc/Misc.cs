@@ -143,7 +143,7 @@ namespace Android.Locations
     }
 
     /// <summary>
-    /// Reports the location the device set.
+    /// The device's location provider: no command of the device sets a location, so none is known.
     /// </summary>
     public class LocationManager : Java.Lang.Object
     {
@@ -154,7 +154,7 @@ namespace Android.Locations
 
         public Location GetLastKnownLocation(string provider)
         {
-            return Android.App.Host.Location;
+            return null;
         }
     }
 }
