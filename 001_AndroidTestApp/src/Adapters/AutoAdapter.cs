@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
+using Android.Runtime;
 using Android.Widget;
 using Android.Views;
 using Microsoft.AppCenter.Crashes;
@@ -90,9 +91,7 @@ namespace AndroidTestApp.Adapters
                             tempItems.Add(obj);
                         }
 
-                        // MatchItems is replaced directly from the filter's worker thread, not in
-                        // PublishResults. The list can therefore change before the UI is notified.
-                        _adapter.MatchItems = tempItems;
+                        // MatchItems is replaced in PublishResults on the UI thread, not here.
                         Java.Lang.Object[] values = new Java.Lang.Object[tempItems.Count];
                         for (int j = 0; j < tempItems.Count; j++)
                         {
@@ -111,8 +110,11 @@ namespace AndroidTestApp.Adapters
 
             protected override void PublishResults(ICharSequence constraint, FilterResults results)
             {
-                // The adapter's contents were already updated during filtering, so PublishResults
-                // only triggers a refresh.
+                // The adapter's contents are updated here on the UI thread, then refreshed.
+                if (results?.Values != null)
+                {
+                    _adapter.MatchItems = results.Values.ToArray<Java.Lang.Object>().Select(o => o.ToString()).ToList();
+                }
                 _adapter.NotifyDataSetChanged();
             }
         }

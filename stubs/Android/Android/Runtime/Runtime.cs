@@ -208,4 +208,15 @@ namespace Android.Runtime
         {
         }
     }
+
+    /// <summary>
+    /// Extensions on Java objects; ToArray unboxes a Java array into its items.
+    /// </summary>
+    public static class JavaObjectExtensions
+    {
+        public static T[] ToArray<T>(this Java.Lang.Object value) where T : class
+        {
+            return value == null ? null : System.Array.ConvertAll(((Java.Lang.JavaArray)value).Items, item => item as T);
+        }
+    }
 }
