@@ -505,9 +505,9 @@ namespace AndroidTestApp.Adapters
 							int FSID1 = CartList.Keys.ToList()[pos];
 							var cartItemBase = CartList[FSID1];
 
-							// Comment.ToString() throws when the stored comment is null. The catch
-							// then reports the error and the edit is not saved.
-							if (cartHolder.orderComment.Text == cartItemBase.Comment.ToString())
+							// A null stored comment is compared as empty text, so the text set
+							// during bind does not trigger a save.
+							if (cartHolder.orderComment.Text == (cartItemBase.Comment ?? ""))
 								return;
 
                             OProductGPList obj1;
