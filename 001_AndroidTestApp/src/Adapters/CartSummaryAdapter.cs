@@ -17,8 +17,8 @@ namespace AndroidTestApp.Adapters
 	{
 		readonly Context context;
 		/// <summary>
-		/// SortedDictionary orders keys with the default string comparer. The footer key is chosen
-		/// so that it sorts after ordinary unit names and lands on the last row.
+		/// SortedDictionary orders keys with the default string comparer. The rows follow that order,
+		/// except that the footer key is always placed on the last row.
 		/// </summary>
 		SortedDictionary<string, Tuple<int, double>> CartSummary;
 		int totalQty;
@@ -47,11 +47,21 @@ namespace AndroidTestApp.Adapters
 
 		public override int ItemCount => CartSummary.Count;
 
+		private List<string> OrderedKeys()
+		{
+			List<string> keys = CartSummary.Keys.Where(k => k != "ZZZZZZFooter").ToList();
+			if (CartSummary.ContainsKey("ZZZZZZFooter"))
+			{
+				keys.Add("ZZZZZZFooter");
+			}
+			return keys;
+		}
+
 		public override int GetItemViewType(int i)
 		{
 			// ToList copies the keys on each call, so each row costs time proportional to the
 			// number of units.
-			string unitName = CartSummary.Keys.ToList()[i];
+			string unitName = OrderedKeys()[i];
 			if(unitName == "ZZZZZZFooter")
 			{
 				return 1;
@@ -73,9 +83,9 @@ namespace AndroidTestApp.Adapters
 					// The string resources are format strings. Serial numbers start at 1, so
 					// position 0 shows as row 1.
 					holder.srNo.Text = string.Format(txtSrNo, i + 1);
-					holder.unitName.Text = CartSummary.Keys.ToList()[i];
-					holder.qty.Text = CartSummary[CartSummary.Keys.ToList()[i]].Item1.ToString();
-					holder.totalWeight.Text = string.Format(txtWeight, CartSummary[CartSummary.Keys.ToList()[i]].Item2);
+					holder.unitName.Text = OrderedKeys()[i];
+					holder.qty.Text = CartSummary[OrderedKeys()[i]].Item1.ToString();
+					holder.totalWeight.Text = string.Format(txtWeight, CartSummary[OrderedKeys()[i]].Item2);
 				}
 				else if (viewHolder is FooterItem)
 				{

@@ -164,7 +164,7 @@ namespace AndroidTestApp.Fragments
 
                     // The zero-valued footer row is added only after all totals are done. Its key
                     // starts with "ZZZZZZ" so that in the sorted order it lands after the real
-                    // design codes, as long as no code sorts above it.
+                    // design codes; CartSummaryAdapter draws it last in any case.
                     orderWt.Add("ZZZZZZFooter", new Tuple<int, double>(0,0));
                     listAllOrder.SetAdapter(new CartSummaryAdapter(Activity, orderWt));
                 }
