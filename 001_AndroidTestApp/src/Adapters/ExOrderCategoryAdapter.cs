@@ -81,7 +81,7 @@ namespace AndroidTestApp.Adapters
 				{
 					// FilterText is compared against lowercased fields as given, so callers must
 					// pass it lowercased. A filtered result is a new list, so adding or removing
-					// rows then no longer changes the full list.
+					// rows must then also change the full list.
 					OExhItemList = ActualOExhItemList.Where(x =>
 					(!string.IsNullOrEmpty(x.DesignNo) && x.DesignNo.ToLower().Contains(FilterText))
 					|| (!string.IsNullOrEmpty(x.OC) && x.OC.ToLower().Contains(FilterText))
@@ -237,7 +237,7 @@ namespace AndroidTestApp.Adapters
 								// With no filter active both names point to one list, so a single
 								// RemoveAt removes the row from both. Under a filter, the item
 								// must also be removed from the full list.
-								if (ActualOExhItemList.Count == OExhItemList.Count)
+								if (ReferenceEquals(ActualOExhItemList, OExhItemList))
 								{
 									OExhItemList.RemoveAt(pos);
 								}
@@ -341,20 +341,26 @@ namespace AndroidTestApp.Adapters
 						}							
 						else
 						{
-							OExhItemList.Add(new OExhItem { OC = newOC, Qty = 1 });
+							OExhItem newItem = new OExhItem { OC = newOC, Qty = 1 };
+							OExhItemList.Add(newItem);
+							if (!ReferenceEquals(ActualOExhItemList, OExhItemList))
+								ActualOExhItemList.Add(newItem);
 							fragment.NewDesignCode = newOC;
 
 							// The new item sits at index Count - 1.
-							NotifyItemInserted(OExhItemList.Count);
+							NotifyItemInserted(OExhItemList.Count - 1);
 							recyclerView.ScrollToPosition(OExhItemList.Count - 1);
 						}
 					}
 					else
 					{
-						OExhItemList.Add(new OExhItem { OC = newOC, Qty = 1 });
+						OExhItem newItem = new OExhItem { OC = newOC, Qty = 1 };
+						OExhItemList.Add(newItem);
+						if (!ReferenceEquals(ActualOExhItemList, OExhItemList))
+							ActualOExhItemList.Add(newItem);
 						fragment.NewDesignCode = newOC;
 
-						NotifyItemInserted(OExhItemList.Count);
+						NotifyItemInserted(OExhItemList.Count - 1);
 						recyclerView.ScrollToPosition(OExhItemList.Count - 1);
 					}					
 				}
