@@ -223,8 +223,8 @@ namespace AndroidTestApp.Adapters
 
                         }
                     }
-                    // If no adapter was built (for example, no volumes), the row is left as it was
-                    // bound before. txtEmpty is only shown when an adapter exists but has zero
+                    // If no adapter was built (for example, no volumes), the row is cleared and
+                    // shows txtEmpty. txtEmpty is also shown when an adapter exists but has zero
                     // items.
                     if (adapter != null)
                     {
@@ -252,6 +252,12 @@ namespace AndroidTestApp.Adapters
                             };
                         }
 
+                    }
+                    else
+                    {
+                        objItemRow.recyclerView.SetAdapter(null);
+                        objItemRow.txtEmpty.SetText(Resource.String.not_available);
+                        ShowHideCotnrol(objItemRow, false);
                     }
 				}
 
@@ -358,6 +364,7 @@ namespace AndroidTestApp.Adapters
             txtContact2 = (TextView)view.FindViewById(Resource.Id.txtContact2);
             txtContact1 = (TextView)view.FindViewById(Resource.Id.txtContact1);
             txtEmail = (TextView)view.FindViewById(Resource.Id.txtEmail);
+            txtEmail.SetOnClickListener(adapter);
             txtAddress = (TextView)view.FindViewById(Resource.Id.txtAddress);
             txtSite = (TextView)view.FindViewById(Resource.Id.txtSite);
             webview = (WebView)view.FindViewById(Resource.Id.webview1);
