@@ -57,9 +57,8 @@ namespace AndroidTestApp.Adapters
 
             tvIndex.Text = (i + 1).ToString();
 
-            // FirstOrDefault is followed at once by a member read, so an order whose UserID
-            // matches no user throws here.
-            tvUserName.Text = MainApplication.dataService.GetAppUser(order.UserID).FirstOrDefault().AppUsername;
+            // An order whose UserID matches no user shows an empty name.
+            tvUserName.Text = MainApplication.dataService.GetAppUser(order.UserID).FirstOrDefault()?.AppUsername ?? string.Empty;
 
             var totalQty = 0;
             Double totalWT = 0;
