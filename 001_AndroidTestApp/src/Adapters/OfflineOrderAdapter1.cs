@@ -115,11 +115,11 @@ namespace AndroidTestApp.Adapters
             MainApplication.dataService.GetOrderItemListOrderWise(order.OrderGuid).ForEach(x =>
             TotalWeight = TotalWeight +
             (
-                    x.Qty1 * MainApplication.dataService.GetOProductGPList(x.FSID).FirstOrDefault().Weight
+                    x.Qty1 * (MainApplication.dataService.GetOProductGPList(x.FSID).FirstOrDefault()?.Weight ?? 0)
                     +
-                    x.Qty2 * MainApplication.dataService.GetOProductGPList(x.FSID).FirstOrDefault().Weight2
+                    x.Qty2 * (MainApplication.dataService.GetOProductGPList(x.FSID).FirstOrDefault()?.Weight2 ?? 0)
                     +
-                    x.Qty3 * MainApplication.dataService.GetOProductGPList(x.FSID).FirstOrDefault().Weight3
+                    x.Qty3 * (MainApplication.dataService.GetOProductGPList(x.FSID).FirstOrDefault()?.Weight3 ?? 0)
             ));
 
             tvQty.Text = TotalQty.ToString();
