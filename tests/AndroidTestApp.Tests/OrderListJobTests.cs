@@ -68,6 +68,25 @@ namespace AndroidTestApp.Tests
             }
         }
 
+
+        [Fact]
+        public void A_reorder_tapped_below_an_open_order_copies_the_order_it_was_tapped_on()
+        {
+            JObject data = JObject.Parse(DeviceSession.SampleData);
+            JObject other = Copy((JObject)data["Orders"][0], "1b000000-0000-4000-8000-000000000001", "2000");
+            ((JArray)other["list"])[1].Remove();
+            other["list"][0]["Qty"] = 7;
+            ((JArray)data["Orders"]).Add(other);
+            using (var device = new DeviceSession(data.ToString()))
+            {
+                SpecialOrderJobTests.LogIn(device);
+                device.Run("menu action_sent");
+                Assert.Contains("3. orderNo  \"2000\"", device.Run("item listView 0"));
+                Assert.Contains("(counter  \"1\")", device.Run("tap close 3"));
+                Assert.Equal(7, Utilities.gCartItem[1001].Qty1);
+            }
+        }
+
         [Fact]
         public void Sent_orders_come_30_a_page_and_a_reorder_or_a_draft_move_asks_first_when_the_cart_has_items()
         {

@@ -124,8 +124,11 @@ namespace AndroidTestApp.Adapters
                                 ProductReferenceImages[order.OrderGuid].Add(ProductList.Where(y => y.ID == item.FSID && !string.IsNullOrEmpty(y.ReferenceImageName)).Select(z => z.ReferenceImageName).ToList().FirstOrDefault());
                                 // The first DesignNo seen for an FSID is kept. Later items with
                                 // the same FSID do not overwrite it.
-                                if (!IDCode.ContainsKey(item.FSID))
-                                    IDCode.Add(item.FSID, ProductList.Where(x => x.ID == item.FSID).FirstOrDefault().DesignNo);
+                                lock (IDCode)
+                                {
+                                    if (!IDCode.ContainsKey(item.FSID))
+                                        IDCode.Add(item.FSID, ProductList.Where(x => x.ID == item.FSID).FirstOrDefault().DesignNo);
+                                }
                             }
                             catch (Exception)
                             {
@@ -258,7 +261,7 @@ namespace AndroidTestApp.Adapters
                             int position = listView.GetPositionForView(convertView);
                             if (position < 0)
                                 return;
-                            Order vOrder = orderList[position];
+                            Order vOrder = orderList[ExpandableListView.GetPackedPositionGroup(listView.GetExpandableListPosition(position))];
                             if (!vOrder.IsExhibition)
                             {
                                 if (orderItemList[vOrder.OrderGuid].Count > 0)
@@ -482,8 +485,8 @@ namespace AndroidTestApp.Adapters
                                                         Qty3 = item.Qty3,
                                                         StyleNo = resultDesignNo.ToString(),
                                                         Weight = item.Weight,
-                                                        Weight2 =  item.Weight2.Value,
-                                                        Weight3 = item.Weight3.Value
+                                                        Weight2 =  item.Weight2.HasValue ? item.Weight2.Value : 0,
+                                                        Weight3 = item.Weight3.HasValue ? item.Weight3.Value : 0
                                                     });
                                                 }
                                             }
@@ -634,7 +637,7 @@ namespace AndroidTestApp.Adapters
                             if (position < 0)
                                 return;
 
-                            Order vOrder = orderList[position];
+                            Order vOrder = orderList[ExpandableListView.GetPackedPositionGroup(listView.GetExpandableListPosition(position))];
                             ShowPopup(vOrder);
                         }
                         catch (Exception ex)
@@ -656,7 +659,7 @@ namespace AndroidTestApp.Adapters
                             if (position < 0)
                                 return;
 
-                            Order vOrder = orderList[position];
+                            Order vOrder = orderList[ExpandableListView.GetPackedPositionGroup(listView.GetExpandableListPosition(position))];
                             ShowInGrid(vOrder);
                         }
                         catch (Exception ex)
@@ -1751,10 +1754,13 @@ namespace AndroidTestApp.Adapters
                     {
                         if (list.Where(x => x.OrderGuid.ToLower() == item.ToLower()).Count() == 0)
                         {
-                            // Every FSID must already be in IDCode, which the background fill
-                            // provides. A missing key throws, the catch ends the filter, and the
-                            // list stays unfiltered.
-                            List<OrderItem> listOrderItem = ActualOrderItemList[item].Where(x => (IDCode[x.FSID].ToLower().Contains(SearchText.ToLower()))).ToList();
+                            // Items whose FSID is not yet in IDCode, which the background fill
+                            // provides, do not match.
+                            List<OrderItem> listOrderItem;
+                            lock (IDCode)
+                            {
+                                listOrderItem = ActualOrderItemList[item].Where(x => (IDCode.ContainsKey(x.FSID) && IDCode[x.FSID].ToLower().Contains(SearchText.ToLower()))).ToList();
+                            }
                             if (listOrderItem != null && listOrderItem.Count > 0)
                             {
                                 if (!dictOrderList.ContainsKey(item))
@@ -1763,8 +1769,7 @@ namespace AndroidTestApp.Adapters
                                 }
                                 dictOrderList[item].AddRange(listOrderItem);
                                 // Each matching order is added once, after the orders matched by
-                                // number. So orders matched by design number appear later in the
-                                // list.
+                                // number. The list is put in key order after the loop.
                                 if (list.Where(x => x.OrderGuid.ToLower() == item.ToLower()).Count() == 0)
                                 {
                                     list.Add(ActualOrderList.Where(x => x.OrderGuid.ToLower() == item.ToLower()).FirstOrDefault());
@@ -1786,6 +1791,8 @@ namespace AndroidTestApp.Adapters
 
                         }
                     }
+                    var keyOrder = dictOrderList.Keys.Select(k => k.ToLower()).ToList();
+                    list = list.OrderBy(x => { int i = keyOrder.IndexOf(x.OrderGuid.ToLower()); return i < 0 ? int.MaxValue : i; }).ToList();
                 }
 
                 if (list == null)
