@@ -51,6 +51,23 @@ namespace AndroidTestApp.Tests
             }
         }
 
+
+        [Fact]
+        public void A_special_order_from_the_catalogue_list_sends_the_sub_party_typed()
+        {
+            using (var device = new DeviceSession(DeviceSession.SampleData))
+            {
+                LogIn(device);
+                device.Run("tap btnMore 1");
+                device.Run("tap tvParchuran 0");
+                device.Run("type actvPartyCode P001");
+                device.Run("type actvKT 22");
+                device.Run("type actvSubPartyCode Ravi Traders");
+                Assert.Contains("toast: Order has been placed successfully.", device.Run("tap btnParOrderSubmit"));
+                Assert.Equal("Ravi Traders", (string)device.Server.State.Rows("SpecialOrders").Last()["SubPartyCode"]);
+            }
+        }
+
         [Fact]
         public void The_detail_special_order_checks_customer_code_KT_and_connection_before_it_is_placed()
         {

@@ -1242,9 +1242,6 @@ namespace AndroidTestApp.Adapters
                                                                               ImageName = uploadResponse.Filename;
                                                                           }
                                                                       }
-                                                                      IsImageAdded = false;
-                                                                      ivReferenceImage = null;
-                                                                      imageUri = null;
                                                                   }
 
                                                                   // An empty first quantity counts as 1 and empty
@@ -1258,7 +1255,7 @@ namespace AndroidTestApp.Adapters
                                                                   var parchuranOrder = new ParchuranOrder()
                                                                   {
                                                                       CustomerCode = actvPartyCode.Text,
-                                                                      Extra3 = actvPartyCode.Text,
+                                                                      Extra3 = actvSubPartyCode.Text,
                                                                       Filename = ImageName,
                                                                       Filling = (tvParFilling.Text.ToLower() == "filling") ? "" : tvParFilling.Text,
                                                                       UniqueGUID = Guid.NewGuid().ToString(),
@@ -1337,6 +1334,8 @@ namespace AndroidTestApp.Adapters
                                                                       // The dialog closes only on success. On failure it
                                                                       // stays open with its inputs so the user can retry.
                                                                       alertD.Dismiss();
+                                                                      IsImageAdded = false;
+                                                                      imageUri = null;
                                                                   }
                                                                   else if (response != null && !string.IsNullOrEmpty(response.Message))
                                                                   {
