@@ -238,10 +238,15 @@ namespace AndroidTestApp.Adapters
                         {
                             try
                             {
-                                // coverImg is captured from the first bind of this view and
-                                // changed by a tap, so after recycling it may belong to another
-                                // row.
-                                fragment.LoadLargeImage(coverImg);
+                                // The position is looked up at press time because the holder
+                                // may now show a different row than when the handler was
+                                // attached.
+                                int pps = recyclerView.GetChildPosition(viewHolder.mainView);
+                                var items = CatalogImages[pps];
+                                var largeImg = string.Empty;
+                                if (!string.IsNullOrEmpty(items.FileActualName))
+                                    largeImg = string.Format(GlobalVariable.VolumeImageUrl, items.FileActualName);
+                                fragment.LoadLargeImage(largeImg);
                             }
                             catch (System.Exception ex)
                             {
