@@ -124,7 +124,7 @@ namespace AndroidTestApp.Fragments
                     // returns a grant.
                     if (ContextCompat.CheckSelfPermission(this.Activity, "android.permission.CALL_PHONE") != Permission.Granted)
                     {
-                        ActivityCompat.RequestPermissions(this.Activity, new string[] { "android.permission.CALL_PHONE" }, 123);
+                        this.RequestPermissions(new string[] { "android.permission.CALL_PHONE" }, 123);
                         return;
                     }
                     refresh();
