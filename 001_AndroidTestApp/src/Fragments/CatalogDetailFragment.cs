@@ -304,21 +304,34 @@ namespace AndroidTestApp.Fragments
                 }
                 else if (ProductList.Count > 0)
                 {
-                    try
+                    var imageUrl = string.Format(GlobalVariable.GPImageUrl, ProductList[0].ImageName);
+                    var columns = Utilities.NoOfColumns;
+                    var activity = Activity;
+                    Task.Run(() =>
                     {
-                        // Loads the first product image synchronously on the calling thread only
-                        // to read its proportions; any load failure keeps the previous viewHeight.
-                        var sampleBitmap = MainApplication.imageLoader.LoadImageSync(string.Format(GlobalVariable.GPImageUrl, ProductList[0].ImageName));
-                        if (sampleBitmap != null)
+                        try
                         {
-                            // Same ratio taken from the sample image; a bitmap of width 0 would
-                            // throw, and the catch above keeps the old height.
-                            viewHeight = (width / Utilities.NoOfColumns) * sampleBitmap.Height / sampleBitmap.Width;
+                            // Loads the first product image off the UI thread only to read its
+                            // proportions; any load failure keeps the previous viewHeight.
+                            var sampleBitmap = MainApplication.imageLoader.LoadImageSync(imageUrl);
+                            if (sampleBitmap != null && activity != null)
+                            {
+                                // Same ratio taken from the sample image; a bitmap of width 0 would
+                                // throw, and the catch below keeps the old height.
+                                var sampleHeight = (width / columns) * sampleBitmap.Height / sampleBitmap.Width;
+                                activity.RunOnUiThread(() =>
+                                {
+                                    viewHeight = sampleHeight;
+                                    productAdapter.SetHeight(columns, viewHeight);
+                                    productAdapter.NotifyDataSetChanged();
+                                });
+                            }
                         }
-                    }
-                    catch (System.Exception)
-                    {
-                    }
+                        catch (System.Exception ex)
+                        {
+                            Crashes.TrackError(ex);
+                        }
+                    });
                 }
 
                 productAdapter.SetHeight(Utilities.NoOfColumns, viewHeight);
@@ -477,7 +490,7 @@ namespace AndroidTestApp.Fragments
             // visibility reflects that list, not the filtered one.
             if (ProductList.Count > 0)
             {
-                productAdapter.NotifyItemInserted(productAdapter.ItemCount);
+                productAdapter.NotifyDataSetChanged();
             }
 
             if (ProductList.Count == 0)
