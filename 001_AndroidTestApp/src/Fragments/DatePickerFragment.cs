@@ -19,6 +19,14 @@ namespace AndroidTestApp.Fragments
         TextView control;
         ReceivedParchuran receive;
 
+        public DatePickerFragment()
+        {
+            // Used when the system recreates the dialog; it starts the picker at today.
+            day = DateTime.Now.Day;
+            month = DateTime.Now.Month;
+            year = DateTime.Now.Year;
+        }
+
         public DatePickerFragment(TextView date)
         {
             // The text "Date" marks an empty field and starts the picker at today; any other text
@@ -72,7 +80,8 @@ namespace AndroidTestApp.Fragments
         {
             // The picker reports a 0-based month, so one is added back, keeping the
             // "day-month-year" form the constructors parse; 5, 2, 2021 becomes "5-3-2021".
-            control.Text =  $"{dayOfMonth}-{month + 1}-{year}";
+            if (control != null)
+                control.Text =  $"{dayOfMonth}-{month + 1}-{year}";
             // Without a record the picked date is only shown, never saved.
             if (receive != null)
             {
