@@ -170,6 +170,8 @@ namespace AndroidTestApp.Fragments
 
                                         request.list = requestList;
 
+                                        bool uploadFailed = false;
+
                                         // If no detail row exists, oDetail stays an empty request,
                                         // and nothing is uploaded for the attachment or stamp
                                         // fields.
@@ -203,7 +205,7 @@ namespace AndroidTestApp.Fragments
 
                                                 }
                                             }
-                                            catch (Exception) { }
+                                            catch (Exception) { uploadFailed = true; }
 
                                             try
                                             {
@@ -219,7 +221,7 @@ namespace AndroidTestApp.Fragments
 
                                                 }
                                             }
-                                            catch (Exception) { }
+                                            catch (Exception) { uploadFailed = true; }
 
                                             try
                                             {
@@ -235,7 +237,7 @@ namespace AndroidTestApp.Fragments
 
                                                 }
                                             }
-                                            catch (Exception) { }
+                                            catch (Exception) { uploadFailed = true; }
 
                                             try
                                             {
@@ -252,7 +254,7 @@ namespace AndroidTestApp.Fragments
 
                                                 }
                                             }
-                                            catch (Exception) { }
+                                            catch (Exception) { uploadFailed = true; }
 
                                             #endregion
 
@@ -321,6 +323,8 @@ namespace AndroidTestApp.Fragments
 
                                                     if (uploadImageModel != null && string.IsNullOrEmpty(uploadImageModel.error))
                                                     { ImageList.Add(uploadImageModel.Filename); }
+                                                    else
+                                                    { uploadFailed = true; }
                                                 }
 
                                             }
@@ -328,12 +332,15 @@ namespace AndroidTestApp.Fragments
                                             {
                                                 // If the local image can't be opened or uploaded,
                                                 // its local path goes into the request as it is. An
-                                                // upload that returns an error adds nothing, so that
-                                                // image is left out of the request.
+                                                // upload that returns an error holds the order back
+                                                // for a later retry.
                                                 ImageList.Add(item);
                                             }
                                         }
                                         request.imageDetail = ImageList;
+
+                                        if (uploadFailed)
+                                            continue;
 
                                         // The request is written to the log file before it is
                                         // sent, so it is recorded even if the call fails.
