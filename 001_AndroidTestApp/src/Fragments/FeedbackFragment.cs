@@ -226,7 +226,7 @@ namespace AndroidTestApp.Fragments
 
 
                 // Reached only if nothing above throws. If an exception is caught below, the
-                // dialog stays showing.
+                // dialog is dismissed there.
                 if (progress != null)
                 {
                     progress.Dismiss();
@@ -235,8 +235,16 @@ namespace AndroidTestApp.Fragments
             }
             catch (Exception e)
             {
-                // async void: an exception is only recorded here. The user sees no message.
+                // async void: an exception is recorded here and the user sees the generic message.
                 Crashes.TrackError(e);
+                if (progress != null && progress.IsShowing)
+                {
+                    progress.Dismiss();
+                }
+                if (Context != null)
+                {
+                    Toast.MakeText(Context, "Something went wrong, Please try again after sometime!", ToastLength.Long).Show();
+                }
             }
         }
 
