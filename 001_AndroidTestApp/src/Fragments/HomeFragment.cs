@@ -79,10 +79,18 @@ namespace AndroidTestApp.Fragments
         {
             // The types are shown in ascending OrderNo; OrderBy is stable, so equal OrderNo values
             // keep the order the data service returned.
-            list = MainApplication.dataService.GetOCatalogueCollectionTypeList(-1).OrderBy(x => x.OrderNo).ToList();
+            var items = MainApplication.dataService.GetOCatalogueCollectionTypeList(-1).OrderBy(x => x.OrderNo).ToList();
+            if (list == null)
+                list = items;
+            else
+            {
+                list.Clear();
+                list.AddRange(items);
+            }
             // Added after sorting, so this fixed entry always sits last, whatever the OrderNo
             // values; ID -99 marks it apart from loaded types.
             list.Add(new OCatalogueCollectionTypeList() { ID = -99, Name = "Volumn Catalogue Collection" });
+            homeCatalogAdapter?.NotifyDataSetChanged();
         }
 
         public void UpdateDataset()
