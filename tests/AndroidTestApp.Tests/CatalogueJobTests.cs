@@ -251,6 +251,25 @@ namespace AndroidTestApp.Tests
             }
         }
 
+
+        [Fact]
+        public void Moving_on_from_a_design_with_three_variants_adds_the_next_design_without_their_quantities()
+        {
+            string data = DeviceSession.SampleData.Replace("\"ID\": 1003, \"DesignNo\": \"HG-N-201\", \"DesignCode\": \"HG-N-\", \"WDC\": \"\"", "\"ID\": 1003, \"DesignNo\": \"HG-N-201\", \"DesignCode\": \"HG-N-\", \"WDC\": \"N1;N2;N3\"");
+            using (var device = new DeviceSession(data))
+            {
+                LogIn(device);
+                device.Run("tap btnMore 1");
+                device.Run("hold listAllJewellery 1");
+                device.Run("tap btnAddToCart");
+                device.Run("type etType1Quantity 2");
+                device.Run("tap btnUpdateCart");
+                Assert.Contains("tvDesignCode  TextView  \"Design No: DL-E-301\"", device.Run("tap detailNextBtn"));
+                device.Run("tap btnAddToCart");
+                Assert.Equal(0, MainApplication.dataService.GetCartItemFromPID(1005).Single().Qty2);
+            }
+        }
+
         /// <summary>
         /// The category rules under the catalogue screens: the title and pinned position only on
         /// 'CZ' rows, pin toggling, and sub-categories from the user's active app products of that

@@ -634,6 +634,7 @@ namespace AndroidTestApp.Fragments
                 }
                 if (imageName != null)
                 {
+                    jewelleryImg.Visibility = ViewStates.Visible;
                     imageName = string.Format(GlobalVariable.GPImageUrl, imageName);
                     DisplayImageOptions ImgOptions = new DisplayImageOptions.Builder()
                         .ShowImageOnLoading(Resource.Drawable.icon)
@@ -686,8 +687,8 @@ namespace AndroidTestApp.Fragments
                 }
                 else
                 {
-                    // With no image name the thumbnail is hidden. Nothing here makes it visible
-                    // again for a later design.
+                    // With no image name the thumbnail is hidden; a later design with an image
+                    // shows it again.
                     jewelleryImg.Visibility = ViewStates.Gone;
                 }
                 // Each LoadData attaches another long-click handler. They all set the same state,
@@ -709,6 +710,7 @@ namespace AndroidTestApp.Fragments
                 // shows alone; otherwise it is prefixed, for example "Inch" and 7 gives "Inch-7".
                 if (!string.IsNullOrEmpty(detail.Size) && detail.Size.ToString() != "0")
                 {
+                    tvSize.Visibility = ViewStates.Visible;
                     if (string.IsNullOrEmpty(detail.InchAaniName))
                         tvSize.Text = detail.Size.ToString();
                     else if (detail.InchAaniName.ToLower().Equals("size"))
@@ -800,6 +802,10 @@ namespace AndroidTestApp.Fragments
                 tvParType3Code.Visibility = ViewStates.Gone;
                 etParType3Quantity.Visibility = ViewStates.Gone;
                 tvParWeight3.Visibility = ViewStates.Gone;
+                etType1Quantity.Text = "0";
+                etType2Quantity.Text = "0";
+                etParType2Quantity.Text = "0";
+                etParType3Quantity.Text = "0";
                 // WDC is a ';' list of variant codes with its spaces removed first. "A; B" becomes
                 // "A;B", so two variants show, with tvType as "<DesignCode> - A". Three parts show
                 // three variants; any other count shows only the main row.
@@ -1350,8 +1356,8 @@ namespace AndroidTestApp.Fragments
             try
             {
                 // Disabled to block a second submit while the upload and order calls are pending;
-                // it is re-enabled only in the catch, so after a refused order it stays off until
-                // LoadData runs again.
+                // it is re-enabled when the order fails or throws, and after a successful order it
+                // stays off until LoadData runs again.
                 OrderParchuran.Enabled = false;
                 string fileName = "";
                 if (IsImageAdded)
@@ -1457,10 +1463,12 @@ namespace AndroidTestApp.Fragments
                 else if (apiresponse != null && !string.IsNullOrEmpty(apiresponse.Message))
                 {
                     Toast.MakeText(Context, "Something went wrong! " + apiresponse.Message, ToastLength.Long).Show();
+                    OrderParchuran.Enabled = true;
                 }
                 else
                 {
                     Toast.MakeText(Context, "Something went wrong! Please try again later...", ToastLength.Long).Show();
+                    OrderParchuran.Enabled = true;
                 }
                 parchuranOrder = null;
             }
