@@ -737,18 +737,21 @@ namespace AndroidTestApp.Fragments
                                 // Design numbers are looked up on a background task for each order
                                 // while the list is built. filter() reads IDCode, so searching by
                                 // design number may miss items until these tasks finish. IDCode is
-                                // a plain Dictionary written from several tasks.
+                                // a plain Dictionary written from several tasks, so each use locks it.
                                 Task.Run(() =>
                                 {
                                     var ProductList = MainApplication.dataService.GetOProductGPDesignList(orderitemlist.Select(x => x.FSID).ToList());
-                                    foreach (var item1 in orderitemlist)
+                                    lock (IDCode)
                                     {
-                                        if (!IDCode.ContainsKey(item1.FSID))
+                                        foreach (var item1 in orderitemlist)
                                         {
-                                            // A design number is added only for an FSID that is
-                                            // not already mapped, so the first mapping wins. This
-                                            // needs a matching product for every FSID.
-                                            IDCode.Add(item1.FSID, ProductList.Where(x => x.ID == item1.FSID).FirstOrDefault().DesignNo);
+                                            if (!IDCode.ContainsKey(item1.FSID))
+                                            {
+                                                // A design number is added only for an FSID that is
+                                                // not already mapped, so the first mapping wins. An
+                                                // FSID with no matching product maps to null.
+                                                IDCode.Add(item1.FSID, ProductList.Where(x => x.ID == item1.FSID).FirstOrDefault()?.DesignNo);
+                                            }
                                         }
                                     }
                                 });
@@ -1436,13 +1439,16 @@ namespace AndroidTestApp.Fragments
         private void SetLocalData(List<int> FSIDs)
         {
             var ProductList = MainApplication.dataService.GetOProductGPDesignList(FSIDs);
-            foreach (var item in FSIDs)
+            lock (IDCode)
             {
-                if (!IDCode.ContainsKey(item))
+                foreach (var item in FSIDs)
                 {
-                    IDCode.Add(item, ProductList.Where(x => x.ID == item).FirstOrDefault().DesignNo);
-                }
+                    if (!IDCode.ContainsKey(item))
+                    {
+                        IDCode.Add(item, ProductList.Where(x => x.ID == item).FirstOrDefault()?.DesignNo);
+                    }
 
+                }
             }
 
         }
@@ -1643,7 +1649,11 @@ namespace AndroidTestApp.Fragments
                         // orders that did not match by number are searched by design number.
                         if (FilteredOrderList.Count(x => x.OrderGuid.ToLower() == order.ToLower()) == 0)
                         {
-                            var list = AllOrderItemList[order].Where(x => IDCode[x.FSID].ToLower().Contains(SearchText.ToLower())).ToList();
+                            List<OrderItem> list;
+                            lock (IDCode)
+                            {
+                                list = AllOrderItemList[order].Where(x => IDCode.TryGetValue(x.FSID, out var code) && code != null && code.ToLower().Contains(SearchText.ToLower())).ToList();
+                            }
                             if (list != null && list.Count > 0)
                             {
                                 if (!NewOrders.ContainsKey(order))
