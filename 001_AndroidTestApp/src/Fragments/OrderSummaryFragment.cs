@@ -156,7 +156,7 @@ namespace AndroidTestApp.Fragments
 
                 // The loader opened in OnCreate is closed here before the result check, so it
                 // closes on both the empty and the filled path. If an exception jumps to the
-                // catch, this line never runs and the dialog stays open.
+                // catch, the catch block closes the dialog instead.
                 HideLoader();
                 if (orderWt != null && orderWt.Count > 0)
                 {
@@ -186,6 +186,7 @@ namespace AndroidTestApp.Fragments
             catch (Exception ex)
             {
                 Crashes.TrackError(ex);
+                HideLoader();
             }
         }
         void HideLoader()
