@@ -378,6 +378,7 @@ namespace AndroidTestApp.Fragments
 
                                     var images = MainApplication.dataService.GetOrderImages(o.OrderGuid).Select(x => x.ImageUrl).ToList();
                                     List<string> ImageList = new List<string>();
+                                    bool imageUploadFailed = false;
                                     foreach (string item in images)
                                     {
 
@@ -391,21 +392,28 @@ namespace AndroidTestApp.Fragments
                                                 {
                                                     ImageList.Add(file.Filename);
                                                 }
+                                                else
+                                                {
+                                                    imageUploadFailed = true;
+                                                }
                                             }
                                         }
                                         catch (Exception)
                                         {
                                             // If an image can't be opened or the upload throws,
                                             // its local path is sent instead of a server filename.
-                                            // An upload that returns an error adds nothing, so the
-                                            // list may hold fewer entries than the order has
-                                            // images.
+                                            // An upload that returns an error leaves the order
+                                            // queued for the next sync.
                                             ImageList.Add(item);
                                         }
 
                                     }
 
                                     request.imageDetail = ImageList;
+                                    if (imageUploadFailed)
+                                    {
+                                        continue;
+                                    }
 
                                     var requestData = DataSerializer.Serialize(request);
                                     // The endpoint name and the serialized request are written to
