@@ -207,7 +207,7 @@ namespace AndroidTestApp.Fragments
             {
                 // The loader is closed again here so it also goes away when an exception skips the
                 // UI update. Closing an already closed dialog does no harm.
-                Activity.RunOnUiThread(() =>
+                Activity?.RunOnUiThread(() =>
                 {
                     HideLoader();
                 });
