@@ -3,6 +3,7 @@ using Android.Gms.Common.Apis;
 using Android.Gms.Location;
 using Android.OS;
 using Android.Locations;
+using System.Globalization;
 
 namespace AndroidTestApp.Helper
 {
@@ -40,9 +41,9 @@ namespace AndroidTestApp.Helper
 
         public void OnLocationChanged(Location location)
         {
-            // The position is stored as "latitude,longitude" in the current culture's number
+            // The position is stored as "latitude,longitude" in the invariant culture's number
             // format.
-            AndroidTestApp.SharedData.GlobalVariable.commanRequest.LastLocation = location.Latitude + "," + location.Longitude;
+            AndroidTestApp.SharedData.GlobalVariable.commanRequest.LastLocation = location.Latitude.ToString(CultureInfo.InvariantCulture) + "," + location.Longitude.ToString(CultureInfo.InvariantCulture);
             // Disconnecting after the first update stops all further updates, so only one position
             // is stored per ConnectGPS call.
             mGoogleApiClient.Disconnect();
