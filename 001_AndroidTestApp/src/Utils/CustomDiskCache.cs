@@ -187,7 +187,7 @@ namespace AndroidTestApp.Utils
                 var crypto = CreateCrypto();
                 if (crypto != null)
                 {
-                    using (Stream outputStream = System.IO.File.Open(file.AbsolutePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
+                    using (Stream outputStream = System.IO.File.Open(file.AbsolutePath, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite))
                     {
                         using (MemoryStream memory_stream = new MemoryStream())
                         {
