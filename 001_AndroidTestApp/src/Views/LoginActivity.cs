@@ -137,7 +137,7 @@ namespace AndroidTestApp.Views {
                                 HideLoader ();
                             }
                         });
-                    } else if (appLoginResponse.Message.Contains ("Your Android App version is")) {
+                    } else if (appLoginResponse.Message != null && appLoginResponse.Message.Contains ("Your Android App version is")) {
                         RunOnUiThread (async () => {
                             txtPassword.ErrorEnabled = true;
                             txtPassword.Error = appLoginResponse.Message;
