@@ -70,9 +70,10 @@ namespace AndroidTestApp.Views
             {
                 case RequestStorageId:
                     {
-                        // Assumes grantResults holds one entry per requested permission; an empty
-                        // array, as when the request is interrupted, would throw here.
-                        if (grantResults[0] == Android.Content.PM.Permission.Granted &&
+                        // Expects grantResults to hold one entry per requested permission; an empty
+                        // array, as when the request is interrupted, is treated as a denial.
+                        if (grantResults.Length >= Permissions.Length &&
+                            grantResults[0] == Android.Content.PM.Permission.Granted &&
                             grantResults[1] == Android.Content.PM.Permission.Granted &&
                             grantResults[2] == Android.Content.PM.Permission.Granted &&
                             grantResults[3] == Android.Content.PM.Permission.Granted &&
