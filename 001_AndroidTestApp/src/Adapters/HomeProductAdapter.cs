@@ -1066,10 +1066,6 @@ namespace AndroidTestApp.Adapters
 												  ImageName = file.Filename;
 											  }
 										  }
-
-										  IsImageAdded = false;
-										  ivReferenceImage = null;
-										  imageUri = null;
 									  }
 
 									  int Qty, Qty2, Qty3;
@@ -1172,6 +1168,8 @@ namespace AndroidTestApp.Adapters
 
 										  Utilities.HideKeyboard(fragment.Activity, promptsView);
                                           alertDialog.Dismiss();
+                                          IsImageAdded = false;
+                                          imageUri = null;
                                       }
                                       else
                                       {
