@@ -896,7 +896,7 @@ namespace AndroidTestApp.Adapters
 									ivReferenceRemove.Click += (sss, asdd) =>
 									{
 										IsImageAdded = false;
-										ivReferenceImage.SetImageResource(17301589);
+										ivReferenceImage.SetImageResource(Android.Resource.Drawable.IcMenuUpload);
 										imageUri = null;
 									};
 

@@ -1053,7 +1053,7 @@ namespace AndroidTestApp.Adapters
                                     ivReferenceRemove.Click += (rv, sd) =>
                                    {
                                        IsImageAdded = false;
-                                       ivReferenceImage.SetImageResource(17301589);
+                                       ivReferenceImage.SetImageResource(Android.Resource.Drawable.IcMenuUpload);
                                        imageUri = null;
                                    };
 
