@@ -64,7 +64,7 @@ namespace AndroidTestApp.Adapters
         /// <summary>
         /// Exactly one of the inner list and the empty text is visible at a time.
         /// </summary>
-        private static void ShowHideCotnrol(ItemRowHomeCatTypeHolder itemRowHomeCatTypeHolder, bool value)
+        private static void ShowHideControl(ItemRowHomeCatTypeHolder itemRowHomeCatTypeHolder, bool value)
         {
             if (value)
             {
@@ -233,10 +233,10 @@ namespace AndroidTestApp.Adapters
                         if (adapter.ItemCount == 0)
                         {
                             objItemRow.txtEmpty.SetText(Resource.String.not_available);
-                            ShowHideCotnrol(objItemRow, false);
+                            ShowHideControl(objItemRow, false);
                         }
                         else
-                            ShowHideCotnrol(objItemRow, true);
+                            ShowHideControl(objItemRow, true);
                         // Only the first bind of a recycled holder subscribes to Click, so the
                         // button never gets a second handler that would open the listing twice.
                         // The handler captures only the holder and reads its position when tapped,
@@ -257,7 +257,7 @@ namespace AndroidTestApp.Adapters
                     {
                         objItemRow.recyclerView.SetAdapter(null);
                         objItemRow.txtEmpty.SetText(Resource.String.not_available);
-                        ShowHideCotnrol(objItemRow, false);
+                        ShowHideControl(objItemRow, false);
                     }
 				}
 
