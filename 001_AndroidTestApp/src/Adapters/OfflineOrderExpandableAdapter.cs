@@ -11,7 +11,7 @@ namespace AndroidTestApp.Adapters
     /// Expandable order list: each group is an order showing its date and totals, and each child is
     /// one of its items showing a serial number.
     /// </summary>
-    public class OfflineOrderAdapter1 : BaseExpandableListAdapter
+    public class OfflineOrderExpandableAdapter : BaseExpandableListAdapter
     {
         private Context context;
 
@@ -22,7 +22,7 @@ namespace AndroidTestApp.Adapters
         /// keys must line up at each index.
         /// </summary>
         private Dictionary<int, List<OrderItem>> orderItemList;
-        public OfflineOrderAdapter1(Context _context, List<Order> _orderlist, Dictionary<int, List<OrderItem>> _orderItemList)
+        public OfflineOrderExpandableAdapter(Context _context, List<Order> _orderlist, Dictionary<int, List<OrderItem>> _orderItemList)
         {
             context = _context;
             orderList = _orderlist;
