@@ -6,8 +6,8 @@ namespace AndroidTestApp.Tests
     using Xunit;
 
     /// <summary>
-    /// The account jobs through the device: log in with the first download (J1), start again
-    /// logged in (J2), forgot password (J3), the profile form (J4) and change password (J25).
+    /// The account jobs through the device: log in with the first download, start again logged
+    /// in, forgot password, the profile form and change password.
     /// </summary>
     [Collection("GlobalVariable")]
     public class AccountJobTests
@@ -34,7 +34,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J1_log_in_downloads_the_catalogue_and_opens_home()
+        public void Log_in_downloads_the_catalogue_and_opens_home()
         {
             // Another data file of the same form: the user has another name and password.
             using (var device = Start(DeviceSession.SampleData.Replace("\"asha\"", "\"meera\"").Replace("asha@123", "meera#77")))
@@ -76,7 +76,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J2_starting_again_logs_in_with_the_saved_account_online_and_uses_the_local_user_offline()
+        public void Starting_again_logs_in_with_the_saved_account_online_and_uses_the_local_user_offline()
         {
             using (var device = Start())
             {
@@ -128,7 +128,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J3_forgot_password_sends_a_code_and_its_check_leaves_a_temporary_password_to_log_in_with()
+        public void Forgot_password_sends_a_code_and_its_check_leaves_a_temporary_password_to_log_in_with()
         {
             using (var device = Start())
             {
@@ -174,7 +174,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J4_an_incomplete_profile_is_completed_after_log_in_and_edited_from_the_side_menu()
+        public void An_incomplete_profile_is_completed_after_log_in_and_edited_from_the_side_menu()
         {
             using (var device = Start())
             {
@@ -231,7 +231,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J25_change_password_from_the_side_menu_then_start_again_with_the_new_one()
+        public void Change_password_from_the_side_menu_then_start_again_with_the_new_one()
         {
             using (var device = Start())
             {

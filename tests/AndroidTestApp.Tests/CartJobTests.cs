@@ -8,14 +8,14 @@ namespace AndroidTestApp.Tests
     using Xunit;
 
     /// <summary>
-    /// J12 (cart from a list) and J13 (cart to order), through the device with the server
+    /// The cart filled from a list and the cart made an order, through the device with the server
     /// replacement.
     /// </summary>
     [Collection("GlobalVariable")]
     public class CartJobTests
     {
         [Fact]
-        public void J12_cards_go_in_and_out_of_the_cart_with_quantity_and_remark_and_the_cart_survives_a_restart()
+        public void Cards_go_in_and_out_of_the_cart_with_quantity_and_remark_and_the_cart_survives_a_restart()
         {
             using (var device = DeviceSession.LoggedIn())
             {
@@ -44,7 +44,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J13_the_cart_becomes_an_order_that_the_server_holds_with_its_party_and_image()
+        public void The_cart_becomes_an_order_that_the_server_holds_with_its_party_and_image()
         {
             using (var device = DeviceSession.LoggedIn())
             {
@@ -75,7 +75,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J13_rules_empty_quantity_empty_party_code_remove_and_clear_cart_and_a_new_party_kept_for_reuse()
+        public void Cart_rules_empty_quantity_empty_party_code_remove_and_clear_cart_and_a_new_party_kept_for_reuse()
         {
             using (var device = DeviceSession.LoggedIn())
             {
@@ -102,7 +102,7 @@ namespace AndroidTestApp.Tests
                 device.Run("type actvPartyCode P777");
                 device.Run("type etPartyName Ganesh Gold");
                 device.Run("type actvSubPartyCode Counter 2");
-                // Sent as J13's order is, but flagged a draft, with the quantities typed in the cart.
+                // Sent as an order from the cart is, but flagged a draft, with the quantities typed in the cart.
                 Assert.Contains("toast: Draft saved, it is being sent now.", device.Run("tap buttonDraft"));
                 JObject draft = device.Server.State.Rows("Orders").Single(x => (string)x["orderDetail"]["PartyCode"] == "P777");
                 Assert.True((bool)draft["IsDraft"]);

@@ -14,7 +14,7 @@ namespace AndroidTestApp.Tests
     using Xunit;
 
     /// <summary>
-    /// Jobs J5-J11 through the device: home, the brand and category lists, product-field rows,
+    /// The catalogue jobs through the device: home, the brand and category lists, product-field rows,
     /// favourites, the catalogue's search, sort, view, filter and pin, volumes and the product
     /// detail; on the sample data or on another data file of the same form.
     /// </summary>
@@ -69,7 +69,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J5_home_shows_the_rows_of_the_data_and_its_menus_open_their_screens()
+        public void Home_shows_the_rows_of_the_data_and_its_menus_open_their_screens()
         {
             using (var device = new DeviceSession(OtherData(false)))
             {
@@ -97,7 +97,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J6_a_brand_then_a_category_lists_the_products_of_both()
+        public void A_brand_then_a_category_lists_the_products_of_both()
         {
             using (var device = new DeviceSession(DeviceSession.SampleData))
             {
@@ -119,7 +119,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J7_a_product_field_row_lists_the_products_with_that_field()
+        public void A_product_field_row_lists_the_products_with_that_field()
         {
             using (var device = new DeviceSession(OtherData(true)))
             {
@@ -134,7 +134,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J8_favourites_toggle_on_cards_and_the_detail_list_under_Favorite_and_reach_the_server()
+        public void Favourites_toggle_on_cards_and_the_detail_list_under_Favorite_and_reach_the_server()
         {
             using (var device = new DeviceSession(DeviceSession.SampleData))
             {
@@ -161,7 +161,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J9_the_catalogue_searches_sorts_sets_columns_filters_and_pins()
+        public void The_catalogue_searches_sorts_sets_columns_filters_and_pins()
         {
             using (var device = new DeviceSession(DeviceSession.SampleData))
             {
@@ -198,7 +198,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J10_a_volume_shows_its_images()
+        public void A_volume_shows_its_images()
         {
             using (var device = new DeviceSession(OtherData(true)))
             {
@@ -216,7 +216,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void J11_the_detail_shows_the_product_moves_on_and_adds_updates_and_removes_it_from_the_cart()
+        public void The_detail_shows_the_product_moves_on_and_adds_updates_and_removes_it_from_the_cart()
         {
             using (var device = new DeviceSession(DeviceSession.SampleData))
             {

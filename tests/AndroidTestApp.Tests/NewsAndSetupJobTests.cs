@@ -9,7 +9,7 @@ namespace AndroidTestApp.Tests
     using Xunit;
 
     /// <summary>
-    /// B2 and J21-J24: the order-news receiver, the news screen, about/contact us, feedback and
+    /// The order-news receiver, the news screen, about/contact us, feedback and
     /// manual setup, run through the device as a person does.
     /// </summary>
     [Collection("GlobalVariable")]

@@ -6,8 +6,8 @@ namespace AndroidTestApp.Tests
     using Xunit;
 
     /// <summary>
-    /// The sent orders (J17), the drafts (J18) and the exhibition order (J20), through the device
-    /// with the server replacement.
+    /// The sent orders, the drafts and the exhibition order, through the device with the server
+    /// replacement.
     /// </summary>
     [Collection("GlobalVariable")]
     public class OrderListJobTests

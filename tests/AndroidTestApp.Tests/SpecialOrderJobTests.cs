@@ -8,8 +8,8 @@ namespace AndroidTestApp.Tests
 
     /// <summary>
     /// The special single-piece ("Parchuran") orders: placing one from a card or the product
-    /// detail (J14), their list with search, update and delete (J15), and the PC order list
-    /// (J16), through the device with the server replacement.
+    /// detail, their list with search, update and delete, and the PC order list, through the
+    /// device with the server replacement.
     /// </summary>
     [Collection("GlobalVariable")]
     public class SpecialOrderJobTests

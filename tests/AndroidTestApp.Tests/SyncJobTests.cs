@@ -6,14 +6,14 @@ namespace AndroidTestApp.Tests
     using Xunit;
 
     /// <summary>
-    /// J19 (offline orders) and B1 (the background sync AlarmReceiver, delivered by the device's
-    /// "alarm"), through the device with the server replacement.
+    /// Offline orders and the background sync AlarmReceiver (delivered by the device's "alarm"),
+    /// through the device with the server replacement.
     /// </summary>
     [Collection("GlobalVariable")]
     public class SyncJobTests
     {
         [Fact]
-        public void J19_an_order_made_offline_is_listed_until_the_next_alarm_sends_it()
+        public void An_order_made_offline_is_listed_until_the_next_alarm_sends_it()
         {
             using (var device = DeviceSession.LoggedIn())
             {
@@ -39,7 +39,7 @@ namespace AndroidTestApp.Tests
         }
 
         [Fact]
-        public void B1_the_alarm_moves_drafts_sends_favourites_and_cart_and_carries_out_the_servers_commands()
+        public void The_alarm_moves_drafts_sends_favourites_and_cart_and_carries_out_the_servers_commands()
         {
             string today = DateTime.UtcNow.ToString("ddMMyy");
             JObject data = JObject.Parse(DeviceSession.SampleData);
