@@ -1232,8 +1232,7 @@ namespace AndroidTestApp.Adapters
                                                                       var _ifile = System.IO.File.Open(imageUri.Path, System.IO.FileMode.Open);
                                                                       using (var stream = _ifile)
                                                                       {
-                                                                          var uploadresult = await GlobalVariable.ServiceCalls<UploadFile>(SharedData.AppMethods.UploadImage + _ifile.Name.Split('/')[_ifile.Name.Split('/').Length - 1], stream);
-                                                                          UploadFile uploadResponse = uploadresult;
+                                                                          UploadFile uploadResponse = await GlobalVariable.ServiceCalls<UploadFile>(SharedData.AppMethods.UploadImage + _ifile.Name.Split('/')[_ifile.Name.Split('/').Length - 1], stream);
                                                                           // ImageName stays empty unless the upload reports no
                                                                           // error. The order is then still placed, without a
                                                                           // file name.
@@ -1309,8 +1308,7 @@ namespace AndroidTestApp.Adapters
                                                                   // exists even if the call fails.
                                                                   Utilities.WriteToFile(SharedData.AppMethods.SaveParchuranOrder + "\n" + json, context);
 
-                                                                  var para = await GlobalVariable.ServiceCalls<ParchuranOrderResponse>(SharedData.AppMethods.SaveParchuranOrder, postData);
-                                                                  ParchuranOrderResponse response = para;
+                                                                  ParchuranOrderResponse response = await GlobalVariable.ServiceCalls<ParchuranOrderResponse>(SharedData.AppMethods.SaveParchuranOrder, postData);
 
                                                                   if (response != null && response.IsSuccess && response.Result != null)
                                                                   {

@@ -105,8 +105,7 @@ namespace AndroidTestApp.Helper
                             // The news HTML is fetched before the old entry is removed. A failed
                             // call throws first and leaves the stored news in place.
                             var webReq = new WebNewsRequest();
-                            string output = await GlobalVariable.WebServiceCalls(AppMethods.GetWebNews, webReq);
-                            var news = output;
+                            string news = await GlobalVariable.WebServiceCalls(AppMethods.GetWebNews, webReq);
                             // Only one web-news entry is kept: the old one is removed before the
                             // fresh copy is saved.
                             MainApplication.dataService.RemoveWebNews();
@@ -129,9 +128,7 @@ namespace AndroidTestApp.Helper
                             // The request JSON is written to the log file before the call, so it
                             // is recorded even if the call fails.
                             Utilities.WriteToFile(AppMethods.GetPOrderList + "\n" + json, context);
-                            var OrderList = await GlobalVariable.ServiceCalls<ParchuranOrderListResponse>(AppMethods.GetPOrderList, orderReq);
-
-                            var orderListResponse = OrderList;
+                            var orderListResponse = await GlobalVariable.ServiceCalls<ParchuranOrderListResponse>(AppMethods.GetPOrderList, orderReq);
 
                             if (orderListResponse != null && orderListResponse.IsSuccess && orderListResponse.Result != null && orderListResponse.Result.aaData != null)
                             {
@@ -331,9 +328,7 @@ namespace AndroidTestApp.Helper
                             json = DataSerializer.Serialize(orderReqDeleted);
                             Utilities.WriteToFile(AppMethods.POrderDeletedItemsApp + "\n" + json, context);
 
-                            var orderListDeleted = await GlobalVariable.ServiceCalls<POrderDeletedItemsAppResponse>(AppMethods.POrderDeletedItemsApp, orderReqDeleted);
-
-                            var orderListResponseDeleted = orderListDeleted;
+                            var orderListResponseDeleted = await GlobalVariable.ServiceCalls<POrderDeletedItemsAppResponse>(AppMethods.POrderDeletedItemsApp, orderReqDeleted);
 
                             if (orderListResponseDeleted != null && orderListResponseDeleted.IsSuccess && orderListResponseDeleted.Result != null)
                             {
@@ -488,21 +483,19 @@ namespace AndroidTestApp.Helper
 
 
                             var aboutUs = await GlobalVariable.WebServiceCalls(AppMethods.AboutUsDataWeb, GlobalVariable.commanRequest);
-                            var ABOUTUS = aboutUs;
 
                             // These exact image blocks are stripped from the about text. Any
                             // change in markup, spacing or quoting on the server stops the match,
                             // and the images stay.
-                            ABOUTUS = ABOUTUS.Replace("<DIV class=col-md-12><IMG onerror=loadDefaultImage(this) class=img-responsive style=\"HEIGHT: 175px; FLOAT: right\" src=\"/Images/vision.png\"> </DIV>", "").Replace("<DIV class=col-md-12><IMG onerror=loadDefaultImage(this) class=img-responsive style=\"HEIGHT: 223px; MARGIN-TOP: -32px\" src=\"/Images/mission.png\"> </DIV>", "");
-                            MainApplication.dataService.ChangeAboutUsDetail(ABOUTUS);
+                            aboutUs = aboutUs.Replace("<DIV class=col-md-12><IMG onerror=loadDefaultImage(this) class=img-responsive style=\"HEIGHT: 175px; FLOAT: right\" src=\"/Images/vision.png\"> </DIV>", "").Replace("<DIV class=col-md-12><IMG onerror=loadDefaultImage(this) class=img-responsive style=\"HEIGHT: 223px; MARGIN-TOP: -32px\" src=\"/Images/mission.png\"> </DIV>", "");
+                            MainApplication.dataService.ChangeAboutUsDetail(aboutUs);
 
                             var contactUs = await GlobalVariable.WebServiceCalls(AppMethods.ContactUsDataWeb, GlobalVariable.commanRequest);
-                            var CONTACTUS = contactUs;
 
                             // H6 headings are promoted to H3, and the whole text is wrapped in H4.
                             // For example, "<H6>Call</H6>" becomes "<H4><H3>Call</H3></H4>".
-                            CONTACTUS = "<H4>" + CONTACTUS.Replace("<H6", "<H3").Replace("</H6>", "</H3>") + "</H4>";
-                            MainApplication.dataService.ChangeContactDetail(CONTACTUS);
+                            contactUs = "<H4>" + contactUs.Replace("<H6", "<H3").Replace("</H6>", "</H3>") + "</H4>";
+                            MainApplication.dataService.ChangeContactDetail(contactUs);
 
                             // The local image and product counts are sent with the usage log.
                             var ImageCount = MainApplication.dataService.GetDownloadedImageCount();
