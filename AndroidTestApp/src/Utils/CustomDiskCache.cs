@@ -73,7 +73,7 @@ namespace AndroidTestApp.Utils
                         // The entity must equal the one used by both Save methods, or decryption
                         // throws and the decrypted copy is not rewritten.
                         byte[] outputStream = crypto.Decrypt(inputStream, Entity.Create(MainApplication.Password));
-                        using (FileStream stream = System.IO.File.Open(decryptedFile.AbsolutePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
+                        using (FileStream stream = System.IO.File.Open(decryptedFile.AbsolutePath, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite))
                         {
                             stream.Write(outputStream, 0, outputStream.Length);
                         }
@@ -117,7 +117,7 @@ namespace AndroidTestApp.Utils
 
             try
             {
-                using (FileStream outputStream = System.IO.File.Open(tmpFile.AbsolutePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
+                using (FileStream outputStream = System.IO.File.Open(tmpFile.AbsolutePath, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite))
                 {
                     try
                     {
