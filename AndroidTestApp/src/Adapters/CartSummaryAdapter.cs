@@ -21,6 +21,7 @@ namespace AndroidTestApp.Adapters
 		/// except that the footer key is always placed on the last row.
 		/// </summary>
 		SortedDictionary<string, Tuple<int, double>> CartSummary;
+		List<string> unitNames;
 		int totalQty;
 		double totalWeight;		
 
@@ -38,6 +39,12 @@ namespace AndroidTestApp.Adapters
 					totalQty += item.Item1;
 					totalWeight += item.Item2;
 				}
+
+				unitNames = CartSummary.Keys.Where(k => k != "ZZZZZZFooter").ToList();
+				if (CartSummary.ContainsKey("ZZZZZZFooter"))
+				{
+					unitNames.Add("ZZZZZZFooter");
+				}
 			}
 			catch (Exception exc)
 			{
@@ -47,21 +54,9 @@ namespace AndroidTestApp.Adapters
 
 		public override int ItemCount => CartSummary.Count;
 
-		private List<string> OrderedKeys()
-		{
-			List<string> keys = CartSummary.Keys.Where(k => k != "ZZZZZZFooter").ToList();
-			if (CartSummary.ContainsKey("ZZZZZZFooter"))
-			{
-				keys.Add("ZZZZZZFooter");
-			}
-			return keys;
-		}
-
 		public override int GetItemViewType(int i)
 		{
-			// ToList copies the keys on each call, so each row costs time proportional to the
-			// number of units.
-			string unitName = OrderedKeys()[i];
+			string unitName = unitNames[i];
 			if(unitName == "ZZZZZZFooter")
 			{
 				return 1;
@@ -83,9 +78,9 @@ namespace AndroidTestApp.Adapters
 					// The string resources are format strings. Serial numbers start at 1, so
 					// position 0 shows as row 1.
 					holder.srNo.Text = string.Format(txtSrNo, i + 1);
-					holder.unitName.Text = OrderedKeys()[i];
-					holder.qty.Text = CartSummary[OrderedKeys()[i]].Item1.ToString();
-					holder.totalWeight.Text = string.Format(txtWeight, CartSummary[OrderedKeys()[i]].Item2);
+					holder.unitName.Text = unitNames[i];
+					holder.qty.Text = CartSummary[unitNames[i]].Item1.ToString();
+					holder.totalWeight.Text = string.Format(txtWeight, CartSummary[unitNames[i]].Item2);
 				}
 				else if (viewHolder is FooterItem)
 				{
