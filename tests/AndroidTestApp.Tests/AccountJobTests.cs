@@ -82,6 +82,8 @@ namespace AndroidTestApp.Tests
             {
                 device.LogIn("asha", "asha@123");
                 string session = (string)User(device, "asha")["SessionID"];
+                // The password saved for the next start is not kept as typed.
+                Assert.DoesNotContain("asha@123", File.ReadAllText(Path.Combine(device.DataPath, "shared_prefs", "PreferenceData.xml")));
 
                 Assert.StartsWith("MainActivity  fragment HomeFragment", device.Restart());
                 Assert.NotEqual(session, (string)User(device, "asha")["SessionID"]);

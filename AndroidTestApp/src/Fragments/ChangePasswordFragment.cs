@@ -114,7 +114,7 @@ namespace AndroidTestApp.Fragments
                     // The saved password is what SplashActivity logs in with on the next start,
                     // so it has to follow the change.
                     ISharedPreferencesEditor editor = MainApplication.sharedPreferences.Edit();
-                    editor.PutString(GlobalVariable.prefPassword, request.NewPassword);
+                    editor.PutString(GlobalVariable.prefPassword, Utilities.EncryptPassword(Context, request.NewPassword));
                     editor.Commit();
                     Toast.MakeText(Context, "Password changed successfully.", ToastLength.Long).Show();
                     Activity.Finish();

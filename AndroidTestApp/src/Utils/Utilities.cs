@@ -11,6 +11,8 @@ using AndroidTestApp.SharedData.Models;
 using AndroidTestApp.SharedData.Models.Request;
 using AndroidTestApp.SharedData.Service;
 using AndroidTestApp.Views;
+using Com.Facebook.Android.Crypto.Keychain;
+using Com.Facebook.Crypto;
 using Java.IO;
 using System;
 using System.Collections.Generic;
@@ -179,7 +181,7 @@ namespace AndroidTestApp.Utils
                 buf.Write("\n" + DateTime.Now.ToShortTimeString() + ", " + strTag + ", " + strLog);
                 buf.Close();
             }
-            catch (System.IO.IOException e)
+            catch (Exception e)
             {
             }
         }
@@ -216,8 +218,35 @@ namespace AndroidTestApp.Utils
                 buf.Write("\n------------------\n" + DateTime.Now.ToShortTimeString() + "\t" + data);
                 buf.Close();
             }
-            catch (System.IO.IOException e)
+            catch (Exception e)
             {
+            }
+        }
+
+        /// <summary>
+        /// The password saved for the next start is kept Conceal-encrypted, as Base64 text, under
+        /// the image cache's key chain and entity.
+        /// </summary>
+        public static string EncryptPassword(Context context, string password)
+        {
+            Crypto crypto = AndroidConceal.Get().CreateDefaultCrypto(new SharedPrefsBackedKeyChain(context, CryptoConfig.Key256));
+            return Convert.ToBase64String(crypto.Encrypt(System.Text.Encoding.UTF8.GetBytes(password), Entity.Create(MainApplication.Password)));
+        }
+
+        /// <summary>
+        /// A saved value that does not decrypt was saved before passwords were encrypted, and is
+        /// returned as it is.
+        /// </summary>
+        public static string DecryptPassword(Context context, string saved)
+        {
+            try
+            {
+                Crypto crypto = AndroidConceal.Get().CreateDefaultCrypto(new SharedPrefsBackedKeyChain(context, CryptoConfig.Key256));
+                return System.Text.Encoding.UTF8.GetString(crypto.Decrypt(Convert.FromBase64String(saved), Entity.Create(MainApplication.Password)));
+            }
+            catch (Exception)
+            {
+                return saved;
             }
         }
 
@@ -259,7 +288,7 @@ namespace AndroidTestApp.Utils
                 buf.Write("\n------------------\n" + DateTime.Now.ToShortTimeString() + "\t" + data);
                 buf.Close();
             }
-            catch (System.IO.IOException e)
+            catch (Exception e)
             {
             }
         }

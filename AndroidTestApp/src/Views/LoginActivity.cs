@@ -430,7 +430,7 @@ namespace AndroidTestApp.Views {
                         editor.PutString (GlobalVariable.prefSessionID, appLoginResponse.result.SessionID);
                         editor.PutString (GlobalVariable.prefAppUsername, appLoginResponse.result.AppUsername);
                         editor.PutInt (GlobalVariable.prefUserID, appLoginResponse.result.UserID);
-                        editor.PutString (GlobalVariable.prefPassword, password);
+                        editor.PutString (GlobalVariable.prefPassword, Utilities.EncryptPassword (this, password));
                         editor.PutBoolean (GlobalVariable.prefIsRegistered, true);
                         editor.PutBoolean (GlobalVariable.prefCanSS, appLoginResponse.result.CanSS);
                         editor.PutString (GlobalVariable.prefSyncDateAppUser, lastSyncDate.ToString ());

@@ -141,7 +141,7 @@ namespace AndroidTestApp.Views
                         // the user continues with the last locally saved AppUser.
                         if (Utilities.IsInternetConnection(this))
                         {
-                            string Password = MainApplication.sharedPreferences.GetString(GlobalVariable.prefPassword, "");
+                            string Password = Utilities.DecryptPassword(this, MainApplication.sharedPreferences.GetString(GlobalVariable.prefPassword, ""));
                             try
                             {
                                 PackageInfo info = PackageManager.GetPackageInfo(PackageName, 0);
@@ -260,7 +260,7 @@ namespace AndroidTestApp.Views
                                         editor.PutString(GlobalVariable.prefAppUsername, response.result.AppUsername);
                                         editor.PutInt(GlobalVariable.prefUserID, response.result.UserID);
                                         editor.PutBoolean(GlobalVariable.prefCanSS, response.result.CanSS);
-                                        editor.PutString(GlobalVariable.prefPassword, Password);
+                                        editor.PutString(GlobalVariable.prefPassword, Utilities.EncryptPassword(this, Password));
                                         editor.PutBoolean(GlobalVariable.prefIsRegistered, true);
                                         editor.Commit();
                                         MainApplication.dataService.SaveAppUser(response.result);
@@ -273,7 +273,7 @@ namespace AndroidTestApp.Views
                                     editor.PutString(GlobalVariable.prefSessionID, response.result.SessionID);
                                     editor.PutString(GlobalVariable.prefAppUsername, response.result.AppUsername);
                                     editor.PutInt(GlobalVariable.prefUserID, response.result.UserID);
-                                    editor.PutString(GlobalVariable.prefPassword, Password);
+                                    editor.PutString(GlobalVariable.prefPassword, Utilities.EncryptPassword(this, Password));
                                     editor.PutBoolean(GlobalVariable.prefCanSS, response.result.CanSS);
                                     editor.PutBoolean(GlobalVariable.prefIsRegistered, true);
                                     editor.Commit();
