@@ -76,7 +76,7 @@ namespace AndroidTestApp.Tests
                 string home = LogIn(device);
                 Assert.Contains("0. txtTitleTitle  \"Festive Picks\"  btnMore  \"More\"", home);
                 Assert.Contains("0. imgProduct  image SSB11  tvDesignCode  \"D.No: SS-B-11\"", home);
-                Assert.Contains("2. imgProduct  image RKP31  tvDesignCode  \"D.No: RK-P-31\"  firstRow  tvWeight1  \"W: 8.800\"  tvQty1  \"Q-1\"  tvRemark  \"Remark\"  tvFavorite  \"♥\"", home);
+                Assert.Contains("2. imgProduct  image RKP31  tvDesignCode  \"D.No: RK-P-31\"  firstRow  tvWeight1  \"W: 8.800\"  tvQty1  \"Q-1\"  llWeight2  llWeight3  tvRemark  \"Remark\"  tvFavorite  \"♥\"", home);
                 Assert.Contains("2. txtTitleTitle  \"Coming Soon\"  btnMore  \"More\"  txtEmpty  \"Not available\"", home);
                 Assert.Contains("1. ivcover  image brand-silver.png  tvRecomandtitle  \"Silver Star\"", home);
                 Assert.Contains("4. txtTitleTitle  \"Volumn Catalogue Collection\"  btnMore  \"More\"", home);
@@ -139,7 +139,7 @@ namespace AndroidTestApp.Tests
             using (var device = new DeviceSession(DeviceSession.SampleData))
             {
                 LogIn(device);
-                Assert.Contains("2. imgProduct  image DLE301  tvDesignCode  \"D.No: DL-E-301\"  firstRow  tvWeight1  \"W: 3.100\"  tvQty1  \"Q-1\"  tvRemark  \"Remark\"  tvFavorite  \"♥\"", device.Run("tap tvFavorite 1.2"));
+                Assert.Contains("2. imgProduct  image DLE301  tvDesignCode  \"D.No: DL-E-301\"  firstRow  tvWeight1  \"W: 3.100\"  tvQty1  \"Q-1\"  llWeight2  llWeight3  tvRemark  \"Remark\"  tvFavorite  \"♥\"", device.Run("tap tvFavorite 1.2"));
                 device.Run("up");
                 string favourites = device.Run("item ExListProfileView 2");
                 Assert.Contains("jewellery_counter  TextView  \"Favourites (2)\"", favourites);
@@ -194,6 +194,20 @@ namespace AndroidTestApp.Tests
                 string narrowed = device.Run("tap filter_done");
                 Assert.Contains("jewellery_counter  TextView  \"Rings (RNG)  > Diamond Line (1)\"", narrowed);
                 Assert.Contains("0. imgJewel  image DLR402", narrowed);
+            }
+        }
+
+        [Fact]
+        public void A_search_that_puts_a_one_weight_design_in_place_of_a_two_weight_one_shows_one_weight()
+        {
+            string data = DeviceSession.SampleData.Replace("\"DL-R-401\", \"DesignCode\": \"DL-R-\", \"WDC\": \"\"", "\"DL-R-401\", \"DesignCode\": \"DL-R-\", \"WDC\": \"G\"").Replace("\"DL-R-402\", \"DesignCode\": \"DL-R-\", \"WDC\": \"\"", "\"DL-R-402\", \"DesignCode\": \"DL-R-\", \"WDC\": \"G;S\"");
+            using (var device = new DeviceSession(data))
+            {
+                LogIn(device);
+                device.Run("tap btnMore 2");
+                device.Run("item groupRecyclerView 0");
+                Assert.Contains("0. imgJewel  image DLR402  tvDesignCode  \"DL-R-402\"  firstRow  tvWeight1  \"G: 4.000\"  tvQty1  \"Q-1\"  llWeight2  tvWeight2  \"S: 4.200\"", device.Run("item groupRecyclerView 1"));
+                Assert.Contains("0. imgJewel  image DLR401  tvDesignCode  \"DL-R-401\"  firstRow  tvWeight1  \"W: 3.600\"  tvQty1  \"Q-1\"  llWeight2  llWeight3  tvRemark", device.Run("type action_search 401"));
             }
         }
 

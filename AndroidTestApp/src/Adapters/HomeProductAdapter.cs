@@ -408,6 +408,13 @@ namespace AndroidTestApp.Adapters
 								view.tvQty3.SetTextColor(context.Resources.GetColor(Resource.Color.colorPrimary));
 							}
 						}
+						else
+						{
+							view.tvWeight2.Visibility = ViewStates.Gone;
+							view.tvQty2.Visibility = ViewStates.Gone;
+							view.tvWeight3.Visibility = ViewStates.Gone;
+							view.tvQty3.Visibility = ViewStates.Gone;
+						}
 					}
 					else
 					{
@@ -677,14 +684,14 @@ namespace AndroidTestApp.Adapters
 								if (productItem.IsFavorite)
 								{
 									productItem.IsFavorite = false;
-									view.tvFavorite.Text = "♥";
-									view.tvFavorite.SetTextColor(context.Resources.GetColor(Resource.Color.accent));
+									view.tvFavorite.Text = "♡";
+									view.tvFavorite.SetTextColor(context.Resources.GetColor(Resource.Color.colorPrimary));
 								}
 								else
 								{
 									productItem.IsFavorite = true;
-									view.tvFavorite.Text = "♡";
-									view.tvFavorite.SetTextColor(context.Resources.GetColor(Resource.Color.colorPrimary));
+									view.tvFavorite.Text = "♥";
+									view.tvFavorite.SetTextColor(context.Resources.GetColor(Resource.Color.accent));
 								}
 
 								MainApplication.dataService.UpdateIsFavoriteOProductGPList(productItem);

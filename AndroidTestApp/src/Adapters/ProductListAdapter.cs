@@ -472,8 +472,8 @@ namespace AndroidTestApp.Adapters
                     {
                         // Spaces are removed from WDC and written back onto the product, so later
                         // splits see the compact form. Two parts show a second weight row and
-                        // three parts show a second and a third. Any other count leaves the rows
-                        // as the previous bind set them.
+                        // three parts show a second and a third. Any other count shows the first
+                        // row alone.
                         product.WDC = product.WDC.Replace(" ", "");
                         if (product.WDC.ToString().Split(';').Length == 2)
                         {
@@ -538,6 +538,14 @@ namespace AndroidTestApp.Adapters
                                 view.tvQty2.SetTextColor(context.Resources.GetColor(Resource.Color.material_deep_teal_50));
                                 view.tvQty3.SetTextColor(context.Resources.GetColor(Resource.Color.material_deep_teal_50));
                             }
+                        }
+                        else
+                        {
+                            view.tvWeight2.Visibility = ViewStates.Gone;
+                            view.tvQty2.Visibility = ViewStates.Gone;
+
+                            view.tvWeight3.Visibility = ViewStates.Gone;
+                            view.tvQty3.Visibility = ViewStates.Gone;
                         }
                     }
                     else
