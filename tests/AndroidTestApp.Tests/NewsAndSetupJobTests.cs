@@ -3,6 +3,7 @@ namespace AndroidTestApp.Tests
     using System;
     using System.IO;
     using System.Linq;
+    using AndroidTestApp.SharedData;
     using AndroidTestApp.SharedData.Models;
     using Newtonsoft.Json.Linq;
     using Server;
@@ -212,6 +213,29 @@ namespace AndroidTestApp.Tests
                 Assert.Contains("dialog \"Confirm reset\"", device.Run("tap btnReset"));
                 Assert.Contains("toast: Application data has been reset!", device.Run("press Reset"));
                 Assert.Contains("GetDatabaseUpdateApp", log.ToString());
+
+                // Leaving after a stopped sync lets the other screens load their images again.
+                device.Run("back");
+                device.Run("tap btnMore 3");
+                Assert.Contains("0. imgJewel  image vol-bridal-1.png", device.Run("item listAllVolume 0"));
+            }
+        }
+
+        [Fact]
+        public void A_reset_that_the_server_fails_is_not_reported_done_and_keeps_the_sync_date()
+        {
+            using (var device = DeviceSession.LoggedIn())
+            {
+                MainApplication.sharedPreferences.Edit().PutString(GlobalVariable.prefSyncDate, "before").Commit();
+                device.Server.State.List("Products")[0]["Weight"] = "heavy";
+                SideMenu(device, "ExListProfileView", 4);
+                device.Run("hold syncStatus");
+                Assert.DoesNotContain("toast: Application data has been reset!", device.Run("press Reset"));
+                Assert.Equal("before", MainApplication.sharedPreferences.GetString(GlobalVariable.prefSyncDate, null));
+
+                device.Server.State.Catalogue["oWebCatalogueList"][0]["ID"] = "bad";
+                device.Run("tap btnReset");
+                Assert.DoesNotContain("toast: Application data has been reset!", device.Run("press Reset"));
             }
         }
     }

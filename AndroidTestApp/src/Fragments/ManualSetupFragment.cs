@@ -524,10 +524,13 @@ namespace AndroidTestApp.Fragments
                                     }
                                 }
 
-                                Activity.RunOnUiThread(async () =>
+                                if (databaseUpdateResponse != null && databaseUpdateResponse.IsSuccess)
                                 {
-                                    Toast.MakeText(Context, "Application data has been reset!", ToastLength.Long).Show();
-                                });
+                                    Activity.RunOnUiThread(async () =>
+                                    {
+                                        Toast.MakeText(Context, "Application data has been reset!", ToastLength.Long).Show();
+                                    });
+                                }
                             }
                             catch (Exception ex)
                             {
@@ -599,6 +602,7 @@ namespace AndroidTestApp.Fragments
                                     // requested. If every page fails, the product list stays empty
                                     // until the next reset.
                                     MainApplication.dataService.ClearOProductGPList();
+                                    bool pageFailed = false;
                                     for (int intCounter = 0; intCounter < pageCount; intCounter++)
                                     {
                                         int datacount = MainApplication.UpdatedGPCount - (intCounter * MainApplication.GETNoOfProductCount);
@@ -622,6 +626,7 @@ namespace AndroidTestApp.Fragments
                                         // call is made for it. Later pages are still requested.
                                         if (allProductGPListResponse == null || !allProductGPListResponse.IsSuccess)
                                         {
+                                            pageFailed = true;
                                             continue;
                                         }
 
@@ -648,17 +653,21 @@ namespace AndroidTestApp.Fragments
                                         await GlobalVariable.ServiceCalls<DownloadProcessCompleteResponse>(AppMethods.DownloadProcessComplete, downloadProcessCompleteRequest);
                                     }
 
-                                    var savePref = MainApplication.sharedPreferences.Edit();
-                                    // Both sync-date preferences are written only when the product
-                                    // reload succeeds. The value is stored with DateTime.ToString,
-                                    // so its format follows the current culture.
-                                    savePref.PutString(GlobalVariable.prefSyncDate, lastSyncDate.ToString());
-                                    savePref.PutString(GlobalVariable.prefSyncDateAppUser, lastSyncDate.ToString());
-                                    savePref.Commit();
-                                    Activity.RunOnUiThread(async () =>
+                                    if (!pageFailed)
                                     {
-                                        Toast.MakeText(Context, "Application data has been reset!", ToastLength.Long).Show();
-                                    });
+                                        var savePref = MainApplication.sharedPreferences.Edit();
+                                        // Both sync-date preferences are written only when every
+                                        // page of the product reload succeeds. The value is stored
+                                        // with DateTime.ToString, so its format follows the current
+                                        // culture.
+                                        savePref.PutString(GlobalVariable.prefSyncDate, lastSyncDate.ToString());
+                                        savePref.PutString(GlobalVariable.prefSyncDateAppUser, lastSyncDate.ToString());
+                                        savePref.Commit();
+                                        Activity.RunOnUiThread(async () =>
+                                        {
+                                            Toast.MakeText(Context, "Application data has been reset!", ToastLength.Long).Show();
+                                        });
+                                    }
                                 }
                                 else if (databaseUpdateResponse != null && !String.IsNullOrEmpty(databaseUpdateResponse.Message))
                                 {
@@ -729,7 +738,9 @@ namespace AndroidTestApp.Fragments
                 tokenSource2.Dispose();
             }
             // Stop acts on the shared loader singleton, so loads started by other screens are
-            // stopped too.
+            // stopped too. A pause left by a stopped sync is lifted first, or later loads of every
+            // screen would wait for a Resume that no screen calls.
+            imageLoader.Resume();
             imageLoader.Stop();
             // The dialog is dismissed before the fragment goes so that its window does not outlive
             // the activity.
