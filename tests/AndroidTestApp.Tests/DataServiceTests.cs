@@ -200,6 +200,10 @@ namespace AndroidTestApp.Tests
             dataService.DeleteOnlineParchuranOrder();
             Assert.Empty(dataService.GetParchuranOrderList());
             Assert.Single(dataService.GetParchuranOrder("g1"));
+
+            dataService.SaveReceivedParchuran(new ReceivedParchuran { OrderGuid = "pc1", LivePOrderGuid = "live1", ReceivedDate = "5-3-2021" });
+            dataService.SaveReceivedParchuran(new ReceivedParchuran { OrderGuid = "pc1", LivePOrderGuid = "live2", ReceivedDate = "6-3-2021" });
+            Assert.Equal("6-3-2021", dataService.GetReceivedParchuranList("live2").Single().ReceivedDate);
         }
 
         [Theory]

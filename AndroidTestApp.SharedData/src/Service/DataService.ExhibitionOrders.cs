@@ -71,9 +71,14 @@ namespace AndroidTestApp.SharedData.Service
                         }
                         foreach (var item in data)
                         {
-                            // One failing row aborts the whole batch. The exception skips Commit,
-                            // so no row from this call is kept and the caller sees no error.
-                            sqLiteConnection.InsertOrReplace(item, typeof(ReceivedParchuran));
+                            // A failing row is skipped and the rest are still committed.
+                            try
+                            {
+                                sqLiteConnection.InsertOrReplace(item, typeof(ReceivedParchuran));
+                            }
+                            catch (Exception)
+                            {
+                            }
                         }
                         sqLiteConnection.Commit();
                     }
@@ -113,10 +118,9 @@ namespace AndroidTestApp.SharedData.Service
                         }
                         else
                         {
-                            // This is a plain Insert, not InsertOrReplace. A new LivePOrderGuid
-                            // whose primary key already exists makes the insert throw, and the
-                            // transaction is not committed.
-                            sqLiteConnection.Insert(data, typeof(ReceivedParchuran));
+                            // A new LivePOrderGuid whose primary key already exists replaces
+                            // that row.
+                            sqLiteConnection.InsertOrReplace(data, typeof(ReceivedParchuran));
                         }
                         sqLiteConnection.Commit();
                     }

@@ -100,7 +100,11 @@ namespace AndroidTestApp.SharedData.Service
 						}
 						foreach (PCOrderItem item in data)
 						{
-							conn.InsertOrReplace(item);
+							try
+							{
+								conn.InsertOrReplace(item);
+							}
+							catch (Exception ex) { }
 						}
 						conn.Commit();
 					}

@@ -281,10 +281,15 @@ namespace AndroidTestApp.SharedData.Service
                         }
                         foreach (var item in data)
                         {
-                            // Unlike the other list saves, a failing item here has no inner catch.
-                            // It aborts the whole loop, and Commit is never reached, so none of
-                            // the items are saved.
-                            db.InsertOrReplace(item, typeof(ParchuranOrder));
+                            // As in the other list saves, a failing item is skipped and the
+                            // rest are still committed.
+                            try
+                            {
+                                db.InsertOrReplace(item, typeof(ParchuranOrder));
+                            }
+                            catch (Exception)
+                            {
+                            }
                         }
 
                         db.Commit();
