@@ -135,10 +135,10 @@ namespace AndroidTestApp.Adapters
                         intent.PutExtra("EXTRA_FRAGMENT_SIGNUP", "CatalogDetailFragment");
                     }
                 }
-                // The activity is started even when no fragment extra was set (no data, or a
-                // non-numeric ProductField), so BaseFragmentActivity has to cope with a missing
-                // EXTRA_FRAGMENT_SIGNUP.
-                context.StartActivity(intent);
+                // No fragment extra is set when there is no data or ProductField is not numeric,
+                // and then no screen opens.
+                if (intent.GetStringExtra("EXTRA_FRAGMENT_SIGNUP") != null)
+                    context.StartActivity(intent);
             }
             catch (Exception ex)
             {
