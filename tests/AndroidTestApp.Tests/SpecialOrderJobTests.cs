@@ -90,10 +90,13 @@ namespace AndroidTestApp.Tests
                 Assert.Equal(before, device.Server.State.Rows("SpecialOrders").Count);
 
                 device.Run("online");
+                device.Run("type etTypeQuantity 3");
                 string placed = device.Run("tap btnOrderParchuran");
                 Assert.Contains("toast: Order has been placed successfully.", placed);
                 Assert.Contains("btnOrderParchuran  Button  \"Done\"  disabled", placed);
                 Assert.Equal("p002", (string)device.Server.State.Rows("SpecialOrders").Last()["CustomerCode"]);
+                // The special order leaves the cart quantity typed before it unsaved.
+                Assert.Contains("dialog \"Unsaved Data\"", device.Run("tap detailNextBtn"));
             }
         }
 
@@ -145,12 +148,15 @@ namespace AndroidTestApp.Tests
                 string guid = Guid.NewGuid().ToString();
                 MainApplication.dataService.SaveOrderList(new Order { OrderGuid = guid, OrderNo = "", UserID = 1, CustomerID = 101, OrderStatusId = 0, OrderDate = DateTime.Now });
                 MainApplication.dataService.SaveOrderItemList(new System.Collections.Generic.List<OrderItem> { new OrderItem { OrderGuid = guid, FSID = 1006, Qty1 = 4, SrNo = 1, Weight = 2.8 } });
+                // Its attachment has since gone from the device.
+                MainApplication.dataService.SaveOrderDetailList(new OrderDetail { OrderGuid = guid, PartyCode = "P001", AttachedFile = "/sdcard/Pictures/gone.jpg" });
 
                 string list = device.Run("menu action_participant");
                 Assert.StartsWith("BaseFragmentActivity  fragment ParOrderListFragment", list);
                 Assert.Contains("0. orderNo  \"PC-501\"  orderDate  \"12/02/2024 10:00 AM\"  viewPrint  workorderno  \"WO-501\"  ordercategory  \"Special\"  tvQty  \"Q: 1\"  tvWeight  \"Wt: 24.600\"", list);
                 JObject sent = device.Server.State.Rows("Orders").Single(x => (string)x["OrderGuid"] == guid);
                 Assert.Equal(4, (int)sent["list"][0]["Qty"]);
+                Assert.Equal("", (string)sent["orderDetail"]["AttachedFile"]);
 
                 string pieces = device.Run("item listView 0");
                 Assert.Contains("1. srNo  \"1\"  orderImg  image HGN201  tvDesignCode  \"HG-N-201\"  tvCustomerCode  \"Customer: C001\"  tvKT  \"KT: 22\"", pieces);

@@ -1479,7 +1479,6 @@ namespace AndroidTestApp.Fragments
             }
             // Runs after success, a refused order or an exception alike.
             HideLoader();
-            ControlIntialValue = etComment.Text + etTypeQuantity.Text + etType1Quantity.Text + etType2Quantity.Text;
         }
         private class PartyCodeSelection : Java.Lang.Object, Android.Widget.AdapterView.IOnItemClickListener
         {

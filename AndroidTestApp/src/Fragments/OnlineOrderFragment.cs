@@ -224,9 +224,9 @@ namespace AndroidTestApp.Fragments
                                         {
                                             // Each attachment is uploaded on its own, and its path
                                             // is replaced with the server file name only on
-                                            // success. If the upload fails or the file is missing,
-                                            // the catch below swallows the error and the local
-                                            // device path is sent in the order.
+                                            // success. If the upload fails, the local device path
+                                            // is sent in the order; if the file is missing, the
+                                            // catch below empties the field.
                                             if (!string.IsNullOrEmpty(orderDetail.AttachedFile2))
                                             {
                                                 using (var stream = File.Open(orderDetail.AttachedFile2, FileMode.Open))
@@ -247,7 +247,7 @@ namespace AndroidTestApp.Fragments
                                         }
                                         catch (Exception exception)
                                         {
-
+                                            orderDetail.AttachedFile2 = string.Empty;
                                         }
                                         try
                                         {
@@ -267,7 +267,7 @@ namespace AndroidTestApp.Fragments
                                         }
                                         catch (Exception exception)
                                         {
-
+                                            orderDetail.AttachedFile = string.Empty;
                                         }
                                         try
                                         {
@@ -286,7 +286,7 @@ namespace AndroidTestApp.Fragments
                                         }
                                         catch (Exception exception)
                                         {
-
+                                            orderDetail.OPStampImageUrl = string.Empty;
                                         }
                                         try
                                         {
@@ -305,7 +305,7 @@ namespace AndroidTestApp.Fragments
                                         }
                                         catch (Exception exception)
                                         {
-
+                                            orderDetail.DallavelStampImageUrl = string.Empty;
                                         }
 
                                         oDetail = new OrderDetailRequest()
@@ -929,7 +929,7 @@ namespace AndroidTestApp.Fragments
                                         }
                                         catch (Exception exception)
                                         {
-
+                                            orderDetail.AttachedFile2 = string.Empty;
                                         }
                                         try
                                         {
@@ -949,7 +949,7 @@ namespace AndroidTestApp.Fragments
                                         }
                                         catch (Exception exception)
                                         {
-
+                                            orderDetail.AttachedFile = string.Empty;
                                         }
                                         try
                                         {
@@ -968,7 +968,7 @@ namespace AndroidTestApp.Fragments
                                         }
                                         catch (Exception exception)
                                         {
-
+                                            orderDetail.OPStampImageUrl = string.Empty;
                                         }
                                         try
                                         {
@@ -987,7 +987,7 @@ namespace AndroidTestApp.Fragments
                                         }
                                         catch (Exception exception)
                                         {
-
+                                            orderDetail.DallavelStampImageUrl = string.Empty;
                                         }
 
                                         oDetail = new OrderDetailRequest()

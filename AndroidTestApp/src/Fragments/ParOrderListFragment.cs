@@ -224,8 +224,8 @@ namespace AndroidTestApp.Fragments
                                     {
 
                                         // Each attachment has its own try block. A missing or
-                                        // unreadable file leaves only that field holding its local
-                                        // path, and the other attachments still upload.
+                                        // unreadable file empties only that field, so no device
+                                        // path is sent, and the other attachments still upload.
                                         try
                                         {
                                             if (!string.IsNullOrEmpty(orderDetail.AttachedFile2))
@@ -252,7 +252,7 @@ namespace AndroidTestApp.Fragments
                                         }
                                         catch (Exception)
                                         {
-
+                                            orderDetail.AttachedFile2 = string.Empty;
                                         }
 
                                         try
@@ -274,7 +274,7 @@ namespace AndroidTestApp.Fragments
                                         }
                                         catch (Exception)
                                         {
-
+                                            orderDetail.AttachedFile = string.Empty;
                                         }
 
                                         try
@@ -296,7 +296,7 @@ namespace AndroidTestApp.Fragments
                                         }
                                         catch (Exception)
                                         {
-
+                                            orderDetail.OPStampImageUrl = string.Empty;
                                         }
 
                                         try
@@ -318,7 +318,7 @@ namespace AndroidTestApp.Fragments
                                         }
                                         catch (Exception)
                                         {
-
+                                            orderDetail.DallavelStampImageUrl = string.Empty;
                                         }
 
 
