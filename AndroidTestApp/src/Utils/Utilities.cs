@@ -227,10 +227,14 @@ namespace AndroidTestApp.Utils
         /// The password saved for the next start is kept Conceal-encrypted, as Base64 text, under
         /// the image cache's key chain and entity.
         /// </summary>
+        static Crypto PasswordCrypto(Context context)
+        {
+            return AndroidConceal.Get().CreateDefaultCrypto(new SharedPrefsBackedKeyChain(context, CryptoConfig.Key256));
+        }
+
         public static string EncryptPassword(Context context, string password)
         {
-            Crypto crypto = AndroidConceal.Get().CreateDefaultCrypto(new SharedPrefsBackedKeyChain(context, CryptoConfig.Key256));
-            return Convert.ToBase64String(crypto.Encrypt(System.Text.Encoding.UTF8.GetBytes(password), Entity.Create(MainApplication.Password)));
+            return Convert.ToBase64String(PasswordCrypto(context).Encrypt(System.Text.Encoding.UTF8.GetBytes(password), Entity.Create(MainApplication.Password)));
         }
 
         /// <summary>
@@ -241,8 +245,7 @@ namespace AndroidTestApp.Utils
         {
             try
             {
-                Crypto crypto = AndroidConceal.Get().CreateDefaultCrypto(new SharedPrefsBackedKeyChain(context, CryptoConfig.Key256));
-                return System.Text.Encoding.UTF8.GetString(crypto.Decrypt(Convert.FromBase64String(saved), Entity.Create(MainApplication.Password)));
+                return System.Text.Encoding.UTF8.GetString(PasswordCrypto(context).Decrypt(Convert.FromBase64String(saved), Entity.Create(MainApplication.Password)));
             }
             catch (Exception)
             {
